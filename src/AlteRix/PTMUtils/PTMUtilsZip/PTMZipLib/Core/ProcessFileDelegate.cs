@@ -1,0 +1,11 @@
+using System;
+
+namespace AlteRix.PTMUtils.PTMUtilsZip.PTMZipLib.Core
+{
+	/// <summary>
+	/// Delegate for processing files.
+	/// </summary>
+	/// <param name="sender">The sender of the delegate (Source).</param>
+	/// <param name="e">The delegated <see cref="ScanEventArgs">event args</see>.</param>
+	public delegate void ProcessFileDelegate(object sender, ScanEventArgs e);
+}
