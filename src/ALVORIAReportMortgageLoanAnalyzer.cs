@@ -4,12 +4,12 @@ using System . Drawing ;
 using System . Collections ;
 using System . Windows . Forms ;
 
-using AlteRix . ALVORIAUtils . ALVORIAUtilsCommon ;
+using AlteRix.PTMUtils.PTMUtilsCommon ;
 using AlteRix . ALVORIAUtils . ALVORIAUtilsDB ;
 
 using ZalmeRel . ALVORIAEntityForms ;
 
-namespace ZalmeRel . ALVORIAReports . ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
 
 	/// <summary>
@@ -18,7 +18,7 @@ namespace ZalmeRel . ALVORIAReports . ReportClasses
 	/// </summary>
 	///-----------------------------------------------------------------------
 	///
-	public class ALVORIAReportMortgageLoanAnalyzer : ALVORIAReportBase
+	public class ALVORIAReportMortgageLoanAnalyzer : PTMReportBase
 	{
 		/// <summary>
 		/// SQL query for getting the report data - only totals without full payment details
@@ -407,7 +407,7 @@ namespace ZalmeRel . ALVORIAReports . ReportClasses
 
 			// Merge property with address
 			PTMCHelpers	m_Helper	= new PTMCHelpers();
-			ALVORIAReportHelper	m_RepHelp = new ALVORIAReportHelper() ;
+			PTMReportHelper	m_RepHelp = new PTMReportHelper() ;
 
 			// The address is flattened before merging so that it can be joined onto the property
 			// row.
@@ -433,6 +433,6 @@ namespace ZalmeRel . ALVORIAReports . ReportClasses
 			return m_DSet ;
 		}
 
-	} // class ALVORIAReportMortgageLoanAnalyzer : ALVORIAReportBase
+	} // class ALVORIAReportMortgageLoanAnalyzer : PTMReportBase
 
-} // namespace ZalmeRel.ALVORIAReports.ReportClasses
+} // namespace ZalmeRel.PTMReports.ReportClasses

@@ -1,7 +1,7 @@
 using System ;
 using System . Data ;
 
-using AlteRix . ALVORIAUtils . ALVORIAUtilsCommon ;
+using AlteRix.PTMUtils.PTMUtilsCommon ;
 using AlteRix . ALVORIAUtils . ALVORIAUtilsLicence ;
 
 namespace AlteRix . ALVORIAUtils . ALVORIAUtilsDBUpdater			// Do not change this namespace !!

@@ -10,7 +10,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraBars;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace AlteRix.ALVORIAEntity
 

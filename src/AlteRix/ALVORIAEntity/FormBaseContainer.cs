@@ -6,7 +6,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.Utils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace AlteRix.ALVORIAEntity
 {
@@ -123,7 +123,7 @@ namespace AlteRix.ALVORIAEntity
                 return;
             }
 
-            AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.DecorateForm(this, false);
+            AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.DecorateForm(this, false);
         }
 
         #region DataControl Related

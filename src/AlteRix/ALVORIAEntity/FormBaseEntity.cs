@@ -5,16 +5,15 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsTime;
 using AlteRix.PTMUI;
 
 
 namespace AlteRix.ALVORIAEntity
 {
-	public class FormBaseEntity : AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.FormBase
+	public class FormBaseEntity : AlteRix.PTMUtils.PTMUtilsGUI.FormBase
 	{
 		protected System.Data.DataSet m_EntityData = new DataSet();
 		protected string m_EntityFKColValue = "";

@@ -10,14 +10,13 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsLogger;
 using AlteRix.PTMUI;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 
 
 
-namespace AlteRix.PTMEntity
+namespace AlteRix.ALVORIAEntity
 {
 	/// <summary>
 	/// Summary description for FormBaseSelector.

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace AlteRix.PTMUI
 {

@@ -8,9 +8,9 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Columns;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using AlteRix.PTMEntity;
-using ZalmeRel.PTMEntityForms;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+using AlteRix.ALVORIAEntity;
+using ZalmeRel.ALVORIAEntityForms;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 
 namespace AlteRix.PTMUI

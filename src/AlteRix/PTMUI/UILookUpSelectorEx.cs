@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using System.Data;
 
 using AlteRix.PTMUI;  //for UIButtonBar
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.ALVORIAEntity;
 using DevExpress.XtraEditors;
@@ -287,7 +287,7 @@ namespace AlteRix.PTMUI
             if (m_tableNameMain.Equals("Contact"))
             {
                 String sSQLContacts = SQL_CONTACTS_LIST;
-                String portfolioId = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID;
+                String portfolioId = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID;
                 // Single quotes are doubled before the id is spliced into the SQL literal, so an
                 // id such as O'X cannot end the string early.
                 if (portfolioId != null)
@@ -306,7 +306,7 @@ namespace AlteRix.PTMUI
             if (this.gridView1.Columns.Count == 0)
             {
                 //build the visible columns
-                AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator gd = AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance;
+                AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator gd = AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance;
             
                 DevExpress.XtraGrid.Columns.GridColumn column;
                 column = new DevExpress.XtraGrid.Columns.GridColumn();
@@ -326,7 +326,7 @@ namespace AlteRix.PTMUI
                     for (int nColIndex = 0; nColIndex < m_arrColumns.Count; nColIndex++)
                     {
                         column = new DevExpress.XtraGrid.Columns.GridColumn();
-                        column.Caption = AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef(m_dtTableMain + "." + m_arrColumns[nColIndex].ToString()).resourceText;
+                        column.Caption = AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef(m_dtTableMain + "." + m_arrColumns[nColIndex].ToString()).resourceText;
                         column.FieldName = m_arrColumns[nColIndex].ToString();
                         column.Name = m_arrColumns[nColIndex].ToString();
                         column.OptionsColumn.AllowEdit = false;
@@ -737,7 +737,7 @@ namespace AlteRix.PTMUI
 			}
 
 			//26.02.09 reload the data since contacts may have been changed or added
-			if ( AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.reloadContact )
+			if ( AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.reloadContact )
 			{
 				// The flag is only read here and never cleared, so once it is set every later
 				// popup reloads the data.
@@ -856,7 +856,7 @@ namespace AlteRix.PTMUI
 					formContactMain = null;
 
 					//inform for change
-					AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.reloadContact = true;
+					AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.reloadContact = true;
                 }
                 else
                 {

@@ -9,8 +9,8 @@ using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars.Helpers;
 using DevExpress.LookAndFeel;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsEvents;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsEvents;
 using AlteRix.PTMUI.PTMUITabPageStyle;
 
 namespace AlteRix.PTMUI

@@ -12,9 +12,9 @@ using DevExpress.XtraEditors.Repository;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
 

@@ -14,8 +14,8 @@ using DevExpress.XtraEditors.Controls;
 
 
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUI;
 

@@ -15,10 +15,9 @@ using DevExpress.XtraGrid.Views.BandedGrid;
 using AlteRix;
 using AlteRix.ALVORIAEntity;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIResources;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using ZalmeRel.ALVORIAEntityForms;
 
 namespace ZalmeRel.ALVORIAEntityControls

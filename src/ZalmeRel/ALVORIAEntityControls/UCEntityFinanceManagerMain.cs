@@ -7,13 +7,13 @@ using AlteRix.PTMUI;
 
 using AlteRix.ALVORIAEntity;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 
 using ZalmeRel.ALVORIAEntityForms;
 
-using ZalmeRel.ALVORIAReports.ReportClasses;
+using ZalmeRel.PTMReports.ReportClasses;
 using ZalmeRel.ALVORIAReports.ReportForms;
 
 
@@ -1834,7 +1834,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				}
 
 				// run the report
-				ALVORIAReportBase l_objBase = new ALVORIAReportMortgageLoanAnalyzer ();
+				PTMReportBase l_objBase = new ALVORIAReportMortgageLoanAnalyzer ();
 				l_objBase.ReportParameter = l_dtbleMortgageData.Rows[0]["PropertyId"].ToString ();
 				DataSet l_dtsetData = l_objBase.ProcessReport ();
 				if (l_dtsetData == null)
@@ -1845,7 +1845,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				// and show it ..
 				FormReport l_dlgReport	= new FormReport ();
 				l_dlgReport.ReportData		= l_dtsetData;
-				l_dlgReport.ReportName = ALVORIAReportBase.REPORT_MORTGAGE_LOAN_ANALYZER;
+				l_dlgReport.ReportName = PTMReportBase.REPORT_MORTGAGE_LOAN_ANALYZER;
 				l_dlgReport.MdiParent = PTMCSession.SessionInstance.MainForm;
 				l_dlgReport.Show ();
 			}
@@ -1865,8 +1865,8 @@ namespace ZalmeRel.ALVORIAEntityControls
 		{
 			try
 			{
-				ALVORIAReportEYAAndMBSData l_objBase = new ALVORIAReportEYAAndMBSData (false);
-				DataSet l_dtsetData = l_objBase.ALVORIAReportSpreadSheet ();
+				PTMReportEYAAndMBSData l_objBase = new PTMReportEYAAndMBSData (false);
+				DataSet l_dtsetData = l_objBase.PTMReportSpreadSheet ();
 
 				// An empty first table gets a message instead of an empty report.
 				if (l_dtsetData.Tables[0].Rows.Count == 0)
@@ -1881,7 +1881,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 
 				FormReport l_dlgReport	= new FormReport ();
 				l_dlgReport.ReportData		= l_dtsetData;
-				l_dlgReport.ReportName = ALVORIAReportBase.REPORT_MORTGAGE_BROKER_SUMMARY;
+				l_dlgReport.ReportName = PTMReportBase.REPORT_MORTGAGE_BROKER_SUMMARY;
 				l_dlgReport.MdiParent = PTMCSession.SessionInstance.MainForm;
 				l_dlgReport.Show ();
 			}

@@ -5,16 +5,8 @@ using System.Windows.Forms;
 using System.Data;
 using AlteRix.ALVORIAUtils;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMSQL;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMSQLConstructs;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMSQLSessionConstructs;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMSQLFunctions;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsForms;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsAPP;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsWeb;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCrypto;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 

@@ -7,9 +7,9 @@ using System.Windows.Forms;
 
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 
 namespace ZalmeRel.ALVORIAEntityControls
 {

@@ -9,9 +9,9 @@ using DevExpress.XtraGrid.Columns;
 
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.ALVORIAEntityControls
 {
@@ -202,7 +202,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 		{
 			base.DecorateLayout ();
 			//style grid with columns info
-			AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.DecorateGridAndInitColumns(gridControl1, "PropertyIncome", false);
+			AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.DecorateGridAndInitColumns(gridControl1, "PropertyIncome", false);
 		}
 
 		/// <summary>

@@ -13,9 +13,9 @@ using System.Windows.Forms;
 
 using AlteRix.ALVORIAEntity;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUI;
 using DevExpress.XtraGrid;
 

@@ -8,9 +8,9 @@ namespace ZalmeRel.ALVORIAEntityControls
 	using System.Data;
 
 	using AlteRix.ALVORIAUtils;
-	using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+	using AlteRix.PTMUtils.PTMUtilsCommon;
 	using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-	using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+	using AlteRix.PTMUtils.PTMUtilsGUI;
 	using AlteRix.ALVORIAEntity;
 	using ZalmeRel.ALVORIAEntityForms;
 	

@@ -649,12 +649,12 @@ namespace ZalmeRel.ALVORIAEntityControls
 			}
 			catch (Exception ex)
 			{
-				AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.LogEventToFile(ex, m_EntityData.Tables[m_EntityTableName]);
+				AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.LogEventToFile(ex, m_EntityData.Tables[m_EntityTableName]);
 				dobj.TransactionRollBack();
 
                 System.Windows.Forms.MessageBox.Show(this,
                     ex.Message,
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
+                    AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Stop
                     );
@@ -687,12 +687,12 @@ namespace ZalmeRel.ALVORIAEntityControls
 			}
 			catch (Exception ex)
 			{
-				AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.LogEventToFile(ex, m_EntityData.Tables[m_EntityTableName]);
+				AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.LogEventToFile(ex, m_EntityData.Tables[m_EntityTableName]);
 				dobj.TransactionRollBack();
 
                 System.Windows.Forms.MessageBox.Show(this,
                     ex.Message,
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
+                    AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Stop
                     );
@@ -820,8 +820,8 @@ namespace ZalmeRel.ALVORIAEntityControls
 			base.DecorateLayout();
 
 			// Decorate the grid
-			AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.DecorateGridAndInitColumns(gridControlFee,"SellingFee",false);
-			AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.DecorateGridAndInitColumns(gridControlVal,"Valuation",false);
+			AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.DecorateGridAndInitColumns(gridControlFee,"SellingFee",false);
+			AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.DecorateGridAndInitColumns(gridControlVal,"Valuation",false);
 
 			// LookUps
 			UILookUpSelectorContactID.EntityCanEditEntries = true;
@@ -862,7 +862,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 					ShowSellingFeeForm(GetEntityColumnValue(this.gridControlFee, "SellingFeeId"));
 					break;
 				case "1049":
-					EntityDataDeleteGridRow(this.gridControlFee, "SellingFeeId", AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("SellingFee").resourceText);
+					EntityDataDeleteGridRow(this.gridControlFee, "SellingFeeId", AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("SellingFee").resourceText);
 					// The grid is reloaded after a delete so the rows, the button states and the
 					// total all refresh.
 					EntityDataLoadGridFee();
@@ -881,7 +881,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 	
 			// The dialog is modal, so the grid reload below only runs after the user closes it.
 			// The form is disposed right away.
-			fAdd.ShowDialog(AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.MainForm);
+			fAdd.ShowDialog(AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm);
 			// hard dispose needed- clean up made in edit form
 			fAdd.Dispose();fAdd = null;
 
@@ -897,7 +897,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 			fAdd.EntityPrimaryKeyValue	= strPKey;
 			
 			// Same flow as the cost form: modal dialog, dispose, then reload the valuation grid.
-			fAdd.ShowDialog(AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.MainForm);
+			fAdd.ShowDialog(AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm);
 			// hard dispose needed- clean up made in edit form
 			fAdd.Dispose();fAdd = null;
 
@@ -920,7 +920,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 					ShowSellingValuationForm(GetEntityColumnValue(this.gridControlVal, "ValuationId"));
 					break;
 				case "1049":
-					EntityDataDeleteGridRow(this.gridControlVal, "ValuationId", AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("Valuation").resourceText);
+					EntityDataDeleteGridRow(this.gridControlVal, "ValuationId", AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("Valuation").resourceText);
 					EntityDataLoadGridValuation();
 					break;
 				default:
@@ -976,7 +976,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 
 			try
 			{
-                if (MessageBox.Show(this, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5117").resourceText, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
+                if (MessageBox.Show(this, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5117").resourceText, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)return;
 
 				// Clearing a recorded sale means DateSold becomes DBNull and SellingPrice becomes

@@ -12,8 +12,8 @@ using DevExpress.XtraGrid.Columns;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 

@@ -9,13 +9,9 @@ using DevExpress.XtraGrid.Views.Grid;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLog;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsFlags;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsSQL;
-using AlteRix.ALVORIAGlobalization;
 
 namespace ZalmeRel.ALVORIAEntityControls
 {

@@ -15,8 +15,8 @@ using DevExpress.Utils;
 
 using AlteRix.ALVORIAEntity;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using ZalmeRel.ALVORIAEntityForms;
 
@@ -298,7 +298,7 @@ and
 	)
 and Tenant.PortfolioId = '{0}'";
 
-					strSql = string.Format(strSql, SqlQuote(Convert.ToString(AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID)));
+					strSql = string.Format(strSql, SqlQuote(Convert.ToString(AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID)));
 
 					DataTable selectorSource = db.TableDataLoadFreeSQL(strSql, "Tenant", null);
 
@@ -332,8 +332,8 @@ and Tenant.PortfolioId = '{0}'";
 						if(db.TableDataRecordCount("TenancyPerson",ps) != 0)
 						{
 							MessageBox.Show(this,
-											AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5098").resourceText,
-											AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
+											AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5098").resourceText,
+											AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
 											MessageBoxButtons.OK,
 											MessageBoxIcon.Information);
 
@@ -402,7 +402,7 @@ and Tenant.PortfolioId = '{0}'";
 			}
 			catch(Exception ex)
 			{
-				MessageBox.Show(this,ex.Message,AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+				MessageBox.Show(this,ex.Message,AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
 		}
 	}

@@ -8,8 +8,8 @@ using DevExpress.XtraEditors;
 
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAEntity;
 using ZalmeRel.ALVORIAEntityForms;
 

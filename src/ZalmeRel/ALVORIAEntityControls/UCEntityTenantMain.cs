@@ -6,10 +6,9 @@ using System.Collections;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using AlteRix.PTMUI;
-using AlteRix.ALVORIAWinApp;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.ALVORIAEntityControls
 {
@@ -1102,7 +1101,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				// The report gets an empty DataSet, so the application form opens blank rather
 				// than filled in with this tenant's details.
 				rptForm.ReportData	= new DataSet();
-				rptForm.ReportName	= ZalmeRel.ALVORIAReports.ReportClasses.ALVORIAReportBase.REPORT_TENANT_APPLICATION_FORM;
+				rptForm.ReportName	= ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANT_APPLICATION_FORM;
 				// The report opens as an MDI child of the session's main form.
 				rptForm.MdiParent	= PTMCSession.SessionInstance.MainForm;
 				rptForm.Show();

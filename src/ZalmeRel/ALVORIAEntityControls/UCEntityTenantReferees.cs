@@ -6,11 +6,9 @@ namespace ZalmeRel.ALVORIAEntityControls
 	using System.Windows.Forms;
 	using System.Data;	
 	  
-	using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-	using AlteRix.ALVORIAUtils.ALVORIAUtilsTypes;
-	using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+	using AlteRix.PTMUtils.PTMUtilsCommon;
+	using AlteRix.PTMUtils.PTMUtilsGUI;
 	using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-	using AlteRix.ALVORIAResource;
 	using AlteRix.ALVORIAEntity;
 	using AlteRix.PTMUI;
    

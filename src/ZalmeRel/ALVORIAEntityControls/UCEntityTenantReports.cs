@@ -5,16 +5,14 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIATableDefinition;
 
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
-using ZalmeRel.ALVORIABusiness;
 using ZalmeRel.ALVORIAEntityForms;
-using ZalmeRel.ALVORIAReports.ReportClasses;
+using ZalmeRel.PTMReports.ReportClasses;
 using ZalmeRel.ALVORIAReports.ReportForms;
 
 namespace ZalmeRel.ALVORIAEntityControls
@@ -245,7 +243,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 		#region Report Code
 		private void ReportShowTenantWelcomePack()
 		{
-			ALVORIAReportBase locReport = new ALVORIAReportTenantWelcomePack();
+			PTMReportBase locReport = new ALVORIAReportTenantWelcomePack();
 			// An empty id means the tenant has no tenancy or the choice was cancelled; no report
 			// is shown then.
 			string tenancyId        = ReportGetTenancy();
@@ -260,7 +258,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 			// Display it in a report form
 			FormReport locReportForm = new FormReport();
 			locReportForm.ReportData = locDataSet;
-			locReportForm.ReportName = ALVORIAReportBase.REPORT_TENANT_WELCOME_PACK;
+			locReportForm.ReportName = PTMReportBase.REPORT_TENANT_WELCOME_PACK;
 			// Opened as a non-modal MDI child of the main form, so this method returns as soon as
 			// the report is shown.
 			locReportForm.MdiParent  = PTMCSession.SessionInstance.MainForm;
@@ -371,16 +369,16 @@ namespace ZalmeRel.ALVORIAEntityControls
 			// All tenancies ever had
 			if (paymentPropertyRepOption == PaymentHistoryOptions.PaymentHistoryOptionsAllTenancies)
 			{
-				ALVORIAReportBase locReport = null;
+				PTMReportBase locReport = null;
 				// The "to date" option picks a separate report class; both variants display under
 				// the same report name.
 				if (ReportUseToDate)
 				{
-					locReport = new ALVORIAReportTenantPaymentHistoryAllToDate();
+					locReport = new PTMReportTenantPaymentHistoryAllToDate();
 				} 
 				else
 				{
-					locReport = new ALVORIAReportTenantPaymentHistoryAll();
+					locReport = new PTMReportTenantPaymentHistoryAll();
 				}
 				// The all-tenancies report is keyed by the tenant id, the single-tenancy report by
 				// the tenancy id.
@@ -390,7 +388,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				// Display it in a report form
 				FormReport locReportForm = new FormReport();
 				locReportForm.ReportData = locDataSet;
-				locReportForm.ReportName = ALVORIAReportBase.REPORT_TENANT_PAYMENT_HISTORY_ALL;
+				locReportForm.ReportName = PTMReportBase.REPORT_TENANT_PAYMENT_HISTORY_ALL;
 				locReportForm.MdiParent  = PTMCSession.SessionInstance.MainForm;
 				locReportForm.Show();
 				
@@ -406,10 +404,10 @@ namespace ZalmeRel.ALVORIAEntityControls
 					return;
 				}
 
-				ALVORIAReportBase locReport = null;
+				PTMReportBase locReport = null;
 				if (ReportUseToDate)
 				{
-					locReport = new ALVORIAReportTenantPaymentHistoryToDate();
+					locReport = new PTMReportTenantPaymentHistoryToDate();
 				} 
 				else
 				{
@@ -421,7 +419,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				// Display it in a report form
 				FormReport locReportForm = new FormReport();
 				locReportForm.ReportData = locDataSet;
-				locReportForm.ReportName = ALVORIAReportBase.REPORT_TENANT_PAYMENT_HISTORY;
+				locReportForm.ReportName = PTMReportBase.REPORT_TENANT_PAYMENT_HISTORY;
 				locReportForm.MdiParent = PTMCSession.SessionInstance.MainForm;
 				locReportForm.Show();
 			}
@@ -460,7 +458,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 					return;
 				}
 					
-				ALVORIAReportBase locReport  = new ALVORIAReportTenantOverDueRents();
+				PTMReportBase locReport  = new ALVORIAReportTenantOverDueRents();
 
 				// This report takes the filtered rows themselves rather than an id.
 				locReport.ReportParameter = filteredData;
@@ -473,7 +471,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				// Display it in a report form
 				FormReport locReportForm = new FormReport();
 				locReportForm.ReportData = locDataSet;
-				locReportForm.ReportName = ALVORIAReportBase.REPORT_TENANT_OVERDUE_RENTS;
+				locReportForm.ReportName = PTMReportBase.REPORT_TENANT_OVERDUE_RENTS;
 				locReportForm.MdiParent  = PTMCSession.SessionInstance.MainForm;
 				locReportForm.Show();
 			}

@@ -437,7 +437,7 @@ namespace ZalmeRel.ALVORIAEntityControls
                     int myCount = MyDBAccess.TableDataRecordCount(m_EntityTableName, new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("PropertyName", m_EntityData.Tables[m_EntityTableName].Rows[0]["PropertyName"]));
                     if (myCount != 0)
                     {
-                        MessageBox.Show(this, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5014").resourceText, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show(this, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5014").resourceText, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         return retVal;
                     }
                 }
@@ -460,10 +460,10 @@ namespace ZalmeRel.ALVORIAEntityControls
             catch (System.Exception ex)
             {
                 //log err
-                AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.LogEventToFile(ex, m_EntityData.Tables[m_EntityTableName]);
+                AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.LogEventToFile(ex, m_EntityData.Tables[m_EntityTableName]);
                 MyDBAccess.TransactionRollBack();
 
-                MessageBox.Show(this, ex.Message, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, ex.Message, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             finally
             {

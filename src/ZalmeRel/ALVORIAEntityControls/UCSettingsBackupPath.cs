@@ -3,16 +3,14 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIATableDefinition;
 
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using ALVORIAUtilsCommon = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using ALVORIAUtilsCommon = AlteRix.PTMUtils.PTMUtilsCommon;
 
-using ZalmeRel.ALVORIABusiness;
 using ZalmeRel.ALVORIAReports.ReportForms;
-using ZalmeRel.ALVORIAReports.ReportClasses;
+using ZalmeRel.PTMReports.ReportClasses;
 using ZalmeRel.ALVORIAEntityForms;
 
 namespace ZalmeRel.ALVORIAEntityControls

@@ -2,14 +2,12 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using AlteRix.ALVORIAEntity;
-using AlteRix.PTMQBE;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIResources;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLicense;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 namespace ZalmeRel.ALVORIAEntityForms
 {
@@ -283,7 +281,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			// Both branches fill every {0} in the disclaimer with the product name, so the
 			// placeholders must stay in the designer text. A literal brace added to that text
 			// would make Format throw.
-			if(ALVORIALicensePackageType.ALVORIACurrentPackageType == ALVORIALicensePackageType.ALVORIA_PACKAGE_TYPE_PRO)
+			if(PTMLicensePackageType.PTMCurrentPackageType == PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO)
 			{
 				// Pro edition shows resource 1438 as the name and uses the same text in the
 				// disclaimer.

@@ -10,8 +10,8 @@ using DevExpress.XtraEditors.Controls;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsOutlook;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsOutlook;
 
 namespace ZalmeRel.ALVORIAEntityForms
 {

@@ -1,8 +1,8 @@
 using System;
 
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.ALVORIAEntityForms
 {

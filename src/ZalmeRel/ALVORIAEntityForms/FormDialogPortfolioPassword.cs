@@ -6,19 +6,9 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
 
-using AlteRix.ALVORIACommon;
-using AlteRix.ALVORIABusiness;
-using AlteRix.ALVORIAData;
-using AlteRix.ALVORIAError;
 using AlteRix.ALVORIAEntity;
-using AlteRix.PTMGUI;
-using AlteRix.ALVORIAResources;
 using AlteRix.PTMUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsALVORIAError;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsEntity;
-using ZalmeRel.ALVORIABusinessAdapter;
-using ZalmeRel.ALVORIABusinessEntities;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 #endregion
 
 namespace ZalmeRel.ALVORIAEntityForms

@@ -426,14 +426,14 @@ where
             // filter in the report query.
             UILookUpSelectorContactID.EntityAlwaysSelectedData = true;
             UILookUpSelectorContactID.BindLookUpToDataTable("PropertyDetail", "PropertyId", "PropertyId", "PropertyName",
-                new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("PortfolioId", AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID), null);
+                new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("PortfolioId", AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID), null);
             // Cleared after binding, so no entry is preselected.
             UILookUpSelectorContactID.EditValue = DBNull.Value;
 
             uiLookUpSelectorEx1.EntityCanEditEntries = false;
             uiLookUpSelectorEx1.EntityAlwaysSelectedData = true;
             uiLookUpSelectorEx1.BindLookUpToDataTable("Tenant", "TenantId", "TenantId", "FName", 
-                new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("PortfolioId", AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID), 
+                new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("PortfolioId", AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID), 
                 new ArrayList(new string[]{"LName","persTel"}));
             uiLookUpSelectorEx1.EditValue = DBNull.Value;
 
@@ -547,7 +547,7 @@ where
 			// {0} is the session portfolio id and {1} is the optional filter clause. The filter
 			// clause is inserted before the "DateOwed <= NOW" line, so it always has its leading "
 			// and " and never ends the statement.
-			sSQL							= string.Format(sSQL, AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID, sWHERE);
+			sSQL							= string.Format(sSQL, AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID, sWHERE);
 			// Appended after Format, so the ORDER BY always follows the closing NOW condition.
 			sSQL							+= " order by R.DateOwed ";
 			m_DT							= db.TableDataLoadFreeSQL(sSQL, "TenantRent", null);

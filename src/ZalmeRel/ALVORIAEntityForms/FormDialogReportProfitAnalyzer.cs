@@ -10,7 +10,7 @@ using AlteRix;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
  

@@ -15,8 +15,8 @@ using DevExpress.XtraGrid.Views.Grid;
 using ZalmeRel.ALVORIAEntityControls;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsEvents;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsEvents;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 #endregion
 

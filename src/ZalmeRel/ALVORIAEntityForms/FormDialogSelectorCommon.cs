@@ -14,8 +14,8 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsEvents;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsEvents;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 #endregion
 

@@ -5,10 +5,8 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIAAccess;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsContainers;
 
 namespace ZalmeRel.ALVORIAEntityForms
 {	
@@ -467,7 +465,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			}
 			catch (Exception exp)
 			{
-				MessageBox.Show(this, exp.Message , AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);				
+				MessageBox.Show(this, exp.Message , AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);				
 				keep_open = true;
 			}
 			finally
@@ -588,7 +586,7 @@ order by
 			// counts as a user filter.
 			if (whereClause.Length == 0)
 			{
-				MessageBox.Show(this, "Please select at least one filter option."  , AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);				
+				MessageBox.Show(this, "Please select at least one filter option."  , AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);				
 				return false;
 			}
 
@@ -718,7 +716,7 @@ order by
 			
 			if (newData.Rows.Count == 0)
 			{
-				MessageBox.Show(this, "No data for the selected period found." , AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(this, "No data for the selected period found." , AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return false;
 			}
 			

@@ -7,9 +7,8 @@ namespace ZalmeRel.ALVORIAEntityForms
 	using DevExpress.XtraBars;
 	using AlteRix.ALVORIAEntity;
 	using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-	using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-	using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-	using AlteRix.ALVORIAEntityForms;
+	using AlteRix.PTMUtils.PTMUtilsCommon;
+	using AlteRix.PTMUtils.PTMUtilsGUI;
 		
 
 	/// <summary>

@@ -4,11 +4,10 @@ using System.Windows.Forms;
 using System.Data;
 using AlteRix.ALVORIAUtils;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIAReporting;
 
 namespace ZalmeRel.ALVORIAEntityForms {
 	/// <summary>

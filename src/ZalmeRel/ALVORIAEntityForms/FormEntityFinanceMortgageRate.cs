@@ -7,10 +7,8 @@ using DevExpress.Utils;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsRules;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsWin;
 
 namespace ZalmeRel.ALVORIAEntityForms
 {
@@ -262,7 +260,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				// rollback fails.
 				PTMCSession.LogEventToFile(err, m_EntityData.Tables[m_EntityTableName]);
 				dbAccess.TransactionRollBack();
-				MessageBox.Show(this, err.Message, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(this, err.Message, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			dbAccess = null;
 			return blnResult;
@@ -325,7 +323,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			}
 			catch (Exception err)
 			{
-				MessageBox.Show(this, err.Message, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(this, err.Message, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{

@@ -4,9 +4,9 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Data;
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.ALVORIAEntityForms 
 {

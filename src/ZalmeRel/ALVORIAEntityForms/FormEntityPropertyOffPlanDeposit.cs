@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using AlteRix.PTMUI;
 using System.Data;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAReport.ALVORIAReportObject;
-using AlteRix.ALVORIAReport;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 namespace ZalmeRel.ALVORIAEntityForms

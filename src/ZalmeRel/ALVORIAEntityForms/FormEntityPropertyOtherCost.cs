@@ -444,9 +444,9 @@ namespace ZalmeRel.ALVORIAEntityForms
 				// Log with the table first, so the failing row's values are recorded, then roll
 				// back and show the message. The method returns false and the dialog stays open
 				// with the entered data.
-				AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.LogEventToFile (excep, m_EntityData.Tables[m_EntityTableName]);
+				AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.LogEventToFile (excep, m_EntityData.Tables[m_EntityTableName]);
 				PTMDBAccess.TransactionRollBack ();
-				MessageBox.Show (this, excep.Message, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show (this, excep.Message, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 
 			PTMDBAccess = null;
@@ -506,7 +506,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				}
 			}
 			catch(Exception excep)
-			{MessageBox.Show (this, excep.Message, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);}
+			{MessageBox.Show (this, excep.Message, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);}
 			finally{this.Cursor = Cursors.Default;}
 		}
 		#endregion Generic UICallBacks

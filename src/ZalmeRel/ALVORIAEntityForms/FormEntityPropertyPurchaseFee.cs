@@ -8,11 +8,10 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
 
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIALocalization;
 using AlteRix.PTMUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 
 namespace ZalmeRel.ALVORIAEntityForms

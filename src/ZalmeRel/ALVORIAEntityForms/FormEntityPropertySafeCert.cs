@@ -12,10 +12,9 @@ using DevExpress.XtraEditors.Controls;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
-using LandlordsPMR;
 
 namespace ZalmeRel.ALVORIAEntityForms 
 {

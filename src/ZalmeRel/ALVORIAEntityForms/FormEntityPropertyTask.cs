@@ -6,9 +6,9 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAEntity;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using System.Data;
 using DevExpress.XtraBars;
 

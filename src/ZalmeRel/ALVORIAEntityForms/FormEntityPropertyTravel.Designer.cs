@@ -12,8 +12,8 @@ namespace ZalmeRel.ALVORIAEntityForms
     using AlteRix.ALVORIAEntity;
     using AlteRix.PTMUI;
     using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-    using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-    using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+    using AlteRix.PTMUtils.PTMUtilsCommon;
+    using AlteRix.PTMUtils.PTMUtilsGUI;
 
     using DevExpress.XtraEditors;
 

@@ -9,11 +9,10 @@ using DevExpress.XtraBars;
 using DevExpress.Utils;
 
 using AlteRix;
-using AlteRix.ALVORIAConst;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.ALVORIAEntity;
 

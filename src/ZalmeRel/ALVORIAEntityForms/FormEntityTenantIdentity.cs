@@ -4,8 +4,8 @@ using System.Windows.Forms;
 using System.Data;
 using AlteRix.ALVORIAUtils;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAEntity;
 

@@ -7,8 +7,8 @@ using System.Security.Permissions;
 
 using AlteRix.ALVORIAUtils;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 
@@ -597,12 +597,12 @@ namespace ZalmeRel.ALVORIAEntityForms
 				// upper-bound check.
 				if (spinEdit1.Value==0)
 				{	
-					System.Windows.Forms.MessageBox.Show(this, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5105").resourceText,(AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
+					System.Windows.Forms.MessageBox.Show(this, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5105").resourceText,(AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
 					return lSaved;
 				}
 				else if (spinEdit1.Value > m_outstandingSum )
 				{	
-					System.Windows.Forms.MessageBox.Show(this, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5104").resourceText,(AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
+					System.Windows.Forms.MessageBox.Show(this, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5104").resourceText,(AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
 					return lSaved;
 				}
 
@@ -622,7 +622,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				bb = bb || this.dateEdit2.DateTime.CompareTo(lDateEnd) >0;
 				if (bb)
 				{	
-					System.Windows.Forms.MessageBox.Show(this, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5097").resourceText,(AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
+					System.Windows.Forms.MessageBox.Show(this, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5097").resourceText,(AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
 					return false;
 				}
 
@@ -673,12 +673,12 @@ namespace ZalmeRel.ALVORIAEntityForms
 			{
 				// The whole loaded entity table is written to the log with the exception, so the
 				// failing record can be inspected later.
-				AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.LogEventToFile(ex,m_EntityData.Tables[m_EntityTableName]);	//write to event log the full entity dump, since recreating from users oral description hard.
+				AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.LogEventToFile(ex,m_EntityData.Tables[m_EntityTableName]);	//write to event log the full entity dump, since recreating from users oral description hard.
 
 				// On failure nothing from this save stays committed and the method returns false,
 				// so the dialog stays open.
 				db.TransactionRollBack();
-				MessageBox.Show(this,ex.Message,(AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
+				MessageBox.Show(this,ex.Message,(AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
 			}
 			db = null;
 
@@ -743,7 +743,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				}
 				catch (System.Exception ex)
 				{
-					System.Windows.Forms.MessageBox.Show(this,ex.Message,(AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
+					System.Windows.Forms.MessageBox.Show(this,ex.Message,(AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle),System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
 				}
 			}
 			finally
@@ -761,24 +761,24 @@ namespace ZalmeRel.ALVORIAEntityForms
 		private void ManageEndDateStatus()
 		{
 			//Date paid is required when an amount is paid
-			ALVORIAUtilsGUI.PTMGUIDecorator lDecorator	= AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance;
+			ALVORIAUtilsGUI.PTMGUIDecorator lDecorator	= AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance;
 			ALVORIAUtilsGUI.PTMGUIControl lResource		= lDecorator.GetResourceDef(this.dateEdit2.Tag.ToString());
 			// The required flag is written back to the decorator's shared definition for the
 			// DatePaid tag. Anything else that uses that tag sees the same flag.
 			lResource.resourceIsRequred		= (spinEdit1.Value != 0 ? true : false);//is amount paid not zero
-			AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.SetResourceDef(lResource);
+			AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.SetResourceDef(lResource);
 
 			try
 			{
 				// The date box shows the required colour whenever the amount paid is not zero.
 				if (spinEdit1.Value == 0 )
 				{
-					dateEdit2.Properties.Appearance.BackColor = AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIColors.COLOR_EDITBOX_BACK;
+					dateEdit2.Properties.Appearance.BackColor = AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIColors.COLOR_EDITBOX_BACK;
 					dateEdit2.Properties.Appearance.Options.UseBackColor = true; 
 				}
 				else
 				{
-					dateEdit2.Properties.Appearance.BackColor = AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIColors.COLOR_CONTROL_REQUIRED_BACK;
+					dateEdit2.Properties.Appearance.BackColor = AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIColors.COLOR_CONTROL_REQUIRED_BACK;
 					dateEdit2.Properties.Appearance.Options.UseBackColor = true; 
 				}
 			}

@@ -3,19 +3,15 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 using AlteRix.ALVORIAUtils;
-using AlteRix.PTMDBEngine;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAEntity;
 using System.Data;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using ZalmeRel.ALVORIABusinessLogic;
-using ZalmeRel.ALVORIAReports;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using ZalmeRel.PTMBusinessLogic;
+using ZalmeRel.PTMReports;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsEvents;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsEvents.ALVORIAUtilsEventArgs;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsEvents.ALVORIAUtilsDelegates;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsReports;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsEvents;
 
 
 namespace ZalmeRel.ALVORIAEntityForms
@@ -956,7 +952,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			}
 			catch (Exception ex)
 			{
-				AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.LogEventToFile(ex, m_EntityData.Tables[m_EntityTableName]);
+				AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.LogEventToFile(ex, m_EntityData.Tables[m_EntityTableName]);
 				// Rolls back whichever transaction is open at the point of failure; work committed
 				// by the first transaction stays saved.
 				db.TransactionRollBack();
@@ -1138,7 +1134,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 					}
 				}
 
-				if(openFile.ShowDialog(AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.MainForm)==DialogResult.Cancel)
+				if(openFile.ShowDialog(AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm)==DialogResult.Cancel)
 				{
 					return;
 				}

@@ -8,8 +8,8 @@ using DevExpress.XtraEditors.Controls;
 
 using AlteRix.ALVORIAUtils;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 
 using AlteRix.ALVORIAEntity;
 
@@ -277,7 +277,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 
 				// UI reports the problem
 				MessageBox.Show(this,
-					e.Message,AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
+					e.Message,AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
 					MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			l_DBAccess = null;
@@ -340,7 +340,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			catch(Exception ex)
 			{
 				MessageBox.Show(this,
-					ex.Message,AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
+					ex.Message,AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
 					MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally

@@ -16,9 +16,9 @@ using ZalmeRel.ALVORIAEntityControls;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.ALVORIAUtils;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.ALVORIAEntityForms
 {
@@ -365,7 +365,7 @@ namespace ZalmeRel.ALVORIAEntityForms
       UIDecorator.DecorateForm(new ArrayList(new Control[]{simpleButton1,simpleButtonCancel }), new ToolTip(), this);
       
       //Establece el titulo del formulario
-      this.Text = AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef(this.Tag.ToString()).resourceText;
+      this.Text = AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef(this.Tag.ToString()).resourceText;
 		}
 
       private void EntityDataLoadContactsAll(string strSQL)

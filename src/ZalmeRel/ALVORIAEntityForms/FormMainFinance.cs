@@ -9,18 +9,14 @@ using System.ComponentModel;
 
 using DevExpress.XtraGrid.Views.Base;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsEvents;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsEvents;
 
 using AlteRix.PTMUI;
-using AlteRix.PTMUI.PTMUIGraphics;
 using AlteRix.ALVORIAEntity;
-using ZalmeRel.ALVORIABusinessLogic;
-using ZalmeRel._1860___Financial_Summary;
-using ZalmeRel.ALVORIACustomControls.Reports;
-using ZalmeRel.ALVORIACustomControls.Interop;
+using ZalmeRel.PTMBusinessLogic;
 using ZalmeRel.ALVORIAEntityControls;
 #endregion
 
@@ -427,7 +423,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			//select the default possible owned entity
 			m_CurrentEntity = this.ucEntityFinanceManagerMain1;
 
-			ResourceDef rd;
+			PTMGUIControl rd;
 
 			//this opens the app connection to the database
 			PTMDBAccess dbAccess = new PTMDBAccess();

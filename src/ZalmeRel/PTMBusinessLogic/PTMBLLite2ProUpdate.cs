@@ -5,9 +5,9 @@ using System.IO;
 using System.Threading;
 using System.Diagnostics;
 
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsLicense;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
 

@@ -6,8 +6,8 @@ using System.IO;
 
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using AlteRix.PTMUtils.PTMUtilsLicence;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 
 namespace ZalmeRel.PTMBusinessLogic
@@ -79,7 +79,7 @@ namespace ZalmeRel.PTMBusinessLogic
 					lb_errorText	= PTMGUIDecorator.Instance.GetResourceDef("5124").resourceText;
 					break;
 				case ("2000"):
-					using (Form frmRegisterAgain = new ZalmeRel.PTMEntityForms.FormDialogRegisterWrongMail())
+					using (Form frmRegisterAgain = new ZalmeRel.ALVORIAEntityForms.FormDialogRegisterWrongMail())
 					{
 						frmRegisterAgain.ShowDialog(PTMCSession.SessionInstance.MainForm);	// always a MDI parent set
 					}

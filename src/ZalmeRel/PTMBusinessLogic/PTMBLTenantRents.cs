@@ -1,8 +1,8 @@
 using System;
 using System.Data;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using System.Windows.Forms;
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 

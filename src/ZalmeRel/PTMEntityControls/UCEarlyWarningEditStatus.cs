@@ -9,21 +9,21 @@ using DevExpress.XtraEditors.Controls;
 
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
 using AlteRix.PTMUI;
-using AlteRix.PTMEntity;
-using ZalmeRel.PTMEntityForms;
+using AlteRix.ALVORIAEntity;
+using ZalmeRel.ALVORIAEntityForms;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	/// <summary>
 	/// Expiry reminder screen for the session's current portfolio. It has three grids: properties
 	/// (gridControl2), insurances (gridControl1) and safety certificates (gridControl3). Each grid
 	/// has an edit button and two buttons that switch reminders on or off for every row.
 	/// </summary>
-	public class UCEarlyWarningEditStatus : AlteRix.PTMEntity.UCEntityBase
+	public class UCEarlyWarningEditStatus : AlteRix.ALVORIAEntity.UCEntityBase
 	{
 		/// <summary>
 		/// Layout keys passed to DecorateGridAndInitColumns in DecorateLayout. Each one sets the

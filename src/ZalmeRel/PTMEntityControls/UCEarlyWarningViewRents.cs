@@ -6,24 +6,21 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 
-using AlteRix.PTMEntity;
-using AlteRix.PTMDataAccessManager;
-using AlteRix.PTMDataAccessManager.PTMBusinessLayerClasses;
+using AlteRix.ALVORIAEntity;
 
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUI;
-using AlteRix.PTMContainer.PTMUtils;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 #endregion
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	/// <summary>
 	/// Summary description for UCEarlyWarningViewRents.
 	/// </summary>
-	public class UCEarlyWarningViewRents : AlteRix.PTMEntity.UCEntityBase
+	public class UCEarlyWarningViewRents : AlteRix.ALVORIAEntity.UCEntityBase
 	{
 		#region Ctor & Dtor
 
@@ -610,7 +607,7 @@ namespace ZalmeRel.PTMEntityControls
 		{
 			try
 			{
-				ZalmeRel.PTMEntityForms.FormDialogReportOverdueRents rentsForm = new ZalmeRel.PTMEntityForms.FormDialogReportOverdueRents();
+				ZalmeRel.ALVORIAEntityForms.FormDialogReportOverdueRents rentsForm = new ZalmeRel.ALVORIAEntityForms.FormDialogReportOverdueRents();
 				DialogResult retVal = rentsForm.ShowDialog(this);
 				// The parameters are read before the dialog is disposed.
 				DataTable paramDataTable = rentsForm.EntityGetData;
@@ -644,7 +641,7 @@ namespace ZalmeRel.PTMEntityControls
 					return;
 				}
 
-				ZalmeRel.PTMReports.ReportForms.FormReport childForm = new ZalmeRel.PTMReports.ReportForms.FormReport();
+				ZalmeRel.ALVORIAReports.ReportForms.FormReport childForm = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 				childForm.ReportData = reportData;
 				childForm.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANT_OVERDUE_RENTS;
 				childForm.MdiParent = PTMCSession.SessionInstance.MainForm;

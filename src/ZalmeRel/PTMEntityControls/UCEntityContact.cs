@@ -2,18 +2,18 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsOutlook;
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 using ZalmeRel.PTMReports.ReportClasses;
-using ZalmeRel.PTMReports.ReportForms;
+using ZalmeRel.ALVORIAReports.ReportForms;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
-	public class UCEntityContact : AlteRix.PTMEntity.UCEntityBase
+	public class UCEntityContact : AlteRix.ALVORIAEntity.UCEntityBase
 	{
 		// local vars
 		private const string HTTP_ADDRESS_START = "http://";
@@ -788,7 +788,7 @@ namespace ZalmeRel.PTMEntityControls
 			this.simpleButton1.Click+= new EventHandler(simpleButton1_Click);
 
 			// if the Outlook Interop isn't installed then disable the import button
-			simpleButton2.Enabled = PTMOutlookManager.OutlookInstalled;
+			simpleButton2.Enabled = ALVORIAOutlookManager.OutlookInstalled;
 		}
 		#endregion
 
@@ -1067,7 +1067,7 @@ namespace ZalmeRel.PTMEntityControls
 		{
             // Without Outlook, the export-target dialog is skipped and the button goes straight to
             // the report.
-            if ( PTMOutlookManager.OutlookInstalled )
+            if ( ALVORIAOutlookManager.OutlookInstalled )
             {
                 // start by getting the dialog that allows selection of the report type
                 FormDialogContactSelectExportTarget formDialogContactSelectExportTarget = new FormDialogContactSelectExportTarget();

@@ -6,16 +6,16 @@ using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
 
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
     public class UCEntityPortfolio : UCEntityBase
     {

@@ -5,13 +5,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using AlteRix.PTMUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using DevExpress.XtraEditors;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using DevExpress.XtraGrid.Views.Grid;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	public class UCEntityPropertyCert : UCEntityBase
 	{
@@ -207,7 +207,7 @@ namespace ZalmeRel.PTMEntityControls
 		{
 			m_EntityPKColValue	= primaryKeyValue;
 
-			AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess			dbAccess	= new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+			AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess			dbAccess	= new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
 			System.Data.DataTable									lb_data	=
 				dbAccess.TableDataLoadFreeSQL(@"
 	select
@@ -289,7 +289,7 @@ namespace ZalmeRel.PTMEntityControls
 				return; 
 			}
 
-			using (FormBaseEntity frmNewEntity = new ZalmeRel.PTMEntityForms.FormEntityPropertySafeCert())
+			using (FormBaseEntity frmNewEntity = new ZalmeRel.ALVORIAEntityForms.FormEntityPropertySafeCert())
 			{
 				frmNewEntity.EntityForeignKeyValue = this.m_EntityFKColValue;
 				frmNewEntity.EntityPrimaryKeyValue = certificateID;

@@ -7,14 +7,14 @@ using System.Drawing;
 using System.Data;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors.DXErrorProvider;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
     public class UCEntityPropertyDetail : UCEntityBase
     {

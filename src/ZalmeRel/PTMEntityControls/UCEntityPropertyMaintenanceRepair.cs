@@ -8,13 +8,12 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Layout;
-using AlteRix.PTMEntity;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAEntity;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMEntity.PTMEntityForms;
-using ZalmeRel.PTMEntityForms;
-namespace ZalmeRel.PTMEntityControls
+using ZalmeRel.ALVORIAEntityForms;
+namespace ZalmeRel.ALVORIAEntityControls
 {
     /// <summary>
     /// Lists the maintenance and repair, furniture and fixture costs of a property.

@@ -6,15 +6,15 @@ using System.Collections;
 
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
-using AlteRix.PTMEntity;
-using ZalmeRel.PTMEntityForms;
+using AlteRix.ALVORIAEntity;
+using ZalmeRel.ALVORIAEntityForms;
 
 using AlteRix.PTMUI;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	//@Class (description="Content control for presenting legal and professional expenses, and other costs") 
 	public class UCEntityPropertyProLegalOtherCost : UCEntityBase

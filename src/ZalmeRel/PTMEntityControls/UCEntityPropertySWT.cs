@@ -2,19 +2,19 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Collections;
-using AlteRix.PTMEntity;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAEntity;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	/// <summary>
 	/// This is the Wages And Travel User Control. Basically, everything on the right hand side of the
 	/// app is and often directly inherits the UCEntityBase class.
 	/// </summary>
-	public class UCEntityPropertySWT : AlteRix.PTMEntity.UCEntityBase
+	public class UCEntityPropertySWT : AlteRix.ALVORIAEntity.UCEntityBase
 	{
 		private System.Windows.Forms.Panel panel2;
 		private AlteRix.PTMUI.UIButtonBar uiButtonBar2;

@@ -3,20 +3,18 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
-using AlteRix.PTMEntity.MDA;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using System.Data;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
-using AlteRix.PTMUtils.PTMUtilsConstants;
 
 
-namespace ZalmeRel.PTMEntityControls 
+namespace ZalmeRel.ALVORIAEntityControls 
 {
 	/// <summary>
 	/// Search screen that runs one query per cost type for the current session portfolio. It

@@ -4,20 +4,20 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 
 using ZalmeRel.PTMReports.ReportClasses;
 
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	/// <summary>
 	/// Report panel for one property: each button runs a report keyed on the loaded property or the
 	/// session portfolio and opens it in the main window.
 	/// </summary>
-	public class UCEntityReportProperty : AlteRix.PTMEntity.UCEntityBase
+	public class UCEntityReportProperty : AlteRix.ALVORIAEntity.UCEntityBase
 	{
         private DevExpress.XtraEditors.SimpleButton simpleButton4;
         private DevExpress.XtraEditors.SimpleButton simpleButton2;
@@ -343,7 +343,7 @@ namespace ZalmeRel.PTMEntityControls
                 MessageBox.Show(this, PTMGUIDecorator.Instance.GetResourceDef("1443").resourceText, PTMGUIDecorator.Instance.GetApplicationTitle,  MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+            ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
             
             frmReport.ReportData      = ds;
             frmReport.ReportName      = PTMReportBase.REPORT_MORTGAGE_BROKER_SUMMARY;
@@ -371,7 +371,7 @@ namespace ZalmeRel.PTMEntityControls
 				return;
             }
 
-            ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+            ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
             frmReport.ReportData      = ds;
             frmReport.ReportName      = PTMReportBase.REPORT_PROPERTY_TASK;
             frmReport.MdiParent       = PTMCSession.SessionInstance.MainForm;
@@ -392,7 +392,7 @@ namespace ZalmeRel.PTMEntityControls
 				return;
 			}
 
-			ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+			ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 			frmReport.ReportData      = reportData;
 			frmReport.ReportName      = PTMReportBase.REPORT_PROPERTY_DETAILS;
 			frmReport.MdiParent       = PTMCSession.SessionInstance.MainForm;
@@ -403,7 +403,7 @@ namespace ZalmeRel.PTMEntityControls
 
 		void ShowReportPortfolioSummary()
 		{
-			ZalmeRel.PTMEntityForms.FormDialogReportYieldAnalyzer frmG = new ZalmeRel.PTMEntityForms.FormDialogReportYieldAnalyzer();
+			ZalmeRel.ALVORIAEntityForms.FormDialogReportYieldAnalyzer frmG = new ZalmeRel.ALVORIAEntityForms.FormDialogReportYieldAnalyzer();
 
 			if(frmG.ShowDialog(this) == DialogResult.Cancel)
 			{
@@ -427,7 +427,7 @@ namespace ZalmeRel.PTMEntityControls
 			// chart.
 			if(r.reportType == ZalmeRel.PTMReports.REPORT_TYPE.REPORT_TYPE_TABULAR)
 			{
-				ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+				ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 				frmReport.ReportData      = rMBS.PTMReportSpreadSheet();
 				frmReport.ReportName      = PTMReportBase.REPORT_PORTFOLIO_SUMMARY;
 				frmReport.MdiParent       = PTMCSession.SessionInstance.MainForm;
@@ -438,17 +438,17 @@ namespace ZalmeRel.PTMEntityControls
 			{
 				DataTable reportData = null;
 
-				ZalmeRel.PTMReports.ReportForms.FormGraphicReportBase frmReport = null;	
+				ZalmeRel.ALVORIAReports.ReportForms.FormGraphicReportBase frmReport = null;	
 				if (r.groupByYear == true)
 				{
 					// Only the first table of the graphic dataset is passed to the chart form.
 					reportData = rMBS.PTMReportGraphicDataEx().Tables[0];
-					frmReport = new ZalmeRel.PTMReports.ReportForms.FormGraphicReportValuationAnalyser();
+					frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormGraphicReportValuationAnalyser();
 				}
 				else
 				{
 					reportData = rMBS.PTMReportGraphicDataCircular().Tables[0];
-					frmReport = new ZalmeRel.PTMReports.ReportForms.FormGraphicReportPortfolioIncome();
+					frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormGraphicReportPortfolioIncome();
 				}
  
 				frmReport.ReportData      = reportData;
@@ -471,7 +471,7 @@ namespace ZalmeRel.PTMEntityControls
 				return;
 			}
 
-			ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+			ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 			frmReport.ReportData      = reportData;
 			frmReport.ReportName      = PTMReportBase.REPORT_COST_HISTORY;
 			frmReport.MdiParent       = PTMCSession.SessionInstance.MainForm;
@@ -482,7 +482,7 @@ namespace ZalmeRel.PTMEntityControls
 
 		private void ShowReportProfitAndLoss()
 		{
-			ZalmeRel.PTMEntityForms.FormDialogReportProfitAndLoss frmG = new ZalmeRel.PTMEntityForms.FormDialogReportProfitAndLoss();
+			ZalmeRel.ALVORIAEntityForms.FormDialogReportProfitAndLoss frmG = new ZalmeRel.ALVORIAEntityForms.FormDialogReportProfitAndLoss();
 
 			if(frmG.ShowDialog(this) == DialogResult.Cancel)
 			{
@@ -521,7 +521,7 @@ namespace ZalmeRel.PTMEntityControls
 				// no window.
 				if(r.reportType == ZalmeRel.PTMReports.REPORT_TYPE.REPORT_TYPE_TABULAR)
 				{
-					ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReportProfitAndLoss();
+					ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReportProfitAndLoss();
 					frmReport.ReportData      = reportData;
 					frmReport.ReportName      = PTMReportBase.REPORT_PROFIT_AND_LOST_PORTFOLIO;
 					frmReport.MdiParent       = PTMCSession.SessionInstance.MainForm;
@@ -530,7 +530,7 @@ namespace ZalmeRel.PTMEntityControls
 
 				if(r.reportType == ZalmeRel.PTMReports.REPORT_TYPE.REPORT_TYPE_GRAPHICS)
 				{
-					ZalmeRel.PTMReports.ReportForms.FormGraphicReportBase frmReport = new ZalmeRel.PTMReports.ReportForms.FormGraphicReportProfitLossPortfolio();
+					ZalmeRel.ALVORIAReports.ReportForms.FormGraphicReportBase frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormGraphicReportProfitLossPortfolio();
 					frmReport.ReportParameters = r;
 					// The graphic profit and loss forms expect two tables: table 0 as helper data
 					// and table 1 as the plotted data. A dataset with fewer tables fails here and
@@ -558,7 +558,7 @@ namespace ZalmeRel.PTMEntityControls
 
 				if(r.reportType == ZalmeRel.PTMReports.REPORT_TYPE.REPORT_TYPE_TABULAR)
 				{
-					ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReportProfitAndLoss();
+					ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReportProfitAndLoss();
 					frmReport.ReportData      = reportData;
 					frmReport.ReportName      = PTMReportBase.REPORT_PROFIT_AND_LOST;
 					frmReport.MdiParent       = PTMCSession.SessionInstance.MainForm;
@@ -568,7 +568,7 @@ namespace ZalmeRel.PTMEntityControls
 				if(r.reportType == ZalmeRel.PTMReports.REPORT_TYPE.REPORT_TYPE_GRAPHICS)
 				{
 					// Same two-table layout as the portfolio-level graph above.
-					ZalmeRel.PTMReports.ReportForms.FormGraphicReportBase frmReport = new ZalmeRel.PTMReports.ReportForms.FormGraphicReportProfitLossProperty();
+					ZalmeRel.ALVORIAReports.ReportForms.FormGraphicReportBase frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormGraphicReportProfitLossProperty();
 					frmReport.ReportParameters = r;
 					frmReport.ReportHelperData = reportData.Tables[0];
 					frmReport.ReportData       = reportData.Tables[1];
@@ -583,7 +583,7 @@ namespace ZalmeRel.PTMEntityControls
 
 		private void ShowReportMortgageLoanAnalyzer()
 		{
-			PTMReportBase r = new PTMReportMortgageLoanAnalyzer();
+			PTMReportBase r = new ALVORIAReportMortgageLoanAnalyzer();
 			r.ReportParameter = m_EntityPKColValue;
 
 			DataSet reportData = r.ProcessReport();
@@ -593,7 +593,7 @@ namespace ZalmeRel.PTMEntityControls
 				return;
 			}
 
-			ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+			ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 			frmReport.ReportData      = reportData;
 			frmReport.ReportName      = PTMReportBase.REPORT_MORTGAGE_LOAN_ANALYZER;
 			frmReport.MdiParent       = PTMCSession.SessionInstance.MainForm;
@@ -615,7 +615,7 @@ namespace ZalmeRel.PTMEntityControls
 				return;
 			}
 
-			ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+			ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 			frmReport.ReportData      = reportData;
 			frmReport.ReportName      = PTMReportBase.REPORT_PROFIT_ANALYSER;
 			frmReport.MdiParent       = PTMCSession.SessionInstance.MainForm;
@@ -626,7 +626,7 @@ namespace ZalmeRel.PTMEntityControls
 
         void ShowReportPortfolioBalance()
         {
-            ZalmeRel.PTMEntityForms.FormDialogReportPortfolioVsProperty frmG = new ZalmeRel.PTMEntityForms.FormDialogReportPortfolioVsProperty();
+            ZalmeRel.ALVORIAEntityForms.FormDialogReportPortfolioVsProperty frmG = new ZalmeRel.ALVORIAEntityForms.FormDialogReportPortfolioVsProperty();
 
             if (frmG.ShowDialog(this) == DialogResult.Cancel)
             {
@@ -634,12 +634,12 @@ namespace ZalmeRel.PTMEntityControls
             }
 
             // The chosen scope is copied out before disposing the dialog.
-            ZalmeRel.PTMEntityForms.FormDialogReportPortfolioVsProperty.ReportScope r = frmG.ReportScopeSelected;
+            ZalmeRel.ALVORIAEntityForms.FormDialogReportPortfolioVsProperty.ReportScope r = frmG.ReportScopeSelected;
             frmG.Dispose();
             frmG = null;
 
             // Run dataset based on user selection
-            if (r == ZalmeRel.PTMEntityForms.FormDialogReportPortfolioVsProperty.ReportScope.RunAtPropertyLevel)
+            if (r == ZalmeRel.ALVORIAEntityForms.FormDialogReportPortfolioVsProperty.ReportScope.RunAtPropertyLevel)
             {
                 PTMReportBase rPB = new PTMReportPortfolioBalanceProperty();
                 rPB.ReportParameter = m_EntityPKColValue;
@@ -651,7 +651,7 @@ namespace ZalmeRel.PTMEntityControls
                     return;
                 }
 
-                ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+                ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
                 frmReport.ReportData = reportData;
                 frmReport.ReportName = PTMReportBase.REPORT_PORTFOLIO_BALANCE_PROPERTY;
                 frmReport.MdiParent = PTMCSession.SessionInstance.MainForm;
@@ -659,9 +659,9 @@ namespace ZalmeRel.PTMEntityControls
                 return;
             }
 
-            if (r == ZalmeRel.PTMEntityForms.FormDialogReportPortfolioVsProperty.ReportScope.RunAtPortfolioLevel)
+            if (r == ZalmeRel.ALVORIAEntityForms.FormDialogReportPortfolioVsProperty.ReportScope.RunAtPortfolioLevel)
             {
-                PTMReportBase rPB = new PTMReportPortfolioBalance();
+                PTMReportBase rPB = new ALVORIAReportPortfolioBalance();
                 rPB.ReportParameter = PTMCSession.SessionInstance.Portfolio.PortfolioID;
 
                 DataSet reportData = rPB.ProcessReport();
@@ -671,7 +671,7 @@ namespace ZalmeRel.PTMEntityControls
                     return;
                 }
 
-                ZalmeRel.PTMReports.ReportForms.FormReport frmReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+                ZalmeRel.ALVORIAReports.ReportForms.FormReport frmReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
                 frmReport.ReportData = reportData;
                 frmReport.ReportName = PTMReportBase.REPORT_PORTFOLIO_BALANCE;
                 frmReport.MdiParent = PTMCSession.SessionInstance.MainForm;

@@ -1,4 +1,4 @@
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	using System;
 	using System.Data;
@@ -6,11 +6,11 @@ namespace ZalmeRel.PTMEntityControls
 	using System.Collections;
 	using System.ComponentModel;
 	using DevExpress.XtraEditors;
-	using AlteRix.PTMEntity;
-	using ZalmeRel.PTMEntityForms;
+	using AlteRix.ALVORIAEntity;
+	using ZalmeRel.ALVORIAEntityForms;
 	using ZalmeRel.PTMReports.ReportClasses;
-	using ZalmeRel.PTMReports.ReportForms;
-	using AlteRix.PTMUtils.PTMUtilsDB;
+	using ZalmeRel.ALVORIAReports.ReportForms;
+	using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 	using AlteRix.PTMUI;
 	using AlteRix.PTMUtils.PTMUtilsCommon;
 	using AlteRix.PTMUtils.PTMUtilsGUI;
@@ -448,7 +448,7 @@ namespace ZalmeRel.PTMEntityControls
 				}
 				else
 				{
-					report = new PTMReportTenantPaymentHistory ();
+					report = new ALVORIAReportTenantPaymentHistory ();
 				}
 				// The single-tenancy report takes the TenantHistoryId picked above.
 				report.ReportParameter = this.m_TenancyId;

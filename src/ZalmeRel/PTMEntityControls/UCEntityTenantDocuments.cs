@@ -10,15 +10,15 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTab;
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 using ZalmeRel.PTMReports.ReportClasses;
-using ZalmeRel.PTMReports.ReportForms;
-using AlteRix.PTMEntity;
+using ZalmeRel.ALVORIAReports.ReportForms;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	public class UCEntityTenantDocuments : UCEntityBase
 	{
@@ -447,7 +447,7 @@ namespace ZalmeRel.PTMEntityControls
 					}
 					case "1488":
 					{
-						PTMReportBase report = new PTMReportTenantLegalDocTerminateTenancy();
+						PTMReportBase report = new ALVORIAReportTenantLegalDocTerminateTenancy();
 						report.ReportParameter = m_EntityPKColValue;
 						DataSet reportData = report.ProcessReport();
 						if( reportData == null ) return;
@@ -473,7 +473,7 @@ namespace ZalmeRel.PTMEntityControls
 					}
 					case "1492":
 					{
-						PTMReportBase report = new PTMReportTenantLegalDocHousingAct();
+						PTMReportBase report = new ALVORIAReportTenantLegalDocHousingAct();
 						report.ReportParameter = m_EntityPKColValue;
 						DataSet reportData = report.ProcessReport();
 						if( reportData == null ) return;
@@ -486,7 +486,7 @@ namespace ZalmeRel.PTMEntityControls
 					}
 					case "1493":
 					{
-						PTMReportBase report = new PTMReportTenantLegalDocAssuredAgreement();
+						PTMReportBase report = new ALVORIAReportTenantLegalDocAssuredAgreement();
 						report.ReportParameter = m_EntityPKColValue;
 						DataSet reportData = report.ProcessReport();
 						if( reportData == null ) return;

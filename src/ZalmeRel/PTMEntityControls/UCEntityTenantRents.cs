@@ -6,15 +6,15 @@ using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
-using AlteRix.PTMEntity;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAEntity;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 using ZalmeRel.PTMBusinessLogic;
 using AlteRix.PTMUI;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	/// <summary>
 	/// Summary description for TenantRents.
@@ -938,7 +938,7 @@ namespace ZalmeRel.PTMEntityControls
                 // A null data set means there is nothing to print, so no report window opens.
                 if (dset == null)
                     return;
-                ZalmeRel.PTMReports.ReportForms.FormReport frmr = new ZalmeRel.PTMReports.ReportForms.FormReport(false, true);
+                ZalmeRel.ALVORIAReports.ReportForms.FormReport frmr = new ZalmeRel.ALVORIAReports.ReportForms.FormReport(false, true);
                 frmr.ReportData = dset;
                 frmr.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANT_INVOICE;
                 // The report opens as a non-modal MDI child of the main form, so the user can keep
@@ -963,7 +963,7 @@ namespace ZalmeRel.PTMEntityControls
                 System.Data.DataSet dset = frm.GetFinalData();
                 if (dset == null)
                     return;
-                ZalmeRel.PTMReports.ReportForms.FormReport frmr = new ZalmeRel.PTMReports.ReportForms.FormReport(false, true);
+                ZalmeRel.ALVORIAReports.ReportForms.FormReport frmr = new ZalmeRel.ALVORIAReports.ReportForms.FormReport(false, true);
                 frmr.ReportData = dset;
                 frmr.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANT_RECEIPT;
                 frmr.MdiParent = PTMCSession.SessionInstance.MainForm;

@@ -4,12 +4,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
 	/// <summary>
 	/// Summary description for UCEntityTenantTenancyHistory.
 	/// </summary>
-	public class UCEntityTenantTenancyHistory : AlteRix.PTMEntity.UCEntityBase
+	public class UCEntityTenantTenancyHistory : AlteRix.ALVORIAEntity.UCEntityBase
 	{
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Panel panel2;
@@ -353,7 +353,7 @@ namespace ZalmeRel.PTMEntityControls
             // whatever data was shown before.
             if (primaryKeyValue.Length == 0) return;
             m_EntityPKColValue = primaryKeyValue;
-            AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess dbaccess = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+            AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess dbaccess = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
 
             // The list includes tenancies where the tenant is the main TenantId and also those
             // where they are only linked through TenancyPerson. The status is worked out against
@@ -469,16 +469,16 @@ namespace ZalmeRel.PTMEntityControls
             System.DateTime endDate = System.Convert.ToDateTime(this.GetEntityColumnValueO(this.gridControl1, "EndDate"));
             if (strTenancyPKey.Trim().Length == 0) endDate = System.DateTime.MaxValue;
 
-            AlteRix.PTMEntity.FormBaseEntity formTenancyEdit = null;
+            AlteRix.ALVORIAEntity.FormBaseEntity formTenancyEdit = null;
             // Both branches create the same form type, so an expired tenancy and a current or
             // future one currently open identically.
             if (endDate.CompareTo(System.DateTime.Now) < 0)
             {
-                formTenancyEdit = new ZalmeRel.PTMEntityForms.FormEntityTenantTenancyAgreement();
+                formTenancyEdit = new ZalmeRel.ALVORIAEntityForms.FormEntityTenantTenancyAgreement();
             }
             else
             {
-                formTenancyEdit = new ZalmeRel.PTMEntityForms.FormEntityTenantTenancyAgreement();
+                formTenancyEdit = new ZalmeRel.ALVORIAEntityForms.FormEntityTenantTenancyAgreement();
             }
 
             formTenancyEdit.EntityForeignKeyValue = m_EntityPKColValue;
@@ -511,7 +511,7 @@ namespace ZalmeRel.PTMEntityControls
         private void DeleteTenancy(string tenancyId)
         {
 
-            AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess dbaccess = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+            AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess dbaccess = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
             try
             {
                 this.Cursor = Cursors.WaitCursor;
@@ -524,9 +524,9 @@ namespace ZalmeRel.PTMEntityControls
                 // Rent rows are deleted before the tenancy row itself. All three deletes run
                 // inside one transaction, so if any of them throws, the rollback below undoes the
                 // earlier ones.
-                dbaccess.TableDataDelete("TenantRent", "TenantRentId", new AlteRix.PTMUtils.PTMUtilsDB.PTMDBParameterSimple("TenancyId", tenancyId), this);
-                dbaccess.TableDataDelete("TenantHistory", "TenantHistoryId", new AlteRix.PTMUtils.PTMUtilsDB.PTMDBParameterSimple("TenantHistoryId", tenancyId), this);
-                dbaccess.TableDataDelete("TenancyPerson", "TenancyPersonId", new AlteRix.PTMUtils.PTMUtilsDB.PTMDBParameterSimple("TenancyPersonTenancyId", tenancyId), this);
+                dbaccess.TableDataDelete("TenantRent", "TenantRentId", new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("TenancyId", tenancyId), this);
+                dbaccess.TableDataDelete("TenantHistory", "TenantHistoryId", new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("TenantHistoryId", tenancyId), this);
+                dbaccess.TableDataDelete("TenancyPerson", "TenancyPersonId", new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("TenancyPersonTenancyId", tenancyId), this);
 
                 dbaccess.TransactionCommit();
             }
@@ -553,7 +553,7 @@ namespace ZalmeRel.PTMEntityControls
             ZalmeRel.PTMReports.ReportClasses.PTMReportBase tenancyReport = new ZalmeRel.PTMReports.ReportClasses.PTMReportTenantWelcomePack();
             tenancyReport.ReportParameter = this.GetEntityColumnValue(this.gridControl1, "TenantHistoryId");
             System.Data.DataSet reportData = tenancyReport.ProcessReport();
-            ZalmeRel.PTMReports.ReportForms.FormReport formViewReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+            ZalmeRel.ALVORIAReports.ReportForms.FormReport formViewReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
             formViewReport.ReportData = reportData;
             formViewReport.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANT_WELCOME_PACK;
             formViewReport.MdiParent = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm;
@@ -566,11 +566,11 @@ namespace ZalmeRel.PTMEntityControls
         }
         private void ReportShowTenantHistory()
         {
-            ZalmeRel.PTMEntityForms.FormDialogReportTH histDialog = new ZalmeRel.PTMEntityForms.FormDialogReportTH();
+            ZalmeRel.ALVORIAEntityForms.FormDialogReportTH histDialog = new ZalmeRel.ALVORIAEntityForms.FormDialogReportTH();
 
             DialogResult dResult = histDialog.ShowDialog(this);
             bool bReportUseToDate = histDialog.ReportUseToDate;
-            ZalmeRel.PTMEntityForms.PaymentHistoryOptions scope = histDialog.ReportScope;
+            ZalmeRel.ALVORIAEntityForms.PaymentHistoryOptions scope = histDialog.ReportScope;
             histDialog.Dispose();
             histDialog = null;
 
@@ -581,7 +581,7 @@ namespace ZalmeRel.PTMEntityControls
 
             // All-tenancies reports are keyed by the tenant id, while the single-tenancy report
             // below is keyed by the selected TenantHistoryId.
-            if (scope == ZalmeRel.PTMEntityForms.PaymentHistoryOptions.PaymentHistoryOptionsAllTenancies)
+            if (scope == ZalmeRel.ALVORIAEntityForms.PaymentHistoryOptions.PaymentHistoryOptionsAllTenancies)
             {
                 ZalmeRel.PTMReports.ReportClasses.PTMReportBase tenancyReport = null;
                 if (bReportUseToDate)
@@ -594,17 +594,17 @@ namespace ZalmeRel.PTMEntityControls
                 }
                 tenancyReport.ReportParameter = this.m_EntityPKColValue;
                 System.Data.DataSet reportData = tenancyReport.ProcessReport();
-                ZalmeRel.PTMReports.ReportForms.FormReport formViewReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+                ZalmeRel.ALVORIAReports.ReportForms.FormReport formViewReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
                 formViewReport.ReportData = reportData;
                 formViewReport.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANT_PAYMENT_HISTORY_ALL;
                 formViewReport.MdiParent = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm;
                 formViewReport.Show();
             }
 
-            if (scope == ZalmeRel.PTMEntityForms.PaymentHistoryOptions.PaymentHistoryOptionsSingleTenancy)
+            if (scope == ZalmeRel.ALVORIAEntityForms.PaymentHistoryOptions.PaymentHistoryOptionsSingleTenancy)
             {
                 string thisTenantHistoryId = "";
-                AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess dbaccess = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+                AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess dbaccess = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
                 thisTenantHistoryId = this.ReportGetTenancy();
                 // No selected tenancy means no single-tenancy report, and nothing is shown.
                 if (thisTenantHistoryId.Length == 0) return;
@@ -616,11 +616,11 @@ namespace ZalmeRel.PTMEntityControls
                 }
                 else
                 {
-                    tenancyReport = new ZalmeRel.PTMReports.ReportClasses.PTMReportTenantPaymentHistory();
+                    tenancyReport = new ZalmeRel.PTMReports.ReportClasses.ALVORIAReportTenantPaymentHistory();
                 }
                 tenancyReport.ReportParameter = thisTenantHistoryId;
                 System.Data.DataSet reportData = tenancyReport.ProcessReport();
-                ZalmeRel.PTMReports.ReportForms.FormReport formViewReport = new ZalmeRel.PTMReports.ReportForms.FormReport();
+                ZalmeRel.ALVORIAReports.ReportForms.FormReport formViewReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
                 formViewReport.ReportData = reportData;
                 formViewReport.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANT_PAYMENT_HISTORY;
                 formViewReport.MdiParent = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm;
@@ -642,7 +642,7 @@ namespace ZalmeRel.PTMEntityControls
                 DataSet reportData = report.ProcessReport();
                 if (reportData == null) return;
 
-                ZalmeRel.PTMReports.ReportForms.FormReport formReportView = new ZalmeRel.PTMReports.ReportForms.FormReport();
+                ZalmeRel.ALVORIAReports.ReportForms.FormReport formReportView = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
                 formReportView.ReportData = reportData;
                 formReportView.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_PROPERTY_INVENTORY;
                 formReportView.MdiParent = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm;
@@ -658,7 +658,7 @@ namespace ZalmeRel.PTMEntityControls
 
         private void ReportShowTenancyAgreement()
         {
-            AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess dbaccess = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+            AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess dbaccess = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
 
             string tenancyHistoryId = this.ReportGetTenancy();
             if (tenancyHistoryId.Length == 0) return;
@@ -666,7 +666,7 @@ namespace ZalmeRel.PTMEntityControls
             ZalmeRel.PTMReports.ReportClasses.PTMReportBase tenancyReport = new ZalmeRel.PTMReports.ReportClasses.PTMReportTenantAgreementEn();
             tenancyReport.ReportParameter = tenancyHistoryId;
             System.Data.DataSet reportData = tenancyReport.ProcessReport();
-            ZalmeRel.PTMReports.ReportForms.FormReport formViewReport = new ZalmeRel.PTMReports.ReportForms.FormReport(false, true);
+            ZalmeRel.ALVORIAReports.ReportForms.FormReport formViewReport = new ZalmeRel.ALVORIAReports.ReportForms.FormReport(false, true);
             formViewReport.ReportData = reportData;
             formViewReport.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANCY_AGREEMENT_ENGLISH;
             formViewReport.MdiParent = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm;
@@ -677,13 +677,13 @@ namespace ZalmeRel.PTMEntityControls
         {
             try
             {
-                ZalmeRel.PTMReports.ReportClasses.PTMReportBase report = new ZalmeRel.PTMReports.ReportClasses.PTMReportTenantLegalDocAssuredAgreement();
-                AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess dbaccess = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+                ZalmeRel.PTMReports.ReportClasses.PTMReportBase report = new ZalmeRel.PTMReports.ReportClasses.ALVORIAReportTenantLegalDocAssuredAgreement();
+                AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess dbaccess = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
                 // The legal document is keyed by the TenantId stored on the tenancy row, not by
                 // this screen's tenant key. That can differ when the tenancy is linked only
                 // through TenancyPerson. If no row is found, indexing Rows[0] throws and the catch
                 // reports the error.
-                DataTable dt = dbaccess.TableDataLoad("TenantHistory", new AlteRix.PTMUtils.PTMUtilsDB.PTMDBParameterSimple("TenantHistoryId", GetEntityColumnValue(this.gridControl1, "TenantHistoryId")), true);
+                DataTable dt = dbaccess.TableDataLoad("TenantHistory", new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("TenantHistoryId", GetEntityColumnValue(this.gridControl1, "TenantHistoryId")), true);
                 string tenantId = dt.Rows[0]["TenantId"].ToString();
 
                 report.ReportParameter = tenantId;
@@ -692,7 +692,7 @@ namespace ZalmeRel.PTMEntityControls
                 // When ProcessReport returns null, no viewer is opened.
                 if (reportData == null) return;
 
-                ZalmeRel.PTMReports.ReportForms.FormReport formReportView = new ZalmeRel.PTMReports.ReportForms.FormReport(false, true);
+                ZalmeRel.ALVORIAReports.ReportForms.FormReport formReportView = new ZalmeRel.ALVORIAReports.ReportForms.FormReport(false, true);
                 formReportView.ReportData = reportData;
                 formReportView.ReportName = ZalmeRel.PTMReports.ReportClasses.PTMReportBase.REPORT_TENANT_LEGAL_DOC_ASURED_AGREEMENT;
                 formReportView.MdiParent = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm;

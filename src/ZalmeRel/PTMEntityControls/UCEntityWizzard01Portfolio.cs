@@ -4,14 +4,14 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using ZalmeRel.PTMEntityForms;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+using ZalmeRel.ALVORIAEntityForms;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
     /// <summary>
     /// Summary description for UCEntityWizzard01Portfolio.
@@ -820,7 +820,7 @@ namespace ZalmeRel.PTMEntityControls
         {
             try
             {
-                AlteRix.PTMEntity.FormBaseEntity frm = new FormDialogPortfolioSelect();
+                AlteRix.ALVORIAEntity.FormBaseEntity frm = new FormDialogPortfolioSelect();
                 if (frm.ShowDialog(this) == DialogResult.OK)
                 {
                     //load the new portfolio:-

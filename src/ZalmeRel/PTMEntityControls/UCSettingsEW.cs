@@ -2,11 +2,11 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
     public partial class UCSettingsEW : UCEntityBase
     {

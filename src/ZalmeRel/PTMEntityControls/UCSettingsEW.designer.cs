@@ -1,6 +1,6 @@
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
     partial class UCSettingsEW
     {

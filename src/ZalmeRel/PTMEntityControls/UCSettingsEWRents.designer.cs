@@ -1,4 +1,4 @@
-namespace ZalmeRel.PTMEntityControls
+namespace ZalmeRel.ALVORIAEntityControls
 {
     partial class UCSettingsEWRents
     {

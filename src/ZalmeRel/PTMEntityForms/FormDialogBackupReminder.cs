@@ -1,21 +1,15 @@
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
     using System;
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
 
-    using AlteRix.PTMEntity;
-    using AlteRix.PTMDataStore;
-    using AlteRix.PTMDataValidation;
-    using AlteRix.PTMDataAccess.PTMDataAccess;
-    using AlteRix.PTMDataAccess.PTMDataTransfer;
+    using AlteRix.ALVORIAEntity;
     using AlteRix.PTMUtils.PTMUtilsGUI;
     using AlteRix.PTMUtils.PTMUtilsCommon;
-    using AlteRix.PTMUtils.PTMUtilsDBUpdater;
+    using AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater;
 
-    using LandlordsPMRSystem;
-    using LandlordsPMRSystemDL.LandlordsPMRXMLDataSet;
 
     /// <summary>
     /// Backup reminder. OK runs a database backup. The chosen period is saved as the next reminder
@@ -346,7 +340,7 @@ namespace ZalmeRel.PTMEntityForms
         {
             try
             {
-                PTMUtilsDBBackupRestore BackupDatabase = new PTMUtilsDBBackupRestore();
+                ALVORIAUtilsDBBackupRestore BackupDatabase = new ALVORIAUtilsDBBackupRestore();
                 BackupDatabase.DatabaseBackup();
             }
             catch

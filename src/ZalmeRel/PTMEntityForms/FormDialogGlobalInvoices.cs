@@ -4,17 +4,17 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 using System.Resources;
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
-       public class FormDialogGlobalInvoices : AlteRix.PTMEntity.FormBaseEntity
+       public class FormDialogGlobalInvoices : AlteRix.ALVORIAEntity.FormBaseEntity
        {
 #region Private Variables
               private System.Windows.Forms.Panel panel1;

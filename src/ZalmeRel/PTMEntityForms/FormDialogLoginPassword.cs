@@ -1,10 +1,10 @@
 using System;
 using AlteRix;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using System.Drawing;
 using System.ComponentModel;
@@ -18,7 +18,7 @@ using DevExpress.Utils;
 using System.Data;
 
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
 	/// <summary>
 	/// Dialog asking for the password of a portfolio.

@@ -2,18 +2,17 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
-using AlteRix.PTMUI.JGrid.Data;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
 	/// <summary>
 	/// Tells the user there is no tax data for the chosen year and points to where updates can be
 	/// downloaded.
 	/// </summary>
-	public class FormDialogNoTaxBands : AlteRix.PTMEntity.FormBaseEntity
+	public class FormDialogNoTaxBands : AlteRix.ALVORIAEntity.FormBaseEntity
 	{		
 		private System.Windows.Forms.Panel panel1;
 		private AlteRix.PTMUI.UIPanel UIPanel2;

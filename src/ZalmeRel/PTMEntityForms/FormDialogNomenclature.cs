@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using System.Data;
 using DevExpress.XtraEditors.Repository;
 using AlteRix;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -16,7 +16,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
 	/// <summary>
 	/// Summary description for FormDialogNomenclature.

@@ -4,17 +4,17 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
 	/// <summary>
 	/// Dialog to select the current portfolio.
 	/// </summary>
-	public class FormDialogPortfolioSelect : AlteRix.PTMEntity.FormBaseEntity
+	public class FormDialogPortfolioSelect : AlteRix.ALVORIAEntity.FormBaseEntity
 	{
 		private System.Windows.Forms.Panel panel1;
 		private AlteRix.PTMUI.UICaption UICaption1;

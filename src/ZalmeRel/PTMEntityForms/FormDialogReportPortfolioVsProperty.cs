@@ -2,18 +2,15 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using AlteRix.PTMCommonTypes;
-using AlteRix.PTMUtilities;
-using AlteRix.PTMEntityDataAccess;
 using AlteRix.PTMUI;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
 	/// <summary>
 	/// Summary description for FormDialogReportPortfolioVsProperty.
 	/// </summary>
-	public class FormDialogReportPortfolioVsProperty : AlteRix.PTMEntity.FormBaseEntity
+	public class FormDialogReportPortfolioVsProperty : AlteRix.ALVORIAEntity.FormBaseEntity
 	{
 		#region Form Attributes
 

@@ -1,15 +1,11 @@
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
     using System;
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
 
-    using AlteRix.PTMEntity;
-    using AlteRix.PTMDataStore;
-    using AlteRix.PTMDataValidation;
-    using AlteRix.PTMDataAccess.PTMDataAccess;
-    using AlteRix.PTMDataAccess.PTMDataTransfer;
+    using AlteRix.ALVORIAEntity;
     using AlteRix.PTMUtils.PTMUtilsGUI;
     using AlteRix.PTMUtils.PTMUtilsCommon;
 

@@ -6,22 +6,21 @@ using System.Data;
 using System.Windows.Forms;
 
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using AlteRix.PTMUtils.PTMUtilsError;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsLicence;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 using AlteRix.PTMUI;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 
 using ZalmeRel.PTMReports.ReportClasses;
-using ZalmeRel.PTMReports.ReportForms;
+using ZalmeRel.ALVORIAReports.ReportForms;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
 	/// <summary>
 	/// Summary description for FormDialogTaxManager.
 	/// </summary>
-	public class FormDialogTaxManager : AlteRix.PTMEntity.FormBaseEntity
+	public class FormDialogTaxManager : AlteRix.ALVORIAEntity.FormBaseEntity
 	{
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Panel panel2;
@@ -678,7 +677,7 @@ namespace ZalmeRel.PTMEntityForms
 
 					DataSet dsrIncome = reportIncome.ProcessReport();
 
-					FormReport reportFrm = new ZalmeRel.PTMReports.ReportForms.FormReport();
+					FormReport reportFrm = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 					reportFrm.ReportData = dsrIncome;
 					reportFrm.ReportName = PTMReportBase.REPORT_INCOME_TAX_DETAIL;
 					reportFrm.MdiParent = PTMCSession.SessionInstance.MainForm;
@@ -687,7 +686,7 @@ namespace ZalmeRel.PTMEntityForms
 
 				if (scopeSm == FormDialogReportPortfolioVsProperty.ReportScope.RunAtPortfolioLevel)
 				{
-					PTMReportBase reportIncome = new PTMReportIncomeTaxDetailPortfolio();
+					PTMReportBase reportIncome = new ALVORIAReportIncomeTaxDetailPortfolio();
 					reportIncome.ReportParameter = new ArrayList(new object[]{PTMCSession.SessionInstance.Portfolio.PortfolioID,
 																				 spinEdit3.Value,
 																				 spinEdit4.Value,
@@ -696,7 +695,7 @@ namespace ZalmeRel.PTMEntityForms
 
 					DataSet dsrIncome = reportIncome.ProcessReport();
 
-					FormReport reportFrm = new ZalmeRel.PTMReports.ReportForms.FormReport();
+					FormReport reportFrm = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 					reportFrm.ReportData = dsrIncome;
 					reportFrm.ReportName = PTMReportBase.REPORT_INCOME_TAX_DETAIL_PORTFOLIO;
 					reportFrm.MdiParent = PTMCSession.SessionInstance.MainForm;
@@ -802,7 +801,7 @@ namespace ZalmeRel.PTMEntityForms
 
 					DataSet dsrIncome = reportIncome.ProcessReport();
 
-					FormReport reportFrm = new ZalmeRel.PTMReports.ReportForms.FormReport();
+					FormReport reportFrm = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 					reportFrm.ReportData = dsrIncome;
 					reportFrm.ReportName = PTMReportBase.REPORT_INCOME_TAX_SUMMARY;
 					reportFrm.MdiParent = PTMCSession.SessionInstance.MainForm;
@@ -811,7 +810,7 @@ namespace ZalmeRel.PTMEntityForms
 
 				if (scopeSm == FormDialogReportPortfolioVsProperty.ReportScope.RunAtPortfolioLevel)
 				{
-					PTMReportBase reportIncome = new PTMReportIncomeTaxSummaryPortfolio();
+					PTMReportBase reportIncome = new ALVORIAReportIncomeTaxSummaryPortfolio();
 					reportIncome.ReportParameter = new ArrayList(new object[]{PTMCSession.SessionInstance.Portfolio.PortfolioID,
 																				 spinEdit3.Value,
 																				 spinEdit4.Value,
@@ -820,7 +819,7 @@ namespace ZalmeRel.PTMEntityForms
 
 					DataSet dsrIncome = reportIncome.ProcessReport();
 
-					FormReport reportFrm = new ZalmeRel.PTMReports.ReportForms.FormReport();
+					FormReport reportFrm = new ZalmeRel.ALVORIAReports.ReportForms.FormReport();
 					reportFrm.ReportData = dsrIncome;
 					reportFrm.ReportName = PTMReportBase.REPORT_INCOME_TAX_SUMMARY_PORTFOLIO;
 					reportFrm.MdiParent = PTMCSession.SessionInstance.MainForm;

@@ -12,18 +12,18 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Controls;
 
 using AlteRix;
-using AlteRix.PTMEntity;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAEntity;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUI;
 
 //This section is for all the forms in the software.
-//Forms should inherit from the AlteRix.PTMEntity.FormBaseEntity class.
+//Forms should inherit from the AlteRix.ALVORIAEntity.FormBaseEntity class.
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
-	public class FormEntityFinanceAddPayments : AlteRix.PTMEntity.FormBaseEntity
+	public class FormEntityFinanceAddPayments : AlteRix.ALVORIAEntity.FormBaseEntity
 	{
 		private System.Windows.Forms.Panel panel1;
 		private AlteRix.PTMUI.UIPanel UIPanel1;

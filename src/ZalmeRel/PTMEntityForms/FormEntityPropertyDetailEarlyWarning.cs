@@ -4,12 +4,12 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
     /// <summary>
     /// Summary description for FormEntityPropertyDetailEarlyWarning.
@@ -260,9 +260,9 @@ namespace ZalmeRel.PTMEntityForms
         /// </summary>
         private void EntityDataLoad()
         {                                                          
-            AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess          dba = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+            AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess          dba = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
             // Fetches only the rows whose key column equals the current key value.
-            DataTable                       dt  = dba.TableDataLoad(this.m_EntityTableName, new AlteRix.PTMUtils.PTMUtilsDB.PTMDBParameterSimple(m_EntityPKColName, m_EntityPKColValue), true);
+            DataTable                       dt  = dba.TableDataLoad(this.m_EntityTableName, new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple(m_EntityPKColName, m_EntityPKColValue), true);
 
             // Each load builds a new data set, replacing any earlier one, so the bound controls
             // always point at the fresh table.
@@ -283,7 +283,7 @@ namespace ZalmeRel.PTMEntityForms
         private bool EntityDataSave()
         {                                                                                                                                        
             bool                            success = false;
-            AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess          dba = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+            AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess          dba = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
 
             try 
             {

@@ -3,16 +3,15 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
-using AlteRix.PTMUtils.PTMUtilsApp;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
-	public class FormEntityTenantRent : AlteRix.PTMEntity.FormBaseEntity
+	public class FormEntityTenantRent : AlteRix.ALVORIAEntity.FormBaseEntity
 	{
 		private System.Windows.Forms.Panel panel1;
 

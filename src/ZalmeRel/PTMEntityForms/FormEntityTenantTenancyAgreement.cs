@@ -4,16 +4,16 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using AlteRix.PTMUtils;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsEvents;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
-using ZalmeRel.PTMEntityControls;
+using ZalmeRel.ALVORIAEntityControls;
 using ZalmeRel.PTMBusinessLogic;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
 	public class FormEntityTenantTenancyAgreement : FormBaseEntity
 	{
@@ -50,11 +50,11 @@ namespace ZalmeRel.PTMEntityForms
 		private DevExpress.XtraEditors.TextEdit textEdit9;
 		private System.Windows.Forms.Label label5;
 		private DevExpress.XtraEditors.TextEdit textEdit8;
-		private ZalmeRel.PTMEntityControls.UCEntityTenancyPerson ucEntityTenancyPerson1;
+		private ZalmeRel.ALVORIAEntityControls.UCEntityTenancyPerson ucEntityTenancyPerson1;
 		private System.Windows.Forms.Label label10;
 		private DevExpress.XtraEditors.ButtonEdit buttonEdit2;
-		private ZalmeRel.PTMEntityControls.UCEntityTenancyDeposit ucEntityTenancyDeposit1;
-		private ZalmeRel.PTMEntityControls.UCEntityTenancyUtility ucEntityTenancyUtility1;
+		private ZalmeRel.ALVORIAEntityControls.UCEntityTenancyDeposit ucEntityTenancyDeposit1;
+		private ZalmeRel.ALVORIAEntityControls.UCEntityTenancyUtility ucEntityTenancyUtility1;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -99,9 +99,9 @@ namespace ZalmeRel.PTMEntityForms
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.UIPanel1 = new AlteRix.PTMUI.UIPanel();
 			this.UIPanel2 = new AlteRix.PTMUI.UIPanel();
-			this.ucEntityTenancyUtility1 = new ZalmeRel.PTMEntityControls.UCEntityTenancyUtility();
-			this.ucEntityTenancyDeposit1 = new ZalmeRel.PTMEntityControls.UCEntityTenancyDeposit();
-			this.ucEntityTenancyPerson1 = new ZalmeRel.PTMEntityControls.UCEntityTenancyPerson();
+			this.ucEntityTenancyUtility1 = new ZalmeRel.ALVORIAEntityControls.UCEntityTenancyUtility();
+			this.ucEntityTenancyDeposit1 = new ZalmeRel.ALVORIAEntityControls.UCEntityTenancyDeposit();
+			this.ucEntityTenancyPerson1 = new ZalmeRel.ALVORIAEntityControls.UCEntityTenancyPerson();
 			this.panel2 = new System.Windows.Forms.Panel();
 			this.uiGroupBox3 = new AlteRix.PTMUI.UIGroupBox();
 			this.label10 = new System.Windows.Forms.Label();

@@ -10,28 +10,27 @@ using System.Drawing;
 using System.Net;
 using DevExpress.XtraBars;
 
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsEvents;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using AlteRix.PTMUtils.PTMUtilsDBUpdater;
-using AlteRix.PTMUtils.PTMUtilsAutoUpdate;
-using AlteRix.PTMUtils.PTMUtilsLicence;
-using AlteRix.PTMUtils.PTMUtilsLicense;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 using PTMUtilsCommon = AlteRix.PTMUtils.PTMUtilsCommon;
 using PTMUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
-using PTMUtilsAutoUpdate = AlteRix.PTMUtils.PTMUtilsAutoUpdate;
-using PTMUtilsLicence = AlteRix.PTMUtils.PTMUtilsLicence;
-using PTMUtilsDBUpdater = AlteRix.PTMUtils.PTMUtilsDBUpdater;
+using PTMUtilsAutoUpdate = AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate;
+using PTMUtilsLicence = AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
+using PTMUtilsDBUpdater = AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater;
 
-using ZalmeRel.PTMReports.ReportForms;
+using ZalmeRel.ALVORIAReports.ReportForms;
 using ZalmeRel.PTMLicenseForms;
 using ZalmeRel.PTMUpdateForms;
 using ZalmeRel.PTMBusinessLogic;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
     /// <summary>
     /// Summary description for FormMain.
@@ -320,7 +319,7 @@ namespace ZalmeRel.PTMEntityForms
                     // This is reset before the lookup so that a failed or partial lookup never
                     // leaves a major version from an earlier run.
                     PTMUtilsCommon.PTMCSettingsProvider.Settings.LatestNewMajorVersion = 0;
-                    PTMUtilsAutoUpdate.PTMAutoUpdate autoUpdate = new PTMUtilsAutoUpdate.PTMAutoUpdate();
+                    PTMUtilsAutoUpdate.ALVORIAAutoUpdate autoUpdate = new PTMUtilsAutoUpdate.ALVORIAAutoUpdate();
                     autoUpdate.UpdateDataRead();
                     PTMUtilsCommon.PTMCSettingsProvider.Settings.LatestOnlineVersion = autoUpdate.UpdateParamters.VersionNumber;
 
@@ -901,7 +900,7 @@ namespace ZalmeRel.PTMEntityForms
                 {
                     // The thread fetches update data, and the timer polls on the UI thread to show
                     // the result. This is why the timer starts before the thread.
-                    newThread = new Thread(new ThreadStart(PTMAutoUpdateAsync.CheckForUpdatesAsync));
+                    newThread = new Thread(new ThreadStart(ALVORIAAutoUpdateAsync.CheckForUpdatesAsync));
                     newThread.Name = "PTM_Auto_Update_Thread";
 
                     timer1.Interval = 1000;
@@ -933,7 +932,7 @@ namespace ZalmeRel.PTMEntityForms
                     PTMUtilsCommon.PTMCSession.DBVersion <= 7.45M)
                         PTMUtilsCommon.PTMCSession.DBVersion = 1.00M;
 
-                IPTMPatches pp = new PTMPatchBase();
+                IPTMPatches pp = new ALVORIAPatchBase();
                 pp.ApplyAllPatches();
 
                 pp = null;
@@ -1692,7 +1691,7 @@ namespace ZalmeRel.PTMEntityForms
         /// </summary>
         private void DatabaseBackup()
         {
-            PTMUtilsDBUpdater.PTMUtilsDBBackupRestore backupRestore = new PTMUtilsDBUpdater.PTMUtilsDBBackupRestore();
+            PTMUtilsDBUpdater.ALVORIAUtilsDBBackupRestore backupRestore = new PTMUtilsDBUpdater.ALVORIAUtilsDBBackupRestore();
             backupRestore.DatabaseBackup();
         }
 
@@ -1750,8 +1749,8 @@ namespace ZalmeRel.PTMEntityForms
             if (settings.ApplicationRunForFirstTime)
             {
                 // The regular old-database path is looked at only for the Pro package.
-                if (AlteRix.PTMUtils.PTMUtilsLicense.PTMLicensePackageType.PTMCurrentPackageType ==
-                    AlteRix.PTMUtils.PTMUtilsLicense.PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO)
+                if (AlteRix.ALVORIAUtils.ALVORIAUtilsLicence.PTMLicensePackageType.PTMCurrentPackageType ==
+                    AlteRix.ALVORIAUtils.ALVORIAUtilsLicence.PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO)
                     oldDatabasePathRegular = ZalmeRel.PTMBusinessLogic.PTMDBMigration.DBUpdatePreviousDBPathRegular;
 
                 oldDatabasePathVB6 = ZalmeRel.PTMBusinessLogic.PTMDBMigration.DBUpdatePreviousDBPathVB6;
@@ -1768,8 +1767,8 @@ namespace ZalmeRel.PTMEntityForms
                 {
                     if (settings.DataBaseMigratedShowReminderScreen)
                     {
-                        if (AlteRix.PTMUtils.PTMUtilsLicense.PTMLicensePackageType.PTMCurrentPackageType ==
-                          AlteRix.PTMUtils.PTMUtilsLicense.PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO)
+                        if (AlteRix.ALVORIAUtils.ALVORIAUtilsLicence.PTMLicensePackageType.PTMCurrentPackageType ==
+                          AlteRix.ALVORIAUtils.ALVORIAUtilsLicence.PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO)
                             oldDatabasePathRegular = ZalmeRel.PTMBusinessLogic.PTMDBMigration.DBUpdatePreviousDBPathRegular;
 
                         oldDatabasePathVB6 = ZalmeRel.PTMBusinessLogic.PTMDBMigration.DBUpdatePreviousDBPathVB6;
@@ -1865,7 +1864,7 @@ namespace ZalmeRel.PTMEntityForms
                     PTMUtilsCommon.PTMCSession.SessionInstance.AutoUpdateFormOpened = false;
             }
             else
-                PTMUtilsCommon.PTMCSession.SessionInstance.AutoUpdateParameters = new PTMAutoUpdateParameters();
+                PTMUtilsCommon.PTMCSession.SessionInstance.AutoUpdateParameters = new ALVORIAAutoUpdateParameters();
         }
 
         private void TransformPro2LiteAndViceVersa(bool lite2Pro)

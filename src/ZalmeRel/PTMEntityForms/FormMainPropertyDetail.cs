@@ -9,18 +9,18 @@ using DevExpress.XtraBars;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsEvents;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraCharts;
-using AlteRix.PTMUtils.PTMUtilsLicense;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
 	/// <summary>
 	/// Summary description for FormMainPropertyDetail.
@@ -504,7 +504,7 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityPropertyDetail1 == null)
 					{
-						ucEntityPropertyDetail1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyDetail();
+						ucEntityPropertyDetail1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyDetail();
 						LazyLoadCreateControl(ucEntityPropertyDetail1, panelPropDet, true);
 					}
 					m_CurrentEntity	 = ucEntityPropertyDetail1;
@@ -514,7 +514,7 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityPropertyUtilsIns1 == null)
 					{
-						ucEntityPropertyUtilsIns1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyUtilsIns();
+						ucEntityPropertyUtilsIns1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyUtilsIns();
 						LazyLoadCreateControl(ucEntityPropertyUtilsIns1, panelPropDet, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertyUtilsIns1;
@@ -524,7 +524,7 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityPropertyCert1 == null)
 					{
-						ucEntityPropertyCert1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyCert();
+						ucEntityPropertyCert1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyCert();
 						LazyLoadCreateControl(ucEntityPropertyCert1, panelPropDet, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertyCert1;
@@ -534,7 +534,7 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityPropertyGallery1 == null)
 					{
-						ucEntityPropertyGallery1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyGallery();
+						ucEntityPropertyGallery1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyGallery();
 						LazyLoadCreateControl(ucEntityPropertyGallery1, panelPropDet, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertyGallery1;
@@ -544,9 +544,9 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityBinaryData1 == null )
 					{
-						ucEntityBinaryData1 = new ZalmeRel.PTMEntityControls.UCEntityBinaryData();
+						ucEntityBinaryData1 = new ZalmeRel.ALVORIAEntityControls.UCEntityBinaryData();
 						LazyLoadCreateControl(ucEntityBinaryData1, panelPropDet, true);
-						(ucEntityBinaryData1 as ZalmeRel.PTMEntityControls.UCEntityBinaryData).IsForProperty = true;
+						(ucEntityBinaryData1 as ZalmeRel.ALVORIAEntityControls.UCEntityBinaryData).IsForProperty = true;
 					}
 					m_CurrentEntity	 = ucEntityBinaryData1;
 					break;
@@ -555,7 +555,7 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityPropertyAdvertisement1 == null)
 					{
-						ucEntityPropertyAdvertisement1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyAdvertisement();
+						ucEntityPropertyAdvertisement1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyAdvertisement();
 						LazyLoadCreateControl(ucEntityPropertyAdvertisement1, panelPropDet, true);
 					}
 					m_CurrentEntity	 = ucEntityPropertyAdvertisement1;
@@ -565,7 +565,7 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityPropertyPurchase1 == null)
 					{
-						ucEntityPropertyPurchase1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyPurchase();
+						ucEntityPropertyPurchase1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyPurchase();
 						LazyLoadCreateControl(ucEntityPropertyPurchase1, panelPurchSale, true);
 					}
 					m_CurrentEntity	 = ucEntityPropertyPurchase1;
@@ -575,7 +575,7 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityPropertySale1 == null)
 					{
-						ucEntityPropertySale1 = new ZalmeRel.PTMEntityControls.UCEntityPropertySale();
+						ucEntityPropertySale1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertySale();
 						LazyLoadCreateControl(ucEntityPropertySale1, panelPurchSale, true);
 					}
 					m_CurrentEntity	 = ucEntityPropertySale1;
@@ -585,7 +585,7 @@ namespace ZalmeRel.PTMEntityForms
 				{
 					if(ucEntityPropertyTasks1 == null)
 					{
-						ucEntityPropertyTasks1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyTask();
+						ucEntityPropertyTasks1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyTask();
 						LazyLoadCreateControl(ucEntityPropertyTasks1, panelPropDet, true);
 					}
 					m_CurrentEntity	 = ucEntityPropertyTasks1;
@@ -712,7 +712,7 @@ namespace ZalmeRel.PTMEntityForms
 					panelMainUC.Visible = true;
 					if(ucEntityPropertyMaintenanceRepair1 == null)
 					{
-						ucEntityPropertyMaintenanceRepair1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyMaintenanceRepair();
+						ucEntityPropertyMaintenanceRepair1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyMaintenanceRepair();
 						LazyLoadCreateControl(ucEntityPropertyMaintenanceRepair1, panelMainUC, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertyMaintenanceRepair1;
@@ -737,7 +737,7 @@ namespace ZalmeRel.PTMEntityForms
 					panelMainUC.Visible = true;
 					if(ucEntityPropertyRentRateInsurance1 == null)
 					{
-						ucEntityPropertyRentRateInsurance1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyRentRateInsurance();
+						ucEntityPropertyRentRateInsurance1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyRentRateInsurance();
 						LazyLoadCreateControl(ucEntityPropertyRentRateInsurance1, panelMainUC, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertyRentRateInsurance1;
@@ -748,7 +748,7 @@ namespace ZalmeRel.PTMEntityForms
 					panelMainUC.Visible = true;
 					if(ucEntityPropertySWT1 == null)
 					{
-						ucEntityPropertySWT1 = new ZalmeRel.PTMEntityControls.UCEntityPropertySWT();
+						ucEntityPropertySWT1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertySWT();
 						LazyLoadCreateControl(ucEntityPropertySWT1, panelMainUC, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertySWT1;
@@ -759,7 +759,7 @@ namespace ZalmeRel.PTMEntityForms
 					panelMainUC.Visible = true;
 					if(ucEntityPropertyIncome1 == null)
 					{
-						ucEntityPropertyIncome1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyIncome();
+						ucEntityPropertyIncome1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyIncome();
 						LazyLoadCreateControl(ucEntityPropertyIncome1, panelMainUC, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertyIncome1;
@@ -770,7 +770,7 @@ namespace ZalmeRel.PTMEntityForms
 					panelMainUC.Visible = true;
 					if(ucEntityPropertyProLegalOtherCost1 == null)
 					{
-						ucEntityPropertyProLegalOtherCost1 = new ZalmeRel.PTMEntityControls.UCEntityPropertyProLegalOtherCost();
+						ucEntityPropertyProLegalOtherCost1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertyProLegalOtherCost();
 						LazyLoadCreateControl(ucEntityPropertyProLegalOtherCost1, panelMainUC, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertyProLegalOtherCost1;
@@ -781,7 +781,7 @@ namespace ZalmeRel.PTMEntityForms
 					panelMainUC.Visible = true;
 					if(ucEntityPropertySearch1 == null)
 					{
-						ucEntityPropertySearch1 = new ZalmeRel.PTMEntityControls.UCEntityPropertySearch();
+						ucEntityPropertySearch1 = new ZalmeRel.ALVORIAEntityControls.UCEntityPropertySearch();
 						LazyLoadCreateControl(ucEntityPropertySearch1, panelMainUC, false);
 					}
 					m_CurrentEntity	 = ucEntityPropertySearch1;
@@ -902,7 +902,7 @@ namespace ZalmeRel.PTMEntityForms
 				m_LazyDecoratedControls.Add(currentEntityClass, currentEntityClass);
 
 				// add event handler for changing the data
-				m_CurrentEntity.EventPTMDataChanged += new PTMEDataStateEventHandler(m_CurrentEntity_EventPTMDataChanged);
+				m_CurrentEntity.EventALVORIADataChanged += new PTMEDataStateEventHandler(m_CurrentEntity_EventPTMDataChanged);
 
 				// Resets the form caption to its resource text after the first decoration of a
 				// page.

@@ -1,4 +1,4 @@
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
     using System;
     using DevExpress.XtraBars;
@@ -7,13 +7,12 @@ namespace ZalmeRel.PTMEntityForms
     using System.Data;
     using System.Collections;
     using DevExpress.XtraGrid.Views.Base;
-    using ZalmeRel.PTMEntityControls;
-    using ZalmeRel.PTMEntityReportForms;
+    using ZalmeRel.ALVORIAEntityControls;
     using AlteRix.PTMUtils;
     using AlteRix.PTMUtils.PTMUtilsCommon;
     using AlteRix.PTMUtils.PTMUtilsGUI;
-    using AlteRix.PTMUtils.PTMUtilsDB;
-    using AlteRix.PTMEntity;
+    using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+    using AlteRix.ALVORIAEntity;
     using DevExpress.XtraGrid.Views.Grid;
     using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Views.Grid.ViewInfo;
@@ -207,7 +206,7 @@ order by
             this.panel2 = new System.Windows.Forms.Panel();
             this.gridControl1 = new DevExpress.XtraGrid.GridControl();
             this.gridView1 = new DevExpress.XtraGrid.Views.Grid.GridView();
-            this.ucEntityReportProperty1 = new ZalmeRel.PTMEntityControls.UCEntityReportProperty();
+            this.ucEntityReportProperty1 = new ZalmeRel.ALVORIAEntityControls.UCEntityReportProperty();
             this.uiCaption1 = new AlteRix.PTMUI.UICaption();
             this.label1 = new AlteRix.PTMUI.UICaption();
             ((System.ComponentModel.ISupportInitialize)(this.styleControllerButton)).BeginInit();

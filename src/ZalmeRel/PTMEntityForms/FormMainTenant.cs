@@ -5,25 +5,25 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsEvents;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsLicense;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 
-using ZalmeRel.PTMEntityControls;
+using ZalmeRel.ALVORIAEntityControls;
 
-namespace ZalmeRel.PTMEntityForms {
+namespace ZalmeRel.ALVORIAEntityForms {
 	#region Class FormMainTenant
-	public class FormMainTenant : AlteRix.PTMEntity.FormBaseContainer {
+	public class FormMainTenant : AlteRix.ALVORIAEntity.FormBaseContainer {
 		#region Members
 		// Data Models
 		private UCEntityBase	ucEntityTenantMain1				= null;
@@ -501,7 +501,7 @@ order by
 				m_LazyDecoratedControls.Add( typename, typename );
 
 				// Set event for custom controls
-				m_CurrentEntity.EventPTMDataChanged += new PTMEDataStateEventHandler(m_CurrentEntity_EventPTMDataChanged);
+				m_CurrentEntity.EventALVORIADataChanged += new PTMEDataStateEventHandler(m_CurrentEntity_EventPTMDataChanged);
 			}
 			else {
 				// Set the default FK

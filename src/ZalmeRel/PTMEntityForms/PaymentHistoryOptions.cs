@@ -1,4 +1,4 @@
-namespace ZalmeRel.PTMEntityForms
+namespace ZalmeRel.ALVORIAEntityForms
 {
     /// <summary>
     /// Selects which tenancies the payment history covers.

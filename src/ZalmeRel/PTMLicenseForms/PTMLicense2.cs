@@ -22,20 +22,13 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
 
-using AlteRix.PTMDatabase;
-using AlteRix.PTMData;
-using AlteRix.PTMModule;
-using AlteRix.PTMDLMaint;
-using AlteRix.PTMEntity;
-using AlteRix.PTMRule;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsBMP;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsLicence;
-using AlteRix.PTMUtils.PTMUtilsPDFProcessor;
-using PTMUtilsLicence = AlteRix.PTMUtils.PTMUtilsLicence;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
+using PTMUtilsLicence = AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 
 namespace ZalmeRel.PTMLicenseForms

@@ -2,16 +2,14 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using AlteRix.PTMEntity;
-using AlteRix.PTMGUI;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsLicence;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsLicense;
 
 namespace ZalmeRel.PTMLicenseForms
 {
-	public class PTMLicenseSuspended : AlteRix.PTMEntity.FormBaseEntity
+	public class PTMLicenseSuspended : AlteRix.ALVORIAEntity.FormBaseEntity
 	{
 		bool m_useInAutoUpdate;
 

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using AlteRix;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 
 namespace ZalmeRel.PTMReports

@@ -1,6 +1,6 @@
 using System;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 namespace ZalmeRel.PTMReports
 {

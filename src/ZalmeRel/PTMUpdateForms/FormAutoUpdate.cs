@@ -6,18 +6,18 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using AlteRix.PTMUtils;
-using AlteRix.PTMUtils.PTMUtilsAutoUpdate;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using AlteRix.PTMUtils.PTMUtilsLicence;
-using AlteRix.PTMEntity;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
 
 namespace ZalmeRel.PTMUpdateForms
 {
 	public class FormAutoUpdate : FormBaseEntity
 	{
-		private PTMAutoUpdate m_updater;
+		private ALVORIAAutoUpdate m_updater;
 		private System.Windows.Forms.Panel panel1;
 		private int m_nCheckCount;
 		private AlteRix.PTMUI.UICaption uiCaption1;
@@ -460,7 +460,7 @@ namespace ZalmeRel.PTMUpdateForms
 		{
 			Closed +=new EventHandler(FormAutoUpdate_Closed);
 			
-			m_updater = new PTMAutoUpdate();
+			m_updater = new ALVORIAAutoUpdate();
 			m_updater.DownloadState += new PTMAUDownloadStatus(m_updater_DownloadState);
 
 			// A VersionNumber other than int.MinValue means parameters for a newer release were

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate;
 
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate

@@ -1,6 +1,6 @@
 using System;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLicense;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 using System.Xml;
 using System.Windows.Forms;
 using System.IO;
@@ -97,7 +97,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate
 
 				m_aup = new ALVORIAAutoUpdateParameters();
 
-				if (ALVORIALicensePackageType.ALVORIACurrentPackageType == ALVORIALicensePackageType.ALVORIA_PACKAGE_TYPE_PRO)
+				if (PTMLicensePackageType.PTMCurrentPackageType == PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO)
 				{
 					URL = "http://updates.example/autoupdate/landlords_update_pro_{0}.xml";
 				}

@@ -9,7 +9,7 @@ using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 
 
- namespace AlteRix.ALVORIAUtils.ALVORIAUtilsCommon
+ namespace AlteRix.PTMUtils.PTMUtilsCommon
 {
     /// <summary>
     /// Summary description for PTMBLCommonUtilities.

@@ -10,12 +10,12 @@ using System.IO;
 using System.Resources;
 using System.Net;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 
 
 
-namespace AlteRix.ALVORIAUtils.ALVORIAUtilsCommon
+namespace AlteRix.PTMUtils.PTMUtilsCommon
 {
 	public class PTMCHelpers
 	{

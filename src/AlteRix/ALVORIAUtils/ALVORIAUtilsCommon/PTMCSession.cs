@@ -6,11 +6,11 @@ using System.Reflection;
 using System.Windows.Forms;    
 using System.Diagnostics;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLicense;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate;
 
 
-namespace AlteRix.ALVORIAUtils.ALVORIAUtilsCommon
+namespace AlteRix.PTMUtils.PTMUtilsCommon
 {
 	public class PTMCSession
 	{
@@ -270,7 +270,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsCommon
             {
                 // The Pro package uses its own database file, and every other package uses the
                 // other one.
-                if (ALVORIALicensePackageType.ALVORIACurrentPackageType == ALVORIALicensePackageType.ALVORIA_PACKAGE_TYPE_PRO)
+                if (PTMLicensePackageType.PTMCurrentPackageType == PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO)
                 {
                     return m_DatabaseNameP;
                 }

@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Serialization;
-namespace AlteRix.ALVORIAUtils.ALVORIAUtilsCommon
+namespace AlteRix.PTMUtils.PTMUtilsCommon
 {
     /// <summary>
     /// This root name and every element name below are the stored file format. Renaming any of them

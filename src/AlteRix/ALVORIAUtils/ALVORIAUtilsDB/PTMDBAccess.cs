@@ -4,7 +4,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Data.OleDb;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDB
 {
 	

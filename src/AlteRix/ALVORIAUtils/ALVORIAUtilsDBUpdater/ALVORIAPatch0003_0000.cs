@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Data;
 
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLicense;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
@@ -350,7 +350,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 			DataTable dtVersion = db.TableDataLoad("SysVersion",null,false);
 
 			// Only the first SysVersion row gets the current package type.
-			dtVersion.Rows[0]["VersionPackageType"] = ALVORIALicensePackageType.ALVORIACurrentPackageType;
+			dtVersion.Rows[0]["VersionPackageType"] = PTMLicensePackageType.PTMCurrentPackageType;
 
 			try
 			{

@@ -1,7 +1,7 @@
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
 	using System;
-	using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+	using AlteRix.PTMUtils.PTMUtilsCommon;
 	using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 	/// <summary>

@@ -1,8 +1,8 @@
 using System;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
@@ -78,10 +78,10 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                     // Reset to -1 after the save, so the session's stored version is not reused.
                     PTMCSession.DBVersion = -1;
 
-                    PTMGUIControl ctrl = AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("3999");
+                    PTMGUIControl ctrl = AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("3999");
                     ctrl.resourceID = "4000";
                     ctrl.resourceText = ctrl.resourceText.Replace("#1", PTMCSession.DBVersionFormated.ToString());
-                    if (AlteRix.ALVORIAUtils.ALVORIAUtilsLicense.ALVORIALicensePackageType.ALVORIACurrentPackageType == AlteRix.ALVORIAUtils.ALVORIAUtilsLicense.ALVORIALicensePackageType.ALVORIA_PACKAGE_TYPE_PRO)
+                    if (AlteRix.ALVORIAUtils.ALVORIAUtilsLicence.PTMLicensePackageType.PTMCurrentPackageType == AlteRix.ALVORIAUtils.ALVORIAUtilsLicence.PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO)
                     {
                         ctrl.resourceText += " Professional";
                     }
@@ -89,7 +89,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                     {
                         ctrl.resourceText += " Regular";
                     }
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.SetResourceDef(ctrl);
+                    AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.SetResourceDef(ctrl);
                 }
                 catch
                 {

@@ -1,12 +1,13 @@
 using System;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLicense;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsZip.ALVORIAZipLib.Zip;
+using AlteRix.PTMUtils.PTMUtilsGUI;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
+using AlteRix.PTMUtils.PTMUtilsZip.PTMZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
-using ZalmeRel.ALVORIABusinessLogic;
+using ZalmeRel.PTMBusinessLogic;
 using ZalmeRel.ALVORIAEntityForms;
 using System.Windows.Forms;
 
@@ -36,8 +37,8 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
             bool backupImageGallery = false;
             String databaseBackupPath = "";
 
-            String databaseRootFolderCurr = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder;
-            String databaseFileNameCurr = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.DataBaseFileName;
+            String databaseRootFolderCurr = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder;
+            String databaseFileNameCurr = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.DataBaseFileName;
 
             String databaseBackupComment="";
             DateTime databaseBackupDate=DateTime.Now;
@@ -107,11 +108,11 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                 {
                     // Gallery rows are exported as XML, without schema, into the gallery folder,
                     // so CompressGallery zips them with the images.
-                    String BAK_FILE_NAME = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder + @"\gallery\z7a4837d58f295b1";
+                    String BAK_FILE_NAME = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder + @"\gallery\z7a4837d58f295b1";
 
-                    if (System.IO.Directory.Exists(AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder + @"\gallery") == false)
+                    if (System.IO.Directory.Exists(AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder + @"\gallery") == false)
                     {
-                        System.IO.Directory.CreateDirectory(AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder + @"\gallery");
+                        System.IO.Directory.CreateDirectory(AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder + @"\gallery");
                     }
                     if (System.IO.File.Exists(BAK_FILE_NAME))
                     {
@@ -133,7 +134,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                 String strMsg = PTMGUIDecorator.Instance.GetResourceDef("5058").resourceText;
                 strMsg = String.Format(strMsg, databaseBackupFile);
 
-                MessageBox.Show(AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.MainForm,
+                MessageBox.Show(AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm,
                     strMsg, PTMGUIDecorator.Instance.GetApplicationTitle,
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
   
@@ -209,8 +210,8 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 
             bool bDatabaseRestore = false;
             bool bOldDatabaseExistVB6 = false; 
-            String databaseRootFolderCurr = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder;
-            String databaseFileNameCurr = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.DataBaseFileName;
+            String databaseRootFolderCurr = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder;
+            String databaseFileNameCurr = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.DataBaseFileName;
 
             databaseRootFolderCurr += @"\";
             databaseRootFolderCurr = databaseRootFolderCurr.Replace(@"\\", @"\");
@@ -268,13 +269,13 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                     try
                     {
                         String strVersion = dt.Rows[0]["VersionNumber"].ToString();
-                        AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.DBVersion = Convert.ToDecimal(strVersion);
+                        AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.DBVersion = Convert.ToDecimal(strVersion);
                     }
                     catch
                     {
                         // An unreadable version falls back to 1, the lowest, so every patch
                         // applies.
-                        AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.DBVersion = 1;
+                        AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.DBVersion = 1;
                     }
 
                     try
@@ -307,16 +308,16 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 
                     PTMDBAccess pTMDBAccess = new PTMDBAccess();
                     // set dbversion to 1 to be sure that all versions will be applied regardless what the configured version is
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.DBVersion = 1;
+                    AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.DBVersion = 1;
 
                     // apply updates
                     IPTMPatches alvoRiaPatches = new ALVORIAPatchBase();
                     alvoRiaPatches.ApplyAllPatches();
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.DBVersion = -1;
+                    AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.DBVersion = -1;
                     dt = pTMDBAccess.TableDataLoad("SysVersion", null, false);
                     // After patching, the package type is stamped from the current license so the
                     // restored file matches it.
-                    dt.Rows[0]["VersionPackageType"] = ALVORIALicensePackageType.ALVORIACurrentPackageType;
+                    dt.Rows[0]["VersionPackageType"] = PTMLicensePackageType.PTMCurrentPackageType;
                     try
                     {
                         pTMDBAccess.TransactionStart();
@@ -324,9 +325,9 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                         pTMDBAccess.TransactionCommit();
                         // Set only after a successful save; unlike the migration branch these
                         // flags are not saved to settings here.
-                        AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSettingsProvider.Settings.DataBaseMigrated = true;
-                        AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSettingsProvider.Settings.OldDatabaseExistRegular = false;
-                        AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSettingsProvider.Settings.OldDatabaseExistVB6 = false;
+                        AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.Settings.DataBaseMigrated = true;
+                        AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.Settings.OldDatabaseExistRegular = false;
+                        AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.Settings.OldDatabaseExistVB6 = false;
                     }
                     catch
                     {
@@ -343,7 +344,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                     SplashScreen(true, "1205");
 
                     System.Windows.Forms.Application.DoEvents();
-                    PTMCSession session = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance;
+                    PTMCSession session = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance;
                     String currDatabase = session.ApplicationRootFolder + "\\" + session.DataBaseFileName;
 
                     // Copies data from the old file into the live one; errors are collected, not
@@ -354,16 +355,16 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 
                     SplashScreen(false, "");
 
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSettingsProvider.Settings.DataBaseMigrated = true;
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSettingsProvider.Settings.OldDatabaseExistRegular = false;
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSettingsProvider.Settings.OldDatabaseExistVB6 = false;
-                    AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSettingsProvider.SettingsSave();
+                    AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.Settings.DataBaseMigrated = true;
+                    AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.Settings.OldDatabaseExistRegular = false;
+                    AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.Settings.OldDatabaseExistVB6 = false;
+                    AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.SettingsSave();
 
                     if (upgradeErrors.Count != 0)
                     {
                         bool bGeneratedErrors = true;
                         String strErrorTable = "\r\n\r\n";
-                        String strErrorMsg = AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5069").resourceText;
+                        String strErrorMsg = AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5069").resourceText;
                         for (int i = 0; i < upgradeErrors.Count; i++)
                         {
                             // Only the last entry decides whether the dialog appears; an empty
@@ -376,8 +377,8 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 
                         if (bGeneratedErrors)
                         {
-                            MessageBox.Show(AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.MainForm,
-                                strErrorMsg, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
+                            MessageBox.Show(AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.MainForm,
+                                strErrorMsg, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
 
@@ -445,7 +446,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
         /// </summary>
         private void CompressGallery()
         {
-            String databaseRootFolderCurr = AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder;
+            String databaseRootFolderCurr = AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.ApplicationRootFolder;
             String folderDirectory = databaseRootFolderCurr + @"\gallery";
             if (System.IO.Directory.Exists(folderDirectory) == false) return;
 

@@ -1,6 +1,6 @@
 using System;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using System.Windows.Forms;
 
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater

@@ -5,8 +5,8 @@ using System.Text;
 using System.Management;
 using System.Runtime.InteropServices;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLicense;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
 {
@@ -122,7 +122,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
             if (Licence2Provider.Licence2Data.Lic2CUK.Length > 0)
                 return;
 
-            string st = ALVORIALicensePackageType.ALVORIACurrentPackageType.ToString();
+            string st = PTMLicensePackageType.PTMCurrentPackageType.ToString();
             Licence2Provider.Licence2Data.Lic2LicenseType = Convert.ToInt32(st);
 
             string dk = "";
@@ -288,7 +288,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
             }
          
             int license_type = Convert.ToInt32(t.DocumentElement.SelectSingleNode("l_license_type").InnerXml.Trim());
-            if (!ALVORIALicensePackageType.ALVORIACurrentPackageType.Equals(license_type.ToString()))
+            if (!PTMLicensePackageType.PTMCurrentPackageType.Equals(license_type.ToString()))
             {
                 ALVORIAUtilsCommon.PTMCSession.LogEventToFile("Licencing Registration Error: invalid licence type");
 

@@ -2,8 +2,8 @@ using System;
 using System.Xml.Serialization;
 using System.IO;
 using Microsoft.Win32;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLicense;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
 {
@@ -48,7 +48,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
             bb = ALVORIAUtilsCommon.PTMCHelpers.CypherEncrypt(msmm.ToArray(), "<ENCRYPTION_PASSWORD>");
 
             //save encrypted environment string in registry
-            RegistryKey regKey = Registry.CurrentUser.CreateSubKey(@"Software\" + "PSTMv" + ALVORIALicensePackageType.ALVORIACurrentPackageType);
+            RegistryKey regKey = Registry.CurrentUser.CreateSubKey(@"Software\" + "PSTMv" + PTMLicensePackageType.PTMCurrentPackageType);
             regKey.SetValue("ld", bb);
             regKey.Close();
         }
@@ -56,7 +56,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
         //------------------------------------------------------------------
         private static void LicDataLoad()
         {
-            RegistryKey regKey = Registry.CurrentUser.CreateSubKey(@"Software\" + "PSTMv" + ALVORIALicensePackageType.ALVORIACurrentPackageType);
+            RegistryKey regKey = Registry.CurrentUser.CreateSubKey(@"Software\" + "PSTMv" + PTMLicensePackageType.PTMCurrentPackageType);
             object v = regKey.GetValue("ld", null);
             
             byte[] bb=null;

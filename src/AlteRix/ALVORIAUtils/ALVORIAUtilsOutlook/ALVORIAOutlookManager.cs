@@ -1,4 +1,4 @@
-namespace AlteRix.ALVORIAUtils.ALVORIAUtilsOutlook
+namespace AlteRix.PTMUtils.PTMUtilsOutlook
 {
 	using System;
 	using System.Collections;
@@ -60,7 +60,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsOutlook
 			}
 			catch (Exception e)
 			{
-				AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.LogEventToFile(e.Message);
+				AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.LogEventToFile(e.Message);
 			}
 
 			// Return the contacts.

@@ -1,4 +1,4 @@
-namespace AlteRix.ALVORIAUtils.ALVORIAUtilsOutlook
+namespace AlteRix.PTMUtils.PTMUtilsOutlook
 {
 	using System;
 

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-namespace AlteRix.ALVORIAUtils.ALVORIAUtilsOutlook
+namespace AlteRix.PTMUtils.PTMUtilsOutlook
 {
 	/// <summary>
 	/// COM calls arrive only through the explicitly implemented event interface, so no class

@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 using System.IO.Compression;
 using System.Windows.Forms;
 
-namespace AlteRix.PTMUtils.PTMUtilsAutoUpdate {
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate {
 	public class PTMUpdatePackageType { 
 
 		static PTMUpdatePackageType criticalUpdates;

@@ -1,5 +1,5 @@
 using System.IO.IsolatedStorage;
-using AlteRix.PTMUtils.PTMUtilsLicense;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 using System.Xml.Serialization;
 using System.IO;
 

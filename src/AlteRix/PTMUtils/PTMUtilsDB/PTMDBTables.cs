@@ -1,4 +1,4 @@
-namespace AlteRix.PTMUtils.PTMUtilsDB
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDB
 {
     /// <summary>
     /// Maps each logical table to its database name. The values are spliced into SQL text, so each

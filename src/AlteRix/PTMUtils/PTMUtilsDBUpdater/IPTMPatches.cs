@@ -1,4 +1,4 @@
-namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
 	/// <summary>
 	/// Summary description for IPTMPatches.

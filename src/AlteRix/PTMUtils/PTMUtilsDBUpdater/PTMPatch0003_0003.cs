@@ -2,21 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
-namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
     /// <summary>
     /// Replaces the whole Country table with a fixed list of two-letter code and name pairs.
     /// </summary>
-    class PTMPatch0003_0003 : PTMPatch
+    class PTMPatch0003_0003 : ALVORIAPatch
     {
-        override public decimal PTMPatchVersion
+        override public decimal ALVORIAPatchVersion
         {
             get { return m_version; }
         }
 
-        override public void PTMPatchApply(object data)
+        override public void ALVORIAPatchApply(object data)
 		{
 			PTMDBAccess access = new PTMDBAccess();
 			string szSQL = "";

@@ -1,20 +1,20 @@
 using System;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
-namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
     /// <summary>
     /// Adds the TenantRentAdHoc table and corrects one IncomeTax row.
     /// </summary>
-    class PTMPatch0004_0000 : PTMPatch
+    class PTMPatch0004_0000 : ALVORIAPatch
     {
-        override public decimal PTMPatchVersion
+        override public decimal ALVORIAPatchVersion
         {
             get { return m_version; }
         }
 
-        override public void PTMPatchApply(object data)
+        override public void ALVORIAPatchApply(object data)
         {
             PTMDBAccess access = new PTMDBAccess();
             try

@@ -1,11 +1,11 @@
-namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
-	using AlteRix.PTMUtils.PTMUtilsDB;
+	using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 	/// <summary>
 	/// Database patch for version 5.0700.
 	/// </summary>
-	internal class PTMPatch0005_0700 : PTMPatch
+	internal class PTMPatch0005_0700 : ALVORIAPatch
 	{
         /// <summary>
         /// Scale 4 makes this 5.0700.
@@ -13,7 +13,7 @@ namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
         private decimal m_version = new decimal(50700, 0, 0, false, 4);
 
 		#region PROPERTIES
-        public override decimal PTMPatchVersion
+        public override decimal ALVORIAPatchVersion
         {
             get
             {
@@ -28,7 +28,7 @@ namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
         /// Each step has its own empty catch, so a rerun skips steps that are already done instead
         /// of stopping the whole patch.
         /// </summary>
-        public override void PTMPatchApply(object data)
+        public override void ALVORIAPatchApply(object data)
         {
             string sqlQuery = "";
             

@@ -1,13 +1,13 @@
-namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
-	using AlteRix.PTMUtils.PTMUtilsDB;
+	using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 	using System.Collections;
 	using System.Globalization;
 
 	/// <summary>
 	/// Database patch for version 6.3600.
 	/// </summary>
-	internal class PTMUtilsDBPatch0006_3600 : PTMPatch
+	internal class PTMUtilsDBPatch0006_3600 : ALVORIAPatch
 	{
         /// <summary>
         /// Scale 4 makes this 6.3600, so it matches the version in the class summary; other patches
@@ -16,7 +16,7 @@ namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
         private decimal m_version = new decimal(63600, 0, 0, false, 4);
 
 		#region PROPERTIES
-        public override decimal PTMPatchVersion
+        public override decimal ALVORIAPatchVersion
         {
             get
             {
@@ -33,7 +33,7 @@ namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
         /// run. This lets the whole patch be applied again over a database that was partly
         /// upgraded.
         /// </summary>
-        public override void PTMPatchApply(object data)
+        public override void ALVORIAPatchApply(object data)
         {
             PTMDBAccess objDBAccess= new PTMDBAccess();
             string sqlQuery = "";

@@ -1,17 +1,17 @@
-namespace AlteRix.PTMUtils.PTMUtilsDBUpdater
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 {
     /// <summary>
     /// A version step whose apply does nothing. It still carries a version, so the database can be
     /// recorded as reaching 7.4700.
     /// </summary>
-    class PTMUtilsDBPatch0007_4700 : PTMPatch
+    class PTMUtilsDBPatch0007_4700 : ALVORIAPatch
     {
-        override public decimal PTMPatchVersion
+        override public decimal ALVORIAPatchVersion
         {
             get { return m_version; }
         }
 
-        override public void PTMPatchApply(object data)
+        override public void ALVORIAPatchApply(object data)
         {
         }
 

@@ -79,7 +79,7 @@ namespace AlteRix.PTMUtils.PTMUtilsGUI
 
 }
 
-namespace AlteRix.PTMUtils.PTMUtilsLicense
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
 {
     /// <summary>
     /// PTMLicenseRequestType
@@ -96,7 +96,7 @@ namespace AlteRix.PTMUtils.PTMUtilsLicense
     }
 }
 
-namespace AlteRix.PTMUtils.PTMUtilsAutoUpdate
+namespace AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate
 {
     public delegate void PTMAUDownloadStatus(object sender, PTMAUDownloadStatusEventArgs e);
 

@@ -3,13 +3,13 @@ using DevExpress.XtraEditors;
 using System.Data;
 using System.Collections;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
-	public class ALVORIAReportIncomeTaxDetailPortfolio:ALVORIAReportBase
+	public class ALVORIAReportIncomeTaxDetailPortfolio:PTMReportBase
 	{		
 		const string TABLE_NAME_MAINTENANCE					= "Maintenance";
 		const string TABLE_NAME_FIXTURE						= "Fixtures";
@@ -448,7 +448,7 @@ order by
 			DataSet				taxReportData									= new DataSet();
 
 			PTMDBAccess			dbAccess										= new PTMDBAccess();
-			ALVORIAReportHelper		reportHelper									= new ALVORIAReportHelper();
+			PTMReportHelper		reportHelper									= new PTMReportHelper();
 			
 			DataTable		portfolioData										= dbAccess.TableDataLoad("Portfolio", new PTMDBParameterSimple("PortfolioId", m_PortfolioID), false);
 			

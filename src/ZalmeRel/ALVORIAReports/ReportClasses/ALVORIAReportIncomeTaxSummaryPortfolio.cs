@@ -1,13 +1,13 @@
 using System ;
 using System.Data ;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB ;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon ;
+using AlteRix.PTMUtils.PTMUtilsCommon ;
 using System.Collections;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
-	public class ALVORIAReportIncomeTaxSummaryPortfolio : ALVORIAReportBase
+	public class ALVORIAReportIncomeTaxSummaryPortfolio : PTMReportBase
 	{
 		private const string COLUMN_TAX_YEAR_START						= "TaxYearStart";
 		private const string COLUMN_TAX_YEAR_END						= "TaxYearEnd";
@@ -427,7 +427,7 @@ order by
 
 			DataSet		dataSet							=	new DataSet();
 			PTMDBAccess	dbAccess						=	new PTMDBAccess();
-			ALVORIAReportHelper reportHelper				=	new ALVORIAReportHelper();
+			PTMReportHelper reportHelper				=	new PTMReportHelper();
 
 //==============================================================================================
 			// Table Portfolio

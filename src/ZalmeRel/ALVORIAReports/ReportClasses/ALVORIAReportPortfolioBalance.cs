@@ -11,15 +11,15 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Columns;
 using DataDynamics.ActiveReports;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix;
 using AlteRix.ALVORIAUtils;
 using ZalmeRel.ALVORIAEntityForms;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
-    public class ALVORIAReportPortfolioBalance : ALVORIAReportBase
+    public class ALVORIAReportPortfolioBalance : PTMReportBase
     {
         /// <summary>
         /// Matches by year only: any income whose start-to-end span touches a year of the range is
@@ -512,7 +512,7 @@ and Travel.DatePaid				<= @PARAM_18
             DataTable tempTable = null;
 
             // Helpers
-            ALVORIAReportHelper helper = new ALVORIAReportHelper();
+            PTMReportHelper helper = new PTMReportHelper();
 
             // let user select start and end and date
             FormDialogReportBalancePortfolio form = new FormDialogReportBalancePortfolio();

@@ -4,15 +4,15 @@ using System.ComponentModel;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using System.Collections;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
 	/// <summary>
 	/// Summary description for ALVORIAReportPortfolioSummary.
 	/// </summary>
-	public class ALVORIAReportPortfolioSummary : ALVORIAReportBase
+	public class ALVORIAReportPortfolioSummary : PTMReportBase
 	{
 		const string COLUMN_MONTHLY_INCOME_VALUE	= "MonthlyIncomeValue";
 		const string COLUMN_MONTHLY_INCOME_PERCENTS = "MonthlyIncomePerc";

@@ -1,21 +1,16 @@
 using System.Data;
-using ALVORIAWindow;
 using AlteRix;
 using AlteRix.PTMUI;
-using AlteRix.PTMUI.ALVORIAControls;
-using AlteRix.ALVORIAHelpers;
-using AlteRix.ALVORIADataAccess;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsDebugLog;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
 	/// <summary>
 	/// Builds the tenancy agreement report data by loading one tenancy record and merging the
 	/// portfolio, property and tenant rows onto it.
 	/// </summary>
-	public class ALVORIAReportTenantAgreementSc : ALVORIAReportBase
+	public class ALVORIAReportTenantAgreementSc : PTMReportBase
 	{
 		private string m_TenancyID = "";
 
@@ -36,7 +31,7 @@ namespace ZalmeRel.ALVORIAReports.ReportClasses
 			DataTable tblTenantHistory = ALVORIADataAccess.TableDataLoad("TenantHistory", new PTMDBParameterSimple("TenantHistoryId", m_TenancyID), false);
 
 			// The portfolio comes from the current session, not from the tenancy record.
-			DataTable tblPortfolio = ALVORIADataAccess.TableDataLoad("Portfolio", new PTMDBParameterSimple("PortfolioId", AlteRix.ALVORIAUtils.ALVORIAUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID), false);
+			DataTable tblPortfolio = ALVORIADataAccess.TableDataLoad("Portfolio", new PTMDBParameterSimple("PortfolioId", AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.SessionInstance.Portfolio.PortfolioID), false);
 
 			// Rows[0] assumes the tenancy lookup returned at least one row; an unknown or empty
 			// m_TenancyID throws here.

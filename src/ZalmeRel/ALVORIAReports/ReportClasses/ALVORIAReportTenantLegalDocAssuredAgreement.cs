@@ -3,23 +3,20 @@ using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
 
-using ActiveReports;
 
 using AlteRix.ALVORIAEntity;
 
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLanguage;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsError;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
 	/// <summary>
 	/// Builds the data for the tenancy agreement: term, deposit, scheme holder and rent-payment
 	/// wording, all written into the one row of the tenancy query.
 	/// </summary>
-	public class ALVORIAReportTenantLegalDocAssuredAgreement : ALVORIAReportBase
+	public class ALVORIAReportTenantLegalDocAssuredAgreement : PTMReportBase
 	{
 		private string m_tenantId					= "";
 
@@ -158,7 +155,7 @@ order by
 			
 			// second load of address table
 			DataTable tableAddress		= dbTemp.TableDataLoad("Address", new PTMDBParameterSimple("AddressId",propAddrId), true);
-			ALVORIAReportHelper reportHelper= new ALVORIAReportHelper();
+			PTMReportHelper reportHelper= new PTMReportHelper();
 			tableAddress				= reportHelper.FlatternAddressData(tableAddress);
 			
 			// merge tables

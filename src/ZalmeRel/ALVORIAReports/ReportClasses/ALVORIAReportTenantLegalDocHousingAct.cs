@@ -3,23 +3,20 @@ using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
 
-using ActiveReports;
 
 using AlteRix.ALVORIAEntity;
 
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsLanguage;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsError;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
 	/// <summary>
 	/// Builds the single-table data set for the deposit receipt: one row per tenancy person after
 	/// the first, all sharing the tenancy, property and address columns.
 	/// </summary>
-	public class ALVORIAReportTenantLegalDocHousingAct : ALVORIAReportBase
+	public class ALVORIAReportTenantLegalDocHousingAct : PTMReportBase
 	{
 		private string m_tenantId					= "";
 
@@ -177,7 +174,7 @@ order by
 			
 			// second load of address table
 			DataTable tableAddress		= dbTemp.TableDataLoad("Address", new PTMDBParameterSimple("AddressId",propAddrId), true);
-			ALVORIAReportHelper reportHelper= new ALVORIAReportHelper();
+			PTMReportHelper reportHelper= new PTMReportHelper();
 			tableAddress				= reportHelper.FlatternAddressData(tableAddress);
 			
 			// merge tables

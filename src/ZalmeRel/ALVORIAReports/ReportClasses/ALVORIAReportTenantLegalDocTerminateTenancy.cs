@@ -1,20 +1,20 @@
 using System;
 using System.Data;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAEntity;
 
 using System.Windows.Forms;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
 	/// <summary>
 	/// Builds a tenancy termination letter for a tenant, asking the user to choose a tenancy if
 	/// needed, and for the reason and the date.
 	/// </summary>
-	public class ALVORIAReportTenantLegalDocTerminateTenancy : ALVORIAReportBase
+	public class ALVORIAReportTenantLegalDocTerminateTenancy : PTMReportBase
 	{
 		#region class business objects
 
@@ -206,7 +206,7 @@ order by
 			DataTable dtAddress	=	db.TableDataLoad("Address",new	PTMDBParameterSimple("AddressId",addID),true);
 
 
-			ALVORIAReportHelper	rhelper	=	new ALVORIAReportHelper();
+			PTMReportHelper	rhelper	=	new PTMReportHelper();
 			dtAddress					=	rhelper.FlatternAddressData(dtAddress);
 
 			PTMCHelpers helper	=	new PTMCHelpers();

@@ -1,17 +1,17 @@
 using System.Data;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsCommon;
 using System;
 using System.Collections;
 using System.Windows.Forms;
 
-namespace ZalmeRel.ALVORIAReports.ReportClasses
+namespace ZalmeRel.PTMReports.ReportClasses
 {
 	/// <summary>
 	/// Builds the tenant payment history report: one row per rent entry, with tenancy totals and
 	/// property and address data copied onto every row.
 	/// </summary>
-	public class ALVORIAReportTenantPaymentHistory : ALVORIAReportBase
+	public class ALVORIAReportTenantPaymentHistory : PTMReportBase
 	{
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace ZalmeRel.ALVORIAReports.ReportClasses
 			int		iBadDebtInt		=	0;
 			decimal decBadDebtSumm	=	0;
 
-			ALVORIAReportHelper rhelper	= new ALVORIAReportHelper();
+			PTMReportHelper rhelper	= new PTMReportHelper();
 
 			for
 				(

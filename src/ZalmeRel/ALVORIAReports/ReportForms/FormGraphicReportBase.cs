@@ -203,8 +203,8 @@ namespace ZalmeRel.ALVORIAReports.ReportForms
 		{
 			if (DesignMode) return;
 
-			AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator gvd = 
-				AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance;
+			AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator gvd = 
+				AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance;
 			gvd.DecorateForm(this, false);
 
 			// The handler is attached after decoration, so any CheckedChanged raised while
@@ -219,8 +219,8 @@ namespace ZalmeRel.ALVORIAReports.ReportForms
 		/// </summary>
 		protected void InitGUI(ChartControl chartControl)
 		{
-			AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator gvd = 
-				AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance;
+			AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator gvd = 
+				AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance;
 
 			chartControl1 = chartControl;
 		
@@ -379,13 +379,13 @@ namespace ZalmeRel.ALVORIAReports.ReportForms
 				// Printing happens only after the user answers Yes to the resource "4067" prompt,
 				// and the chart is zoomed to fit the page.
 				if (tag.Equals(EXPORT_PRN))
-					if (MessageBox.Show(this, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("4067").resourceText, AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+					if (MessageBox.Show(this, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("4067").resourceText, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 						chartControl1.Print(PrintSizeMode.Zoom);
 
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(this,ex.Message,AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,MessageBoxButtons.OK,MessageBoxIcon.Hand);
+				MessageBox.Show(this,ex.Message,AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle,MessageBoxButtons.OK,MessageBoxIcon.Hand);
 			}
 		}
 

@@ -3,16 +3,8 @@ using System.Drawing;
 
 using DevExpress.XtraCharts;
 
-using AlteRix.ALVORIAUtils.ALVORIAUtilsCommon;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.NavigationControl;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.TasksControl;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.ToolBarWinControl;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI.FormBase;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsData.AccessControl;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsData.LanguageControl;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsData.DataManager;
-using AlteRix.ALVORIAReportsDatabase;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.ALVORIAReports.ReportForms
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Data;
 
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using AlteRix.ALVORIAUtils.ALVORIAUtilsGUI;
+using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils;
 using System.Collections.Generic;
 

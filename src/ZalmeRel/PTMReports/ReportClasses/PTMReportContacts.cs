@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using AlteRix;
-using PTMUtilsDB = AlteRix.PTMUtils.PTMUtilsDB;
+using PTMUtilsDB = AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 namespace ZalmeRel.PTMReports.ReportClasses
 {

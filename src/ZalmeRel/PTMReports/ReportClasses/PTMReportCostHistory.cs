@@ -5,10 +5,10 @@ using System.Windows.Forms;
 using System.Collections;
 
 // ZalmeRel
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 
 // AlteRix
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 
 namespace ZalmeRel.PTMReports.ReportClasses

@@ -4,7 +4,7 @@ using System.Collections;
 
 using AlteRix;
 using PTMUtilsCommon = AlteRix.PTMUtils.PTMUtilsCommon;
-using PTMUtilsDB = AlteRix.PTMUtils.PTMUtilsDB;
+using PTMUtilsDB = AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 namespace ZalmeRel.PTMReports.ReportClasses
 {

@@ -2,10 +2,9 @@ using System.Data;
 using System.Collections;
 using System;
 
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsGUI;
-using PTMReportBaseImpl;
 
 namespace ZalmeRel.PTMReports.ReportClasses
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Data;
 
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.PTMReports.ReportClasses

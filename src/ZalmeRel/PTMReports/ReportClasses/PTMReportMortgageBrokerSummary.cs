@@ -10,8 +10,7 @@ using DataDynamics.ActiveReports.Export.Xls;
 using DataDynamics.ActiveReports.Export.Rtf;
 
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB.PTMUtilsReport;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 
 namespace ZalmeRel.PTMReports.ReportClasses
@@ -123,7 +122,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		public override DataSet ProcessReport()
 		{
 			DataSet						dsReport			= new DataSet();
-			AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess dbAccess = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+			AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess dbAccess = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
 			Hashtable					hashPropId			= new Hashtable();
 			decimal						dTotalValuationCost	= 0;
 			decimal						dTotalPurchasePrice	= 0;

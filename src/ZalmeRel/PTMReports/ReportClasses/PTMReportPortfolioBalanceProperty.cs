@@ -4,13 +4,9 @@ using System.Collections;
 using System.Windows.Forms;
 
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using AlteRix.PTMUtils.PTMUtilsDataSet;
-using AlteRix.PTMUtils.PTMUtilsSrvProxies.PTMUtilsDBServer;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
-using ZalmeRel.PTMConstants.PTMCSystem;
-using ZalmeRel.PTMConstants.PTMCUserMessages;
-using ZalmeRel.PTMEntityForms;
+using ZalmeRel.ALVORIAEntityForms;
 
 namespace ZalmeRel.PTMReports.ReportClasses
 {

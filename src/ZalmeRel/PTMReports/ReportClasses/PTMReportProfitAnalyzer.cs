@@ -16,12 +16,8 @@ using System.Data;
 using System.Collections;
 using System.Windows.Forms;
 using DataDynamics.ActiveReports.Viewer;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using AlteRix.PTMUtils.PTMUtilsReports;
-using AlteRix.PTMUtils.PTMUtilsEventLogger;
-using AlteRix.PTMUtils.PTMUtilsErrorHandling;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsValidation;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 //-------------------------------------------------
 
@@ -163,8 +159,8 @@ namespace ZalmeRel.PTMReports.ReportClasses
             decimal				totalCapital		= 0;
 
             /// open the report dialog.
-            ZalmeRel.PTMEntityForms.FormDialogReportProfitAnalyzer dig
-                    = new ZalmeRel.PTMEntityForms.FormDialogReportProfitAnalyzer();
+            ZalmeRel.ALVORIAEntityForms.FormDialogReportProfitAnalyzer dig
+                    = new ZalmeRel.ALVORIAEntityForms.FormDialogReportProfitAnalyzer();
             // The dialog gets the property id before it is shown.
             dig.ReportPropertyId = m_PropertyId;
 			/// if the user cancels exit the report processing and return null.

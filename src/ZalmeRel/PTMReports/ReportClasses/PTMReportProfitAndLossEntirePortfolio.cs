@@ -2,7 +2,7 @@ using System;
 using System.Data;
 
 using System.Resources;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 
 

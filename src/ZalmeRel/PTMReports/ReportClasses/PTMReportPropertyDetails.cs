@@ -5,12 +5,8 @@ using System;
 using System.Data;
 using System.Collections;
 using DataDynamics.ActiveReports.Viewer;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using AlteRix.PTMUtils.PTMUtilsReports;
-using AlteRix.PTMUtils.PTMUtilsEventLogger;
-using AlteRix.PTMUtils.PTMUtilsErrorHandling;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsValidation;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 //-------------------------------------------------
 

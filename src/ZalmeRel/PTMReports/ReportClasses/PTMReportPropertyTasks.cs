@@ -22,7 +22,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		{
 			DataSet oDataSet = new DataSet();
 
-			AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess dataAccess = new AlteRix.PTMUtils.PTMUtilsDB.PTMDBAccess();
+			AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess dataAccess = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
 
 			//-- Property Details Table
 			string SELECT_PROPERTY_TASKS = String.Format( SQL_PROPERTY_TASKS, (m_propertyID ?? "").Replace("'", "''") );

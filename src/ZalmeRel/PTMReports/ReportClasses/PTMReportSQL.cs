@@ -1,6 +1,4 @@
 using System.Data.OleDb;
-using ZalmeRel.PTMClasses;
-using ZalmeRel.PTMReports.DataSets;
 
 namespace ZalmeRel.PTMReports.ReportClasses
 {

@@ -3,10 +3,10 @@ using System.Collections;
 using System.Data;
 using System.Windows.Forms;
 
-using ZalmeRel.PTMEntityForms;
-using AlteRix.PTMEntity;
+using ZalmeRel.ALVORIAEntityForms;
+using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.PTMReports.ReportClasses

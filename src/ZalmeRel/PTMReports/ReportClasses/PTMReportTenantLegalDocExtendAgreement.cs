@@ -1,9 +1,9 @@
 using System.Data;
 using System.Collections;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
-using AlteRix.PTMEntity;
-using ZalmeRel.PTMEntityForms;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+using AlteRix.ALVORIAEntity;
+using ZalmeRel.ALVORIAEntityForms;
 
 namespace ZalmeRel.PTMReports.ReportClasses
 {

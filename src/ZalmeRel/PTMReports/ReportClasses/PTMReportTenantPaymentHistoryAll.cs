@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Collections;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils;
 
 namespace ZalmeRel.PTMReports.ReportClasses

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Collections;
 using ZalmeRel.PTMReports;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 
 namespace ZalmeRel.PTMReports.ReportClasses
 {

@@ -3,7 +3,7 @@
 using System;
 using System.Data;
 
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 
 #endregion

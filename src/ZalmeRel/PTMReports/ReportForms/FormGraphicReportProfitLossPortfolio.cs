@@ -5,13 +5,11 @@ using System.Windows.Forms;
 using System.Data;
 using AlteRix.PTMUtils;
 using AlteRix.PTMUtils.PTMUtilsCommon;
-using AlteRix.PTMUtils.PTMUtilsDB;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUI;
-using AlteRix.PTMUI.JGrid.Data;
-using AlteRix.PTMUtils.PTMUtilsProperties;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 
-namespace ZalmeRel.PTMReports.ReportForms
+namespace ZalmeRel.ALVORIAReports.ReportForms
 {
 	/// <summary>
 	/// Charts the running total of signed cost and income amounts over the chosen period, grouped

@@ -9,7 +9,7 @@ using System.Data.OleDb;
 using System.Management;
 
 using PTMUI = AlteRix.PTMUI;
-using PTMEntity = AlteRix.PTMEntity;
+using PTMEntity = AlteRix.ALVORIAEntity;
 using PTMUtilsCommon = AlteRix.PTMUtils.PTMUtilsCommon;
 using PTMUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
 
@@ -28,7 +28,7 @@ using DataDynamics.ActiveReports.Export.Pdf;
 using DataDynamics.ActiveReports.Export.Xls;
 using DataDynamics.ActiveReports.Export.Rtf;
 
-namespace ZalmeRel.PTMReports.ReportForms
+namespace ZalmeRel.ALVORIAReports.ReportForms
 {
 	public class FormReport: PTMEntity.FormBase
 	{	

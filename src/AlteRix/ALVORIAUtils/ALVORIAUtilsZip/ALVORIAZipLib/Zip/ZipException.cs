@@ -1,13 +1,13 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace AlteRix.ALVORIAUtils.ALVORIAUtilsZip.ALVORIAZipLib.Zip
+namespace AlteRix.PTMUtils.PTMUtilsZip.PTMZipLib.Zip
 {
 	/// <summary>
 	/// Represents exception conditions specific to Zip archive handling
 	/// </summary>
 	[Serializable]
-	public class ZipException : ALVORIAZipBaseException
+	public class ZipException : ICSharpCode.SharpZipLib.SharpZipBaseException
 	{
 		/// <summary>
 		/// Deserialization constructor.

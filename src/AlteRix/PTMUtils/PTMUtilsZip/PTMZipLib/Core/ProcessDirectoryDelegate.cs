@@ -1,3 +1,5 @@
+using ICSharpCode.SharpZipLib.Core;
+
 namespace AlteRix.PTMUtils.PTMUtilsZip.PTMZipLib.Core
 {
 	/// <summary>
