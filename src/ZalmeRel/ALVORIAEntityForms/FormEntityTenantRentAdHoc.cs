@@ -15,7 +15,6 @@ using AlteRix.PTMUI;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.Data.Filtering;
 
 
 namespace ZalmeRel.ALVORIAEntityForms

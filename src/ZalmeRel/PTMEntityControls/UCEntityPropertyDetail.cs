@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Data;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraEditors.DXErrorProvider;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;

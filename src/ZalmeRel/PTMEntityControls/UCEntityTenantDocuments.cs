@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraTab;
 using ZalmeRel.ALVORIAEntityForms;
 using ZalmeRel.PTMReports.ReportClasses;
 using ZalmeRel.ALVORIAReports.ReportForms;

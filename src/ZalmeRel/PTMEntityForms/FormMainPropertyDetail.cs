@@ -16,7 +16,6 @@ using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.PTMUtils.PTMUtilsEvents;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraCharts;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 

@@ -11,7 +11,6 @@ using DevExpress.XtraEditors;
 
 using DevExpress.XtraCharts;
 
-using DevExpress.XtraTabbedMdi;
 
 using DevExpress.XtraGrid.Views;
 using DevExpress.XtraGrid.Views.Layout;

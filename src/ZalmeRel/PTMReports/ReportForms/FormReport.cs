@@ -18,7 +18,6 @@ using DevExpress.Utils;
 using DevExpress.XtraCharts.Native;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Container;
 using DevExpress.XtraGrid.Views.BandedGrid;
 
 using DataDynamics.ActiveReports;
