@@ -59,12 +59,10 @@ namespace DevExpress.XtraEditors {
 				popupForm.StartPosition = FormStartPosition.Manual;
 				popupForm.Deactivate += delegate { if(popupOpen) ClosePopup(); };
 			}
-			if(content.Parent != popupForm) {
-				content.Parent = popupForm;
-				content.Dock = DockStyle.Fill;
-			}
-			Size size = content.Size;
-			popupForm.ClientSize = new Size(Math.Max(size.Width, Properties.PopupWidth > 0 ? Properties.PopupWidth : Width), Math.Max(size.Height, 20));
+			if(content.Parent != popupForm) content.Parent = popupForm;
+			content.Location = Point.Empty;
+			if(Properties.PopupWidth > content.Width) content.Width = Properties.PopupWidth;
+			popupForm.ClientSize = content.Size;
 			popupForm.Location = PointToScreen(new Point(0, Height));
 			popupOpen = true;
 			content.Visible = true;
@@ -133,7 +131,7 @@ namespace DevExpress.XtraEditors {
 				};
 			}
 			if(EditValue is DateTime) calendar.SetDate((DateTime)EditValue);
-			calendar.Size = calendar.PreferredSize;
+			calendar.Size = calendar.SingleMonthSize;
 			return calendar;
 		}
 	}
