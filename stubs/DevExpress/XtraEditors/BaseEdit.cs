@@ -55,6 +55,7 @@ namespace DevExpress.XtraEditors {
 			inner.MouseUp += delegate(object s, MouseEventArgs e) { OnMouseUp(e); };
 			Controls.Add(inner);
 			Size = new Size(100, 20);
+			DataBindings.CollectionChanged += delegate { HookBoundLists(); };
 		}
 
 		protected virtual RepositoryItem CreateRepositoryItem() { return new RepositoryItem(); }
@@ -100,6 +101,44 @@ namespace DevExpress.XtraEditors {
 				if(b.DataSourceUpdateMode != DataSourceUpdateMode.Never && b.BindingManagerBase != null && b.BindingManagerBase.Count > 0)
 					b.WriteValue();
 			}
+		}
+
+		readonly System.Collections.ArrayList boundTables = new System.Collections.ArrayList();
+
+		/// <summary>Listens to the bound tables so that a change made to the bound row in code shows in the editor.</summary>
+		void HookBoundLists() {
+			foreach(Binding b in DataBindings) {
+				CurrencyManager cm = b.BindingManagerBase as CurrencyManager;
+				System.Data.DataView view = cm != null ? cm.List as System.Data.DataView : null;
+				if(view != null && view.Table != null && !boundTables.Contains(view.Table)) {
+					boundTables.Add(view.Table);
+					view.Table.ColumnChanged += BoundColumnChanged;
+				}
+			}
+		}
+		void BoundColumnChanged(object sender, System.Data.DataColumnChangeEventArgs e) {
+			foreach(Binding b in DataBindings) {
+				CurrencyManager cm = b.BindingManagerBase as CurrencyManager;
+				System.Data.DataView view = cm != null ? cm.List as System.Data.DataView : null;
+				if(view != null && view.Table == sender && cm.Position >= 0 && cm.Position < view.Count && view[cm.Position].Row == e.Row)
+					b.ReadValue();
+			}
+		}
+		protected override void OnBindingContextChanged(EventArgs e) {
+			base.OnBindingContextChanged(e);
+			HookBoundLists();
+		}
+		protected override void OnHandleCreated(EventArgs e) {
+			base.OnHandleCreated(e);
+			ApplyAppearance();
+			UpdateDisplay();
+		}
+		protected override void Dispose(bool disposing) {
+			if(disposing) {
+				foreach(System.Data.DataTable table in boundTables) table.ColumnChanged -= BoundColumnChanged;
+				boundTables.Clear();
+			}
+			base.Dispose(disposing);
 		}
 
 		/// <summary>Shows EditValue in the hosted control.</summary>
