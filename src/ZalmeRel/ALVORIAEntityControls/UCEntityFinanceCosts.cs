@@ -11,7 +11,6 @@ using DevExpress.XtraEditors.ButtonPanel;
 using DevExpress.XtraTab;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.BandedGrid;
 using AlteRix;
 using AlteRix.ALVORIAEntity;
 using AlteRix.ALVORIAUtils;

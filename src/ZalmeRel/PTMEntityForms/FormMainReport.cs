@@ -15,7 +15,6 @@ namespace ZalmeRel.ALVORIAEntityForms
     using AlteRix.ALVORIAEntity;
     using DevExpress.XtraGrid.Views.Grid;
     using DevExpress.XtraGrid;
-    using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
     /// <summary>
     /// Summary description for FormMainReport.

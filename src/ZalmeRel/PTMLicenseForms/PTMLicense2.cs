@@ -14,9 +14,7 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraTabbedMdi;
 
 using DevExpress.XtraGrid.Views;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Views.Card;
-using DevExpress.XtraGrid.Views.BandedGrid;
 
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;

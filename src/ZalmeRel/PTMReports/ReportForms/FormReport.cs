@@ -19,7 +19,6 @@ using DevExpress.XtraCharts.Native;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Container;
-using DevExpress.XtraGrid.Views.BandedGrid;
 
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
