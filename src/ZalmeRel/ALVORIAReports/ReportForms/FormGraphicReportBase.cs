@@ -8,8 +8,6 @@ using System.Data;
 
 using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Printing;
-using DevExpress.XtraCharts.Wizard;
-using DevExpress.XtraCharts.Native;
 using DevExpress.XtraBars;
 
 namespace ZalmeRel.ALVORIAReports.ReportForms

@@ -15,7 +15,6 @@ using PTMUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
 
 using DevExpress.XtraBars;
 using DevExpress.Utils;
-using DevExpress.XtraCharts.Native;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Container;
