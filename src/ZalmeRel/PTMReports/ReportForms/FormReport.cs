@@ -17,7 +17,6 @@ using DevExpress.XtraBars;
 using DevExpress.Utils;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Container;
 using DevExpress.XtraGrid.Views.BandedGrid;
 
 using DataDynamics.ActiveReports;
