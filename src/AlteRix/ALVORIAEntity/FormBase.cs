@@ -380,7 +380,7 @@ namespace AlteRix.ALVORIAEntity
 			return true;
 		}
 
-		protected void SetControlAsReadOnly(BaseEdit editControl, bool bReadOnly, bool bRemoveButtons)
+		protected void SetControlAsReadOnly(BaseEdit editControl, bool bReadOnly, bool bRemoveButtons = false)
 		{
 			// reset all custom control attributes and configure for read-only state
 			editControl.Properties.Appearance.Options.Reset();
@@ -471,7 +471,7 @@ namespace AlteRix.ALVORIAEntity
 
 		#region Splash Window Subroutines
 
-		protected void SplashScreen( bool bShow, string strMessageTag)
+		protected void SplashScreen( bool bShow, string strMessageTag = null)
 		{
 			if (bShow)
 			{

@@ -13,7 +13,7 @@ using AlteRix.PTMUI;
 
 namespace AlteRix.ALVORIAEntity
 {
-	public class FormBaseEntity : AlteRix.PTMUtils.PTMUtilsGUI.FormBase
+	public class FormBaseEntity : AlteRix.ALVORIAEntity.FormBase
 	{
 		protected System.Data.DataSet m_EntityData = new DataSet();
 		protected string m_EntityFKColValue = "";

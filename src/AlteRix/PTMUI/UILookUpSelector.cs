@@ -241,7 +241,7 @@ namespace AlteRix.PTMUI
 			, string columnNameID
 			, string columnNameToBind
 			, string columnNameToDisplay
-			, PTMDBParameterSimple qParam)
+			, PTMDBParameterSimple qParam = null)
 		{
 			m_tableNameMain = tableName;
 			m_columnNameID = columnNameID;

@@ -600,7 +600,7 @@ namespace ZalmeRel.ALVORIAEntityForms
         /// <param name="bShowWindowList">If TRUE wil show MDI forms in menu</param>
         protected void CreateMenu(string menuTag, ArrayList arrSubMenuItemTags, ArrayList arrSubMenuNewGroup, bool bShowWindowList)
         {
-            PTMUtilsGUI.PTMGUIControl resDef = null;
+            PTMUtilsGUI.PTMGUIControl resDef = default(PTMUtilsGUI.PTMGUIControl);
             Bar bar1 = null;
             DevExpress.XtraBars.BarAndDockingController barAndDockingController1 = null;
 

@@ -500,7 +500,7 @@ namespace AlteRix.PTMUtils.PTMUtilsGUI
 		}
 		public BarManager CreateMenu( ContainerControl holderForm, BarManager barManager, string menuTag, ArrayList arrSubMenuNames, ArrayList arrSubMenuNewGroup )
 		{
-			PTMGUIControl menuInfo			= null;
+			PTMGUIControl menuInfo			= default(PTMGUIControl);
 
 			Bar mainBarItems			= null;
 			// With no manager passed in, a new one is built with its own Office2003 controller and
