@@ -198,7 +198,7 @@ namespace AlteRix.PTMUtils.PTMUtilsOutlook
 				// Only checks that the ProgID is registered; passing false makes a missing
 				// registration return null instead of throwing.
 				Type outlook
-					= Type.GetTypeFromProgID("Outlook.Application",false);
+					= COMWrapper.GetTypeFromProgID("Outlook.Application",false);
 				return outlook != null;
 			}
 		}
