@@ -11,12 +11,9 @@ using DevExpress.XtraEditors;
 
 using DevExpress.XtraCharts;
 
-using DevExpress.XtraTabbedMdi;
 
 using DevExpress.XtraGrid.Views;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Views.Card;
-using DevExpress.XtraGrid.Views.BandedGrid;
 
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
