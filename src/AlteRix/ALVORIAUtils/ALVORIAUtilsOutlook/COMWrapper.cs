@@ -1,6 +1,7 @@
 namespace AlteRix.PTMUtils.PTMUtilsOutlook
 {
 	using System;
+	using System.Collections;
 	using System.Reflection;
 	using System.Runtime.InteropServices;
 	using System.Runtime.Remoting;
@@ -109,6 +110,12 @@ namespace AlteRix.PTMUtils.PTMUtilsOutlook
 			if (_comObject == null)
 			{
 				return new ReturnMessage(new ObjectDisposedException(_interfaceType.Name), call);
+			}
+
+			// A collection is enumerated through the object's own enumerator (for COM, its _NewEnum).
+			if (method.DeclaringType == typeof(IEnumerable))
+			{
+				return new ReturnMessage(((IEnumerable)_comObject).GetEnumerator(), null, 0, call.LogicalCallContext, call);
 			}
 
 			string name = method.Name;
