@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using System.Data;
+using ZalmeRel.PTMReports;
 
 using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Printing;

@@ -8,6 +8,7 @@ using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUI;
 using AlteRix.PTMUtils.PTMUtilsGUI;
+using PTMUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.ALVORIAReports.ReportForms
 {
