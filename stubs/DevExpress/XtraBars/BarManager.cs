@@ -68,7 +68,7 @@ namespace DevExpress.XtraBars
 			strip.Dock = DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
 				: DockStyle == BarDockStyle.Left ? System.Windows.Forms.DockStyle.Left
 				: DockStyle == BarDockStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.Top;
-			strip.Renderer = new ToolStripProfessionalRenderer(new BarColorTable(manager.Controller));
+			strip.Renderer = new ToolStripProfessionalRenderer(new BarColorTable(this, manager.Controller));
 			ApplyColors();
 			strip.ResumeLayout();
 
@@ -90,6 +90,7 @@ namespace DevExpress.XtraBars
 			use = appearance.Options.UseForeColor && !appearance.ForeColor.IsEmpty ? appearance
 				: common.Options.UseForeColor && !common.ForeColor.IsEmpty ? common : null;
 			if (use != null) strip.ForeColor = use.ForeColor;
+			strip.Invalidate();
 		}
 
 		internal ToolStrip Strip { get { return strip; } }
@@ -310,11 +311,12 @@ namespace DevExpress.XtraBars
 	/// <summary>Strip colours taken from a controller: bar background, drop-down menu and its side strip.</summary>
 	class BarColorTable : ProfessionalColorTable
 	{
+		readonly Bar bar;
 		readonly BarAndDockingController c;
-		internal BarColorTable(BarAndDockingController c) { this.c = c; UseSystemColors = false; }
+		internal BarColorTable(Bar bar, BarAndDockingController c) { this.bar = bar; this.c = c; UseSystemColors = false; }
 
 		static Color Pick(AppearanceObject a, Color fallback) { return a.Options.UseBackColor && !a.BackColor.IsEmpty ? a.BackColor : fallback; }
-		Color BarBack { get { return Pick(c.AppearancesBar.Bar, base.ToolStripGradientMiddle); } }
+		Color BarBack { get { return Pick(bar.Appearance, Pick(c.AppearancesBar.Bar, base.ToolStripGradientMiddle)); } }
 		Color MenuBack { get { return Pick(c.AppearancesBar.SubMenu.Menu, base.ToolStripDropDownBackground); } }
 		Color Side { get { return Pick(c.AppearancesBar.SubMenu.SideStrip, base.ImageMarginGradientMiddle); } }
 

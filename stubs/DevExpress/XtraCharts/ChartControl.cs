@@ -233,7 +233,9 @@ namespace DevExpress.XtraCharts
 			List<SeriesPoint> points = s.GetPoints();
 			double total = 0;
 			foreach (SeriesPoint p in points) total += Math.Abs(p.Value);
-			int legendWidth = Legend(g, area, points, colors, text, font, true);
+			List<string> names = new List<string>();
+			foreach (SeriesPoint p in points) names.Add(p.Argument);
+			int legendWidth = LegendNames(g, area, names, colors, text, font);
 			Rectangle plotArea = new Rectangle(area.Left, area.Top, area.Width - legendWidth, area.Height);
 			int d = Math.Min(plotArea.Width, plotArea.Height) * 3 / 5;
 			Rectangle circle = new Rectangle(plotArea.Left + (plotArea.Width - d) / 2, plotArea.Top + (plotArea.Height - d) / 2, d, d);
@@ -278,6 +280,9 @@ namespace DevExpress.XtraCharts
 				}
 			}
 			if (max == min) max = min + 1;
+			double pad = (max - min) * 0.08;
+			if (max > 0) max += pad;
+			if (min < 0) min -= pad;
 			double step = NiceStep((max - min) / 5);
 			min = Math.Floor(min / step) * step;
 			max = Math.Ceiling(max / step) * step;
@@ -368,13 +373,6 @@ namespace DevExpress.XtraCharts
 			double mag = Math.Pow(10, Math.Floor(Math.Log10(raw)));
 			double f = raw / mag;
 			return (f <= 1 ? 1 : f <= 2 ? 2 : f <= 5 ? 5 : 10) * mag;
-		}
-
-		int Legend(Graphics g, Rectangle area, List<SeriesPoint> points, Color[] colors, Color text, Font font, bool pie)
-		{
-			List<string> names = new List<string>();
-			foreach (SeriesPoint p in points) names.Add(p.Argument);
-			return LegendNames(g, area, names, colors, text, font);
 		}
 
 		/// <summary>Draws a legend box at the right of the area and returns its width.</summary>
