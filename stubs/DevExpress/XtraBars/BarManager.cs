@@ -59,6 +59,7 @@ namespace DevExpress.XtraBars
 			{
 				strip = isMenu ? new MenuStrip() : new ToolStrip();
 				strip.GripStyle = ToolStripGripStyle.Hidden;
+				strip.AllowMerge = false;
 				strip.CanOverflow = true;
 				strip.ImageScalingSize = new Size(16, 16);
 			}
@@ -77,7 +78,7 @@ namespace DevExpress.XtraBars
 			{
 				host.Controls.Add(strip);
 				Form form = host as Form;
-				if (isMenu && form != null && form.MainMenuStrip == null) form.MainMenuStrip = (MenuStrip)strip;
+				if (isMenu && form != null && !form.IsMdiChild && form.MainMenuStrip == null) form.MainMenuStrip = (MenuStrip)strip;
 			}
 		}
 
@@ -128,11 +129,29 @@ namespace DevExpress.XtraBars
 		}
 		public AppearanceObject Appearance { get { return appearance; } }
 
-		internal void FitBars()
+		bool Vertical { get { return Dock == System.Windows.Forms.DockStyle.Left || Dock == System.Windows.Forms.DockStyle.Right; } }
+
+		int BarsSize()
 		{
 			int size = 0;
-			foreach (Control c in Controls) size += Dock == System.Windows.Forms.DockStyle.Left || Dock == System.Windows.Forms.DockStyle.Right ? c.Width : c.Height;
-			if (Dock == System.Windows.Forms.DockStyle.Left || Dock == System.Windows.Forms.DockStyle.Right) Width = size; else Height = size;
+			foreach (Control c in Controls) size += Vertical ? c.Width : c.Height;
+			return size;
+		}
+
+		protected override void OnControlAdded(ControlEventArgs e)
+		{
+			base.OnControlAdded(e);
+			e.Control.SizeChanged += delegate { FitBars(); };
+			FitBars();
+		}
+
+		internal void FitBars() { if (Vertical) Width = BarsSize(); else Height = BarsSize(); }
+
+		// the size across the dock side always follows the bars docked in it
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			if (Controls.Count > 0) { if (Vertical) width = BarsSize(); else height = BarsSize(); }
+			base.SetBoundsCore(x, y, width, height, specified);
 		}
 	}
 
