@@ -55,6 +55,7 @@ namespace DevExpress.XtraEditors {
 			inner.MouseUp += delegate(object s, MouseEventArgs e) { OnMouseUp(e); };
 			Controls.Add(inner);
 			Size = new Size(100, 20);
+			SetStyle(ControlStyles.Selectable, false);
 			DataBindings.CollectionChanged += delegate { HookBoundLists(); };
 		}
 
@@ -74,10 +75,7 @@ namespace DevExpress.XtraEditors {
 
 		/// <summary>Sets the value; false when EditValueChanging cancelled it (the old value stays).</summary>
 		internal bool SetEditValue(object value, bool byUser) {
-			if(SameValue(value, editValue)) {
-				UpdateDisplay();
-				return true;
-			}
+			if(SameValue(value, editValue)) return true;
 			ChangingEventArgs e = new ChangingEventArgs(editValue, value);
 			EditValueChanging?.Invoke(this, e);
 			if(e.Cancel) {

@@ -81,6 +81,8 @@ namespace DevExpress.XtraEditors.Repository {
 			DisplayFormat.FormatString = "d";
 			EditFormat.FormatType = FormatType.DateTime;
 			EditFormat.FormatString = "d";
+			Mask.MaskType = MaskType.DateTime;
+			Mask.EditMask = "d";
 		}
 		public DefaultBoolean AllowNullInput { get { return allowNullInput; } set { allowNullInput = value; OnChanged(); } }
 		public RepositoryItemButtonEdit VistaTimeProperties { get { return vistaTimeProperties; } }
