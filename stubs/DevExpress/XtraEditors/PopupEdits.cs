@@ -165,7 +165,7 @@ namespace DevExpress.XtraEditors {
 				box.Items.Clear();
 				foreach(object item in Properties.Items) box.Items.Add(item);
 				box.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
-				box.Enabled = !Properties.ReadOnly;
+				box.Enabled = OwnButtonsEnabled();
 			} finally { updatingDisplay = false; }
 			base.OnPropertiesChanged();
 		}
@@ -238,7 +238,7 @@ namespace DevExpress.XtraEditors {
 						box.Items.Add(entry);
 					}
 				}
-				box.Enabled = !Properties.ReadOnly;
+				box.Enabled = OwnButtonsEnabled();
 				if(Properties.PopupWidth > 0) box.DropDownWidth = Properties.PopupWidth;
 			} finally { updatingDisplay = false; }
 			base.OnPropertiesChanged();

@@ -133,6 +133,13 @@ namespace DevExpress.XtraEditors {
 		/// <summary>Whether a button is drawn by the hosted control itself (the arrow of a combo box).</summary>
 		protected virtual bool IsOwnButton(EditorButton button) { return false; }
 
+		/// <summary>Whether the hosted control can be used: not read-only, and its own drop-down button, if any, enabled.</summary>
+		protected bool OwnButtonsEnabled() {
+			if(Properties.ReadOnly) return false;
+			foreach(EditorButton eb in Properties.Buttons) if(IsOwnButton(eb) && !eb.Enabled) return false;
+			return true;
+		}
+
 		protected internal virtual void OnEditorButtonClick(EditorButton button) {
 			ButtonPressedEventArgs e = new ButtonPressedEventArgs(button);
 			ButtonPressed?.Invoke(this, e);
@@ -148,7 +155,7 @@ namespace DevExpress.XtraEditors {
 		}
 
 		void RebuildButtons() {
-			buttonPanel.Controls.Clear();
+			for(int i = buttonPanel.Controls.Count - 1; i >= 0; i--) buttonPanel.Controls[i].Dispose();
 			int x = 0;
 			foreach(EditorButton eb in Properties.Buttons) {
 				if(IsOwnButton(eb)) continue;
