@@ -116,6 +116,11 @@ namespace DevExpress.XtraEditors {
 			if(DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out d)) { value = d; return true; }
 			return false;
 		}
+		protected override bool IsCompleteText(string text) {
+			DateTime d;
+			string format = Properties.EditFormat.FormatString;
+			return text.Trim().Length != 0 && DateTime.TryParseExact(text.Trim(), format.Length != 0 ? format : "d", CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out d);
+		}
 		bool IsEmptyMaskText(string text) {
 			foreach(char c in text) if(char.IsLetterOrDigit(c)) return false;
 			return true;

@@ -16,7 +16,7 @@ namespace DevExpress.XtraEditors {
 	/// that parse (dates, numbers), when the user leaves the editor or presses Enter.
 	/// </summary>
 	public class TextEdit : BaseEdit {
-		bool editing;
+		bool editing, typing;
 
 		public TextEdit() {
 			Control box = Inner;
@@ -48,9 +48,15 @@ namespace DevExpress.XtraEditors {
 			return (forEdit ? Properties.EditFormat : Properties.DisplayFormat).GetDisplayText(value);
 		}
 
+		/// <summary>Whether a parsing editor takes the typed text as its value while the user types (a complete number or date).</summary>
+		protected virtual bool IsCompleteText(string text) { return true; }
+
 		void OnUserTextChanged() {
 			base.OnTextChanged(EventArgs.Empty);
-			if(!CommitOnLeave) CommitText();
+			object value;
+			if(Properties.ReadOnly || !TextIsValue || (CommitOnLeave && !IsCompleteText(Inner.Text)) || !ParseText(Inner.Text, out value)) return;
+			typing = true;
+			try { SetEditValue(value, true); } finally { typing = false; }
 		}
 
 		/// <summary>Makes the typed text the editor's value; a text that does not parse brings the old value back.</summary>
@@ -65,6 +71,7 @@ namespace DevExpress.XtraEditors {
 		}
 
 		protected override void UpdateDisplay() {
+			if(typing) return;
 			string text = FormatValue(EditValue, editing);
 			if(Inner.Text == text) return;
 			updatingDisplay = true;
