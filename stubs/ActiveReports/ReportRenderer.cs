@@ -160,17 +160,24 @@ namespace DataDynamics.ActiveReports
 			return bands;
 		}
 
-		/// <summary>The controls whose top lies in [from, to) (or below, for the last band).</summary>
+		/// <summary>The controls whose top lies in [from, to) (or below, for the last band); a text
+		/// that wraps grows and pushes down the controls under it.</summary>
 		private static Band StaticBand(Section s, float from, float to)
 		{
 			Band band = new Band { Height = to - from };
 			bool last = to >= s.Height;
+			List<ARControl> controls = new List<ARControl>();
 			foreach (ARControl c in s.Controls)
+				if (c.Visible && !(c is SubReport) && c.Top >= from && (last || c.Top < to)) controls.Add(c);
+			controls.Sort((a, b) => a.Top.CompareTo(b.Top));
+			List<float[]> grown = new List<float[]>();
+			foreach (ARControl c in controls)
 			{
-				if (!c.Visible || c is SubReport || c.Top < from || (!last && c.Top >= to)) continue;
+				float shift = 0f;
+				foreach (float[] g in grown) if (g[0] <= c.Top + 0.001f) shift = Math.Max(shift, g[1]);
 				PageItem item = new PageItem
 				{
-					Left = c.Left, Top = c.Top - from, Width = c.Width, Height = c.Height,
+					Left = c.Left, Top = c.Top - from + shift, Width = c.Width, Height = c.Height,
 					FontSize = c.FontSize, Bold = c.Bold, Alignment = c.Alignment
 				};
 				if (c is Picture)
@@ -185,6 +192,7 @@ namespace DataDynamics.ActiveReports
 					item.Lines = Wrap(text ?? "", c.Width, c.FontSize);
 					item.Height = Math.Max(c.Height, item.Lines.Length * LineHeight(c.FontSize));
 				}
+				grown.Add(new float[] { c.Top + c.Height, shift + item.Height - c.Height });
 				band.Items.Add(item);
 				band.Height = Math.Max(band.Height, item.Top + item.Height);
 			}
