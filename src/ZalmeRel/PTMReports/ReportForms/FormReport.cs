@@ -15,10 +15,8 @@ using PTMUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
 
 using DevExpress.XtraBars;
 using DevExpress.Utils;
-using DevExpress.XtraCharts.Native;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
-using DevExpress.XtraGrid.Views.BandedGrid;
 
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
