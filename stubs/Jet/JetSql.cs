@@ -357,15 +357,24 @@ namespace System.Data.OleDb
 			Dictionary<string, List<T>> aliases = new Dictionary<string, List<T>>(StringComparer.OrdinalIgnoreCase);
 			int itemStart = sel + 1;
 			int depth = 0;
+			Stack<bool> subquery = new Stack<bool>();
 			for (int i = sel + 1; i <= t.Count; i++)
 			{
-				if (i < t.Count && t[i].Kind == K.LP) depth++;
-				else if (i < t.Count && t[i].Kind == K.RP) depth--;
+				if (i < t.Count && t[i].Kind == K.LP)
+				{
+					depth++;
+					subquery.Push(Skip(t, i + 1) < t.Count && t[Skip(t, i + 1)].Is("select") || subquery.Count > 0 && subquery.Peek());
+				}
+				else if (i < t.Count && t[i].Kind == K.RP)
+				{
+					depth--;
+					if (subquery.Count > 0) subquery.Pop();
+				}
 				bool end = i == t.Count || depth == 0 && (t[i].Is("from") || t[i].Is("union"));
 				if (!end && (depth > 0 || t[i].Kind != K.Comma))
 				{
 					int before = Back(t, i - 1);
-					if (t[i].Kind == K.Word && aliases.Count > 0 && !Prev(t, i, K.Dot) && !Next(t, i, K.Dot) && !Next(t, i, K.LP) && !(before >= 0 && t[before].Is("as")))
+					if (t[i].Kind == K.Word && aliases.Count > 0 && (subquery.Count == 0 || !subquery.Peek()) && !Prev(t, i, K.Dot) && !Next(t, i, K.Dot) && !Next(t, i, K.LP) && !(before >= 0 && t[before].Is("as")))
 					{
 						List<T> expr;
 						if (aliases.TryGetValue(t[i].Text.Trim('[', ']'), out expr))

@@ -43,7 +43,8 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 
             // Patches run in ordinal order of their full type names, so names must sort in version
             // order or dbVersionOut ends up lower than the newest patch applied.
-            types2.Sort();
+            // Sorted by patch version: the PTM and ALVORIA patch names share one namespace now.
+            types2.Sort(System.Collections.Generic.Comparer<object>.Create((a, b) => ((ALVORIAPatch)assembly.CreateInstance(a.ToString(), true)).ALVORIAPatchVersion.CompareTo(((ALVORIAPatch)assembly.CreateInstance(b.ToString(), true)).ALVORIAPatchVersion)));
 
             for (int i = 0; i < types2.Count; i++)
             {
