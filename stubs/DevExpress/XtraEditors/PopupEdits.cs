@@ -196,6 +196,7 @@ namespace DevExpress.XtraEditors {
 		sealed class Entry {
 			public object Value;
 			public string Text;
+			public string[] Columns;
 			public override string ToString() { return Text; }
 		}
 
@@ -206,6 +207,7 @@ namespace DevExpress.XtraEditors {
 				if(updatingDisplay || box.SelectedIndex < 0) return;
 				SetEditValue(((Entry)box.SelectedItem).Value, true);
 			};
+			box.DrawItem += DrawEntry;
 			box.DropDown += delegate { OnQueryPopUp(); };
 			box.DropDownClosed += delegate { OnQueryCloseUp(); };
 		}
@@ -240,13 +242,35 @@ namespace DevExpress.XtraEditors {
 						Entry entry = new Entry();
 						entry.Value = Field(row, Properties.ValueMember);
 						entry.Text = Convert.ToString(Field(row, Properties.DisplayMember.Length != 0 ? Properties.DisplayMember : Properties.ValueMember));
+						entry.Columns = new string[Properties.Columns.Count];
+						for(int i = 0; i < entry.Columns.Length; i++) entry.Columns[i] = Convert.ToString(Field(row, Properties.Columns[i].FieldName));
 						box.Items.Add(entry);
 					}
 				}
 				box.Enabled = OwnButtonsEnabled();
 				if(Properties.PopupWidth > 0) box.DropDownWidth = Properties.PopupWidth;
+				box.DrawMode = Properties.Columns.Count > 1 ? DrawMode.OwnerDrawFixed : DrawMode.Normal;
 			} finally { updatingDisplay = false; }
 			base.OnPropertiesChanged();
+		}
+
+		/// <summary>Draws a row of the drop-down list with one cell per lookup column; the edit box shows the display text only.</summary>
+		void DrawEntry(object sender, DrawItemEventArgs e) {
+			e.DrawBackground();
+			if(e.Index >= 0) {
+				Entry entry = (Entry)((ComboBox)Inner).Items[e.Index];
+				Color color = (e.State & DrawItemState.Selected) != 0 ? SystemColors.HighlightText : e.ForeColor;
+				if((e.State & DrawItemState.ComboBoxEdit) != 0 || entry.Columns.Length == 0)
+					TextRenderer.DrawText(e.Graphics, entry.Text, e.Font, e.Bounds, color, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+				else {
+					int width = e.Bounds.Width / entry.Columns.Length;
+					for(int i = 0; i < entry.Columns.Length; i++) {
+						Rectangle cell = new Rectangle(e.Bounds.X + i * width, e.Bounds.Y, width, e.Bounds.Height);
+						TextRenderer.DrawText(e.Graphics, entry.Columns[i], e.Font, cell, color, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+					}
+				}
+			}
+			e.DrawFocusRectangle();
 		}
 
 		int IndexOfValue(object value) {
