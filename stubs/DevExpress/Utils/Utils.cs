@@ -8,7 +8,6 @@ namespace DevExpress.Utils {
 	public enum DefaultBoolean { True, False, Default }
 	public enum FormatType { None, Numeric, DateTime, Custom }
 	public enum HorzAlignment { Default, Near, Center, Far }
-	public enum VertAlignment { Default, Top, Center, Bottom }
 	public enum WordWrap { Default, Wrap, NoWrap }
 
 	public class AppearanceOptions {
@@ -28,11 +27,9 @@ namespace DevExpress.Utils {
 
 	public class TextOptions {
 		HorzAlignment hAlignment;
-		VertAlignment vAlignment;
 		WordWrap wordWrap;
 		internal event EventHandler Changed;
 		public HorzAlignment HAlignment { get { return hAlignment; } set { hAlignment = value; Changed?.Invoke(this, EventArgs.Empty); } }
-		public VertAlignment VAlignment { get { return vAlignment; } set { vAlignment = value; Changed?.Invoke(this, EventArgs.Empty); } }
 		public WordWrap WordWrap { get { return wordWrap; } set { wordWrap = value; Changed?.Invoke(this, EventArgs.Empty); } }
 
 		internal ContentAlignment ToContentAlignment() {

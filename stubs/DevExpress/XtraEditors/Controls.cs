@@ -13,12 +13,12 @@ namespace DevExpress.XtraEditors.Controls {
 
 	/// <summary>A button shown at the right of a button edit; its Kind picks the glyph.</summary>
 	public class EditorButton {
-		ButtonPredefines kind;
+		readonly ButtonPredefines kind;
 		bool enabled = true;
 		internal event EventHandler Changed;
 		public EditorButton() : this(ButtonPredefines.Ellipsis) { }
 		public EditorButton(ButtonPredefines kind) { this.kind = kind; }
-		public ButtonPredefines Kind { get { return kind; } set { kind = value; Changed?.Invoke(this, EventArgs.Empty); } }
+		public ButtonPredefines Kind { get { return kind; } }
 		public bool Enabled { get { return enabled; } set { enabled = value; Changed?.Invoke(this, EventArgs.Empty); } }
 		public object Tag { get; set; }
 
@@ -50,9 +50,7 @@ namespace DevExpress.XtraEditors.Controls {
 	}
 
 	public class ChangingEventArgs : CancelEventArgs {
-		readonly object oldValue;
-		public ChangingEventArgs(object oldValue, object newValue) { this.oldValue = oldValue; NewValue = newValue; }
-		public object OldValue { get { return oldValue; } }
+		public ChangingEventArgs(object oldValue, object newValue) { NewValue = newValue; }
 		public object NewValue { get; set; }
 	}
 	public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
@@ -65,17 +63,15 @@ namespace DevExpress.XtraEditors.Controls {
 	public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
 
 	public class InvalidValueExceptionEventArgs : EventArgs {
-		public InvalidValueExceptionEventArgs(string errorText, object value) { ErrorText = errorText; Value = value; }
+		public InvalidValueExceptionEventArgs(string errorText, object value) { ErrorText = errorText; }
 		public string ErrorText { get; set; }
-		public object Value { get; }
 	}
 	public delegate void InvalidValueExceptionEventHandler(object sender, InvalidValueExceptionEventArgs e);
 
 	public class BaseContainerValidateEditorEventArgs : EventArgs {
 		public BaseContainerValidateEditorEventArgs(object value) { Value = value; Valid = true; }
-		public object Value { get; set; }
+		public object Value { get; }
 		public bool Valid { get; set; }
-		public string ErrorText { get; set; }
 	}
 	public delegate void BaseContainerValidateEditorEventHandler(object sender, BaseContainerValidateEditorEventArgs e);
 

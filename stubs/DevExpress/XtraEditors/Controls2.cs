@@ -66,7 +66,7 @@ namespace DevExpress.XtraEditors {
 		}
 	}
 
-	/// <summary>A progress bar whose EditValue is the position between Properties.Minimum and Maximum.</summary>
+	/// <summary>A progress bar whose EditValue is the position between 0 and Properties.Maximum.</summary>
 	public class ProgressBarControl : BaseEdit {
 		protected override Control CreateInnerControl() { return new ProgressBar(); }
 		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemProgressBar(); }
@@ -75,8 +75,7 @@ namespace DevExpress.XtraEditors {
 		protected override void UpdateDisplay() {
 			ProgressBar bar = (ProgressBar)Inner;
 			RepositoryItemProgressBar p = Properties;
-			bar.Minimum = p.Minimum;
-			bar.Maximum = Math.Max(p.Minimum, p.Maximum);
+			bar.Maximum = Math.Max(0, p.Maximum);
 			int pos = 0;
 			if(EditValue != null && EditValue != DBNull.Value) pos = Convert.ToInt32(EditValue);
 			bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, pos));

@@ -126,9 +126,8 @@ namespace DevExpress.XtraEditors.Repository {
 	}
 
 	public class RepositoryItemProgressBar : RepositoryItem {
-		int minimum, maximum = 100;
+		int maximum = 100;
 		bool showTitle;
-		public int Minimum { get { return minimum; } set { minimum = value; OnChanged(); } }
 		public int Maximum { get { return maximum; } set { maximum = value; OnChanged(); } }
 		public bool ShowTitle { get { return showTitle; } set { showTitle = value; OnChanged(); } }
 		public ProgressViewStyle ProgressViewStyle { get; set; }

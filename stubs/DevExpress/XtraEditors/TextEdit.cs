@@ -119,7 +119,7 @@ namespace DevExpress.XtraEditors {
 		public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
 	}
 
-	/// <summary>A text editor with the buttons of Properties.Buttons at its right; a click raises ButtonPressed and ButtonClick.</summary>
+	/// <summary>A text editor with the buttons of Properties.Buttons at its right; a click raises ButtonClick.</summary>
 	public class ButtonEdit : TextEdit {
 		readonly Panel buttonPanel = new Panel();
 
@@ -135,7 +135,6 @@ namespace DevExpress.XtraEditors {
 		public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)base.Properties; } }
 
 		public event ButtonPressedEventHandler ButtonClick;
-		public event ButtonPressedEventHandler ButtonPressed;
 
 		/// <summary>Whether a button is drawn by the hosted control itself (the arrow of a combo box).</summary>
 		protected virtual bool IsOwnButton(EditorButton button) { return false; }
@@ -148,9 +147,7 @@ namespace DevExpress.XtraEditors {
 		}
 
 		protected internal virtual void OnEditorButtonClick(EditorButton button) {
-			ButtonPressedEventArgs e = new ButtonPressedEventArgs(button);
-			ButtonPressed?.Invoke(this, e);
-			ButtonClick?.Invoke(this, e);
+			ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
 		}
 
 		protected override void OnPropertiesChanged() {
