@@ -92,7 +92,8 @@ namespace DevExpress.XtraGrid.Views.Base
 		private readonly GridColumnCollection m_columns;
 		private CurrencyManager m_cm;
 		private PropertyDescriptorCollection m_props;
-		private readonly List<int> m_order = new List<int>();
+		private readonly List<object> m_rows = new List<object>();
+		private object m_focusedKey;
 		private int m_focused = InvalidRowHandle;
 		private string m_rowFilter = "";
 		private bool m_syncing;
@@ -110,8 +111,8 @@ namespace DevExpress.XtraGrid.Views.Base
 		public event ValidateRowEventHandler ValidateRow;
 		public event EventHandler ColumnFilterChanged;
 
-		public int RowCount { get { return m_order.Count; } }
-		public int DataRowCount { get { return m_order.Count; } }
+		public int RowCount { get { return m_rows.Count; } }
+		public int DataRowCount { get { return m_rows.Count; } }
 
 		public int FocusedRowHandle
 		{
@@ -149,7 +150,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		public object GetRow(int rowHandle)
 		{
 			if (!IsDataRow(rowHandle)) return null;
-			return m_cm.List[m_order[rowHandle]];
+			return m_rows[rowHandle];
 		}
 
 		public DataRow GetDataRow(int rowHandle)
@@ -175,7 +176,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		internal bool IsDataRow(int rowHandle)
 		{
-			return m_cm != null && rowHandle >= 0 && rowHandle < m_order.Count && m_order[rowHandle] < m_cm.List.Count;
+			return rowHandle >= 0 && rowHandle < m_rows.Count;
 		}
 
 		internal override void DataChanged()
@@ -288,14 +289,14 @@ namespace DevExpress.XtraGrid.Views.Base
 			m_cm.PositionChanged -= OnPositionChanged;
 			m_cm = null;
 			m_props = null;
-			m_order.Clear();
+			m_rows.Clear();
 		}
 
 		private void OnListChanged(object sender, ListChangedEventArgs e)
 		{
 			if (e.ListChangedType == ListChangedType.ItemChanged)
 			{
-				int h = m_order.IndexOf(e.NewIndex);
+				int h = e.NewIndex >= 0 && e.NewIndex < m_cm.List.Count ? HandleOf(m_cm.List[e.NewIndex]) : -1;
 				if (h >= 0) OnRowValueChanged(h);
 				return;
 			}
@@ -311,63 +312,66 @@ namespace DevExpress.XtraGrid.Views.Base
 		private void OnPositionChanged(object sender, EventArgs e)
 		{
 			if (m_syncing || m_cm == null) return;
-			int h = m_order.IndexOf(m_cm.Position);
+			int h = m_cm.Position >= 0 && m_cm.Position < m_cm.List.Count ? HandleOf(m_cm.List[m_cm.Position]) : -1;
 			if (h >= 0) SetFocusedRow(h);
 		}
 
-		// Rebuilds the row order from the source with the view's filter and sort, keeping the focused row.
+		private static object RowKey(object row)
+		{
+			DataRowView drv = row as DataRowView;
+			return drv != null ? drv.Row : row;
+		}
+
+		private int HandleOf(object row)
+		{
+			object key = RowKey(row);
+			for (int h = 0; h < m_rows.Count; h++)
+				if (Equals(RowKey(m_rows[h]), key)) return h;
+			return -1;
+		}
+
+		// Rebuilds the rows from the source with the view's filter and sort, keeping the focused row.
 		internal void Rebuild()
 		{
-			object focusedRow = GetRow(m_focused);
-			m_order.Clear();
-			if (m_cm != null)
+			int prev = m_focused;
+			object prevKey = m_focusedKey;
+			List<int> order = new List<int>();
+			IList list = m_cm == null ? null : m_cm.List;
+			if (list != null)
 			{
-				IList list = m_cm.List;
 				HashSet<DataRow> allowed = null;
 				DataView dv = list as DataView;
 				if (m_rowFilter.Length > 0 && dv != null && dv.Table != null)
 					allowed = new HashSet<DataRow>(dv.Table.Select(m_rowFilter));
 				for (int i = 0; i < list.Count; i++)
-				{
-					if (allowed != null && !allowed.Contains(((DataRowView)list[i]).Row)) continue;
-					m_order.Add(i);
-				}
+					if (allowed == null || allowed.Contains(((DataRowView)list[i]).Row)) order.Add(i);
 				GridColumn[] sorted = SortedColumns.ToArray();
 				if (sorted.Length > 0)
 				{
 					PropertyDescriptor[] pds = Array.ConvertAll(sorted, c => GetProperty(c.FieldName));
-					int[] keys = m_order.ToArray();
-					Comparison<int> cmp = (a, b) =>
+					order.Sort((x, y) =>
 					{
 						for (int k = 0; k < sorted.Length; k++)
 						{
 							if (pds[k] == null) continue;
-							int r = CompareValues(pds[k].GetValue(list[a]), pds[k].GetValue(list[b]));
+							int r = CompareValues(pds[k].GetValue(list[x]), pds[k].GetValue(list[y]));
 							if (r != 0) return sorted[k].SortOrder == ColumnSortOrder.Descending ? -r : r;
 						}
-						return a.CompareTo(b);
-					};
-					Array.Sort(keys, cmp);
-					m_order.Clear();
-					m_order.AddRange(keys);
+						return x.CompareTo(y);
+					});
 				}
 			}
+			m_rows.Clear();
+			foreach (int i in order) m_rows.Add(list[i]);
 			OnRowsChanged();
-			int newHandle = InvalidRowHandle;
-			if (m_cm != null && m_order.Count > 0)
+			int handle = InvalidRowHandle;
+			if (m_rows.Count > 0)
 			{
-				newHandle = 0;
-				if (focusedRow != null)
-				{
-					int idx = m_cm.List.IndexOf(focusedRow);
-					int h = idx < 0 ? -1 : m_order.IndexOf(idx);
-					if (h >= 0) newHandle = h;
-					else newHandle = Math.Min(Math.Max(m_focused, 0), m_order.Count - 1);
-				}
-				else if (m_cm.Position >= 0 && m_order.IndexOf(m_cm.Position) >= 0)
-					newHandle = m_order.IndexOf(m_cm.Position);
+				int h = prevKey == null ? -1 : HandleOf(prevKey);
+				if (h < 0 && prevKey == null && m_cm.Position >= 0 && m_cm.Position < list.Count) h = HandleOf(list[m_cm.Position]);
+				handle = h >= 0 ? h : Math.Min(Math.Max(prev, 0), m_rows.Count - 1);
 			}
-			SetFocusedRow(newHandle, focusedRow);
+			SetFocusedRow(handle, prev, prevKey);
 		}
 
 		private static int CompareValues(object a, object b)
@@ -382,29 +386,28 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		private void SetFocusedRow(int handle)
 		{
-			SetFocusedRow(handle, GetRow(m_focused));
+			if (m_rows.Count == 0) handle = InvalidRowHandle;
+			else handle = Math.Min(Math.Max(handle, 0), m_rows.Count - 1);
+			SetFocusedRow(handle, m_focused, m_focusedKey);
 		}
 
-		private void SetFocusedRow(int handle, object prevRow)
+		private void SetFocusedRow(int handle, int prev, object prevKey)
 		{
-			if (handle != InvalidRowHandle)
-			{
-				if (m_order.Count == 0) handle = InvalidRowHandle;
-				else handle = Math.Min(Math.Max(handle, 0), m_order.Count - 1);
-			}
-			int prev = m_focused;
 			m_focused = handle;
-			if (IsDataRow(handle) && m_cm.Position != m_order[handle])
+			m_focusedKey = IsDataRow(handle) ? RowKey(m_rows[handle]) : null;
+			if (IsDataRow(handle) && m_cm != null)
 			{
-				m_syncing = true;
-				try { m_cm.Position = m_order[handle]; }
-				finally { m_syncing = false; }
+				int index = m_cm.List.IndexOf(m_rows[handle]);
+				if (index >= 0 && m_cm.Position != index)
+				{
+					m_syncing = true;
+					try { m_cm.Position = index; }
+					finally { m_syncing = false; }
+				}
 			}
 			OnFocusedRowShown();
-			if (prev != handle || prevRow != GetRow(handle))
-			{
-				if (FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, handle));
-			}
+			if ((prev != handle || !Equals(prevKey, m_focusedKey)) && FocusedRowChanged != null)
+				FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, handle));
 		}
 
 		internal void ColumnSortChanged()

@@ -61,7 +61,7 @@ namespace DevExpress.XtraGrid.Views.Card
 		{
 			get
 			{
-				int fit = Math.Max(1, (m_panel.ClientSize.Width - Gap) / (CardWidth + Gap));
+				int fit = Math.Max(1, (m_panel.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - Gap) / (CardWidth + Gap));
 				return MaximumCardColumns > 0 ? Math.Min(fit, MaximumCardColumns) : fit;
 			}
 		}
@@ -71,7 +71,7 @@ namespace DevExpress.XtraGrid.Views.Card
 			get
 			{
 				int w = CardWidth;
-				if (m_optionsBehavior.AutoHorzWidth) w = Math.Max(CardWidth, (m_panel.ClientSize.Width - Gap) / CardsPerLine - Gap);
+				if (m_optionsBehavior.AutoHorzWidth) w = Math.Max(CardWidth, (m_panel.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - Gap) / CardsPerLine - Gap);
 				int lines = Columns.VisibleColumns.Count + (m_optionsView.ShowCardCaption ? 1 : 0);
 				return new Size(w, lines * LineHeight + 2 * Pad);
 			}
@@ -139,21 +139,42 @@ namespace DevExpress.XtraGrid.Views.Card
 			}
 		}
 
-		private sealed class CardPanel : ScrollableControl
+		// Draws the cards under its own vertical scroll bar.
+		private sealed class CardPanel : Control
 		{
 			private readonly CardView m_view;
+			private readonly VScrollBar m_bar = new VScrollBar();
 
 			public CardPanel(CardView view)
 			{
 				m_view = view;
-				AutoScroll = true;
 				SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.Selectable | ControlStyles.ResizeRedraw, true);
+				m_bar.Dock = DockStyle.Right;
+				m_bar.ValueChanged += (s, e) => Invalidate();
+				Controls.Add(m_bar);
 			}
+
+			public Point ScrollOffset { get { return new Point(0, -m_bar.Value); } }
+
+			private int ViewHeight { get { return Math.Max(1, ClientSize.Height); } }
 
 			public void Relayout()
 			{
-				int lines = (m_view.RowCount + m_view.CardsPerLine - 1) / m_view.CardsPerLine;
-				AutoScrollMinSize = new Size(0, lines * (m_view.CardSize.Height + Gap) + Gap);
+				int per = m_view.CardsPerLine;
+				int lines = (m_view.RowCount + per - 1) / per;
+				int content = lines * (m_view.CardSize.Height + Gap) + Gap;
+				m_bar.Minimum = 0;
+				m_bar.LargeChange = ViewHeight;
+				m_bar.SmallChange = m_view.LineHeight;
+				m_bar.Maximum = Math.Max(content - 1, 0);
+				m_bar.Enabled = content > ViewHeight;
+				ScrollTo(m_bar.Value);
+			}
+
+			private void ScrollTo(int y)
+			{
+				int max = Math.Max(0, m_bar.Maximum - m_bar.LargeChange + 1);
+				m_bar.Value = Math.Max(0, Math.Min(y, max));
 				Invalidate();
 			}
 
@@ -163,9 +184,8 @@ namespace DevExpress.XtraGrid.Views.Card
 				if (h >= 0)
 				{
 					Rectangle r = m_view.CardBounds(h);
-					int top = -AutoScrollPosition.Y;
-					if (r.Top < top) AutoScrollPosition = new Point(0, r.Top - Gap);
-					else if (r.Bottom > top + ClientSize.Height) AutoScrollPosition = new Point(0, r.Bottom + Gap - ClientSize.Height);
+					if (r.Top < m_bar.Value) ScrollTo(r.Top - Gap);
+					else if (r.Bottom > m_bar.Value + ViewHeight) ScrollTo(r.Bottom + Gap - ViewHeight);
 				}
 				Invalidate();
 			}
@@ -176,9 +196,15 @@ namespace DevExpress.XtraGrid.Views.Card
 				Relayout();
 			}
 
+			protected override void OnMouseWheel(MouseEventArgs e)
+			{
+				ScrollTo(m_bar.Value - e.Delta / 120 * m_bar.SmallChange * 3);
+				base.OnMouseWheel(e);
+			}
+
 			protected override void OnPaint(PaintEventArgs e)
 			{
-				m_view.Paint(e.Graphics, AutoScrollPosition);
+				m_view.Paint(e.Graphics, ScrollOffset);
 			}
 
 			protected override void OnMouseDown(MouseEventArgs e)
@@ -187,7 +213,7 @@ namespace DevExpress.XtraGrid.Views.Card
 				for (int h = 0; h < m_view.RowCount; h++)
 				{
 					Rectangle r = m_view.CardBounds(h);
-					r.Offset(AutoScrollPosition);
+					r.Offset(ScrollOffset);
 					if (r.Contains(e.Location)) { m_view.FocusedRowHandle = h; break; }
 				}
 				base.OnMouseDown(e);
