@@ -18,7 +18,7 @@ namespace DevExpress.XtraBars
 		public BarItem Item { get { return item; } }
 	}
 
-	public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
+	public enum BarItemPaintStyle { Standard, CaptionGlyph }
 	public enum BarButtonStyle { Default, Check }
 
 	public class BarShortcut
@@ -68,7 +68,7 @@ namespace DevExpress.XtraBars
 		public Font Font { get { return useOwnFont && ownFont != null ? ownFont : Control.DefaultFont; } }
 
 		/// <summary>Raises ItemClick, as a click on any of the item's links does.</summary>
-		public void PerformClick()
+		internal void PerformClick()
 		{
 			if (!enabled) return;
 			OnClick();
@@ -117,7 +117,7 @@ namespace DevExpress.XtraBars
 				ti.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
 			else
 			{
-				ti.DisplayStyle = glyph == null || PaintStyle == BarItemPaintStyle.Caption ? ToolStripItemDisplayStyle.Text
+				ti.DisplayStyle = glyph == null ? ToolStripItemDisplayStyle.Text
 					: PaintStyle == BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
 				ti.ToolTipText = ShortcutText.Length == 0 ? caption : caption + " (" + ShortcutText + ")";
 			}

@@ -11,8 +11,8 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraBars
 {
-	public enum BarDockStyle { None, Left, Top, Right, Bottom }
-	[Flags] public enum BarCanDockStyle { None = 0, Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, All = 31 }
+	public enum BarDockStyle { None, Top }
+	public enum BarCanDockStyle { None, Top }
 
 	public class BarOptions
 	{
@@ -30,7 +30,7 @@ namespace DevExpress.XtraBars
 		BarManager manager;
 		ToolStrip strip;
 
-		public Bar() { DockStyle = BarDockStyle.Top; CanDockStyle = BarCanDockStyle.All; }
+		public Bar() { DockStyle = BarDockStyle.Top; CanDockStyle = BarCanDockStyle.Top; }
 
 		public LinksInfo LinksPersistInfo { get { return links; } }
 		public BarOptions OptionsBar { get { return options; } }
@@ -66,9 +66,7 @@ namespace DevExpress.XtraBars
 			strip.SuspendLayout();
 			strip.Items.Clear();
 			manager.FillBar(strip.Items, links, isMenu);
-			strip.Dock = DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
-				: DockStyle == BarDockStyle.Left ? System.Windows.Forms.DockStyle.Left
-				: DockStyle == BarDockStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.Top;
+			strip.Dock = System.Windows.Forms.DockStyle.Top;
 			strip.Renderer = new ToolStripProfessionalRenderer(new BarColorTable(this, manager.Controller));
 			ApplyColors();
 			strip.ResumeLayout();

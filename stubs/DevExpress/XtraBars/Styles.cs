@@ -21,8 +21,6 @@ namespace DevExpress.XtraBars.Styles
 		}
 
 		public abstract string Name { get; }
-		public BarManagerPaintStyleCollection Collection { get { return collection; } }
-		public BarDrawParameters DrawParameters { get { return fDrawParameters; } }
 		protected abstract void CreatePainters();
 	}
 
@@ -52,7 +50,6 @@ namespace DevExpress.XtraBars.ViewInfo
 		}
 
 		public BarManagerPaintStyle PaintStyle { get { return paintStyle; } }
-		public Color this[BarColor color] { get { Color c; return fColors.TryGetValue(color, out c) ? c : Color.Empty; } }
 		protected abstract void InitColors();
 	}
 
@@ -83,7 +80,6 @@ namespace DevExpress.XtraBars.ViewInfo
 		}
 
 		public BarManagerPaintStyle PaintStyle { get { return paintStyle; } }
-		public BarColorConstants Colors { get { return colors; } }
 		protected abstract BarColorConstants CreateColors();
 	}
 

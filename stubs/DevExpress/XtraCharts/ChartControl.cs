@@ -211,7 +211,7 @@ namespace DevExpress.XtraCharts
 			{
 				foreach (ChartTitle t in titles)
 				{
-					if (!t.Visible || t.Text.Length == 0) continue;
+					if (t.Text.Length == 0) continue;
 					SizeF s = g.MeasureString(t.Text, t.Font, bounds.Width);
 					g.DrawString(t.Text, t.Font, tb, new RectangleF(bounds.Left, top, bounds.Width, s.Height), new StringFormat { Alignment = StringAlignment.Center });
 					top += (int)Math.Ceiling(s.Height) + 2;

@@ -10,23 +10,16 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraCharts
 {
-	public enum NumericFormat { General, Currency, Percent }
-	public enum PointView { Values, Argument, ArgumentAndValues }
+	public enum NumericFormat { General, Currency }
+	public enum PointView { Values, ArgumentAndValues }
 
 	public class NumericOptions
 	{
 		public NumericFormat Format { get; set; }
-		public int Precision { get; set; }
-		public NumericOptions() { Precision = 2; }
 
 		internal string FormatValue(double v)
 		{
-			switch (Format)
-			{
-				case NumericFormat.Currency: return v.ToString("C" + Precision, CultureInfo.CurrentCulture);
-				case NumericFormat.Percent: return v.ToString("P" + Precision, CultureInfo.CurrentCulture);
-				default: return v.ToString("G", CultureInfo.CurrentCulture);
-			}
+			return v.ToString(Format == NumericFormat.Currency ? "C2" : "G", CultureInfo.CurrentCulture);
 		}
 	}
 
@@ -46,7 +39,7 @@ namespace DevExpress.XtraCharts
 		internal virtual string GetText(string argument, double value, double total)
 		{
 			string v = valueNumericOptions.FormatValue(value);
-			return PointView == PointView.Argument ? argument : PointView == PointView.ArgumentAndValues ? argument + ": " + v : v;
+			return PointView == PointView.ArgumentAndValues ? argument + ": " + v : v;
 		}
 	}
 
@@ -59,8 +52,8 @@ namespace DevExpress.XtraCharts
 		internal override string GetText(string argument, double value, double total)
 		{
 			if (!percentOptions.ValueAsPercent || total == 0) return base.GetText(argument, value, total);
-			string v = (value / total).ToString("P" + ValueNumericOptions.Precision, CultureInfo.CurrentCulture);
-			return PointView == PointView.Argument ? argument : PointView == PointView.ArgumentAndValues ? argument + ": " + v : v;
+			string v = (value / total).ToString("P2", CultureInfo.CurrentCulture);
+			return PointView == PointView.ArgumentAndValues ? argument + ": " + v : v;
 		}
 	}
 
@@ -166,8 +159,6 @@ namespace DevExpress.XtraCharts
 		Font font = new Font("Tahoma", 12F);
 		public string Text { get { return text; } set { text = value ?? ""; if (Chart != null) Chart.Invalidate(); } }
 		public Font Font { get { return font; } set { font = value; if (Chart != null) Chart.Invalidate(); } }
-		public bool Visible { get; set; }
-		public ChartTitle() { Visible = true; }
 	}
 
 	public class ChartTitleCollection : CollectionBase
@@ -225,5 +216,5 @@ namespace DevExpress.XtraCharts
 
 namespace DevExpress.XtraCharts.Printing
 {
-	public enum PrintSizeMode { None, Stretch, Zoom }
+	public enum PrintSizeMode { None, Zoom }
 }
