@@ -31,7 +31,8 @@ def scan():
                 add(val, 'call')
         for m in re.finditer(r'(?:DecorateGridAndInitColumns\s*\(\s*[^,]+,|EntitySelectorGridName\s*=)\s*(' + LIT + r'|(?:this\.)?(\w+))', text):
             val = m.group(2) or consts.get(m.group(3) or '')
-            grids.setdefault(val or '?' + m.group(3), set()).add(rel)
+            if val or m.group(3) not in ('string', 'm_SelectorGridName'):   # the selector's name is set by its callers
+                grids.setdefault(val or '?' + m.group(3), set()).add(rel)
         # captions of look-up columns: <table>.<column>, for the display column when extra
         # columns are shown (always for UILookUpSelectorEx) and for each extra column
         for m in re.finditer(r'(\w+)\.BindLookUpToDataTable(?:SQL)?\s*\(([^;]*?)\)\s*;', text, re.S):
@@ -41,6 +42,10 @@ def scan():
             extra = re.findall(LIT, extra.group(1)) if extra else []
             if len(lits) < 4:
                 continue
+            # the look-up's list is edited in FormDialogNomenclature: caption <table>, field <table>.<name column>
+            if lits[0] not in ('Contact', 'PropertyDetail', 'Tenant', 'Room'):
+                add(lits[0], 'nomenclature')
+                add(lits[0] + '.' + lits[3], 'nomenclature')
             if extra or types.get(m.group(1), '').endswith('UILookUpSelectorEx'):
                 for c in [lits[3]] + extra:
                     add(lits[0] + '.' + c, 'lookup')
