@@ -97,9 +97,9 @@ namespace DataDynamics.ActiveReports.Export.Xls
 					{
 						string text = string.Join("\n", i.Lines);
 						double d;
-						bool num = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out d);
+						bool num = double.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out d);
 						sb.Append("<Cell><Data ss:Type=\"").Append(num ? "Number" : "String").Append("\">")
-							.Append(WebUtility.HtmlEncode(text)).Append("</Data></Cell>");
+							.Append(num ? d.ToString(CultureInfo.InvariantCulture) : WebUtility.HtmlEncode(text)).Append("</Data></Cell>");
 					}
 					sb.Append("</Row>\n");
 				}

@@ -10,7 +10,7 @@ namespace DataDynamics.ActiveReports.Viewer
 {
 	public class Viewer : UserControl
 	{
-		private global::DataDynamics.ActiveReports.Document.Document m_document;
+		private global::DataDynamics.ActiveReports.Document.Document m_document = new global::DataDynamics.ActiveReports.Document.Document();
 		private readonly ToolStrip m_strip = new ToolStrip();
 		private readonly Panel m_pages = new Panel();
 		public readonly ReportViewerSettings ReportViewer = new ReportViewerSettings();
