@@ -95,7 +95,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 					sb.Append("<Row>");
 					foreach (PageItem i in row)
 					{
-						string text = string.Join("\n", i.Lines);
+						string text = System.Text.RegularExpressions.Regex.Replace(string.Join("\n", i.Lines), "[\\x00-\\x08\\x0B\\x0C\\x0E-\\x1F]", "");
 						double d;
 						bool num = double.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out d);
 						sb.Append("<Cell><Data ss:Type=\"").Append(num ? "Number" : "String").Append("\">")
