@@ -18,7 +18,7 @@ namespace DataDynamics.ActiveReports
 	{
 		private readonly ActiveReport3 m_report;
 		private Page m_page;
-		private float m_y;
+		private float m_y, m_bodyTop;
 		private global::DataDynamics.ActiveReports.Document.Document m_doc;
 		private DataRow m_pageRow;
 
@@ -45,7 +45,6 @@ namespace DataDynamics.ActiveReports
 				{
 					foreach (DataRow r in rows)
 					{
-						m_pageRow = r;
 						Bind(s, r);
 						s.RaiseFormat();
 						if (s.Visible) bands.AddRange(RenderSection(s));
@@ -70,7 +69,7 @@ namespace DataDynamics.ActiveReports
 			NewPage();
 			foreach (Band b in bands)
 			{
-				if (m_y + b.Height > Bottom() && m_y > m_report.Margin + 0.001f)
+				if (m_y + b.Height > Bottom() && m_y > m_bodyTop + 0.001f)
 				{
 					EndPage();
 					NewPage();
@@ -103,6 +102,7 @@ namespace DataDynamics.ActiveReports
 				Bind(header, m_pageRow);
 				foreach (Band b in RenderSection(header)) Place(b);
 			}
+			m_bodyTop = m_y;
 		}
 
 		private void EndPage()
