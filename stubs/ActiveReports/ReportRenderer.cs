@@ -67,10 +67,29 @@ namespace DataDynamics.ActiveReports
 			m_pageRow = table != null && table.Rows.Count > 0 ? table.Rows[0] : null;
 			List<Band> bands = RenderBands();
 			NewPage();
-			foreach (Band b in bands)
+			foreach (Band band in bands)
 			{
-				if (m_y + b.Height > Bottom() && m_y > m_bodyTop + 0.001f)
+				Band b = band;
+				while (m_y + b.Height > Bottom())
 				{
+					if (m_y <= m_bodyTop + 0.001f)
+					{
+						// Taller than a page: what fits stays here, the rest moves on
+						float cut = float.MaxValue;
+						foreach (PageItem i in b.Items)
+							if (m_y + i.Top + i.Height > Bottom()) cut = Math.Min(cut, i.Top);
+						if (cut <= 0f || cut == float.MaxValue) break;
+						Band rest = new Band { Height = b.Height - cut };
+						foreach (PageItem i in b.Items.FindAll(i => i.Top >= cut))
+						{
+							b.Items.Remove(i);
+							i.Top -= cut;
+							rest.Items.Add(i);
+						}
+						b.Height = cut;
+						Place(b);
+						b = rest;
+					}
 					EndPage();
 					NewPage();
 				}
