@@ -24,7 +24,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			m_pages.AutoScroll = true;
 			m_pages.BackColor = SystemColors.ControlDark;
 			m_strip.Dock = DockStyle.Top;
-			m_strip.Items.Add(new ToolStripButton("Print", null, (s, e) => Print(true)) { Name = "Print" });
+			m_strip.Items.Add(new ToolStripButton("Print", null, (s, e) => PrintClicked()) { Name = "Print" });
 			Controls.Add(m_pages);
 			Controls.Add(m_strip);
 		}
@@ -46,6 +46,12 @@ namespace DataDynamics.ActiveReports.Viewer
 				m_pages.Controls.Add(view);
 				y += view.Height + 10;
 			}
+		}
+
+		private void PrintClicked()
+		{
+			try { Print(true); }
+			catch (InvalidPrinterException ex) { MessageBox.Show(this, ex.Message, "Print", MessageBoxButtons.OK, MessageBoxIcon.Warning); }
 		}
 
 		/// <summary>Prints the document's pages, asking for the printer first when showDialog is set.</summary>
