@@ -5,11 +5,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using System.Data;
+using ZalmeRel.PTMReports;
 
 using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Printing;
-using DevExpress.XtraCharts.Wizard;
-using DevExpress.XtraCharts.Native;
 using DevExpress.XtraBars;
 
 namespace ZalmeRel.ALVORIAReports.ReportForms

@@ -15,11 +15,8 @@ using PTMUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
 
 using DevExpress.XtraBars;
 using DevExpress.Utils;
-using DevExpress.XtraCharts.Native;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Container;
-using DevExpress.XtraGrid.Views.BandedGrid;
 
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
