@@ -10,7 +10,7 @@ LIT = r'"([^"\\]+)"'
 ID = r'(?:[0-9]{4}|[A-Za-z][A-Za-z0-9]*\.[A-Za-z0-9_]+)'
 
 def scan():
-    ids, grids, reports = {}, {}, {}
+    ids, grids, reports, report_set = {}, {}, {}, set()
     for path in glob.glob(os.path.join(SRC, '**', '*.cs'), recursive=True):
         text = open(path, encoding='utf-8', errors='replace').read()
         rel = os.path.relpath(path, SRC)
@@ -49,6 +49,7 @@ def scan():
             if extra or types.get(m.group(1), '').endswith('UILookUpSelectorEx'):
                 for c in [lits[3]] + extra:
                     add(lits[0] + '.' + c, 'lookup')
+        report_set.update(re.findall(r'SetResourceDefReport\s*\(\s*' + LIT, text))
         # tag lists of menus, tool bars and tab pages (also over several lines)
         for m in re.finditer(r'(?:CreateMenu|DecorateToolbar|CreateToolbar|ToolbarItemAddRange)\s*\(([^;]*?)\)\s*;', text, re.S):
             for v in re.findall(r'"([0-9]{4})"', m.group(1)):
@@ -64,6 +65,11 @@ def scan():
             if re.search(r'CreateMenu|CreateToolbar|ToolbarItemAddRange|arrSubMenuItemTags|PTMEControlEventArgs\s*\(|SplashScreen\s*\(|MessageTag|SelectorTitleTag|CommentTag|ToolbarSelectedItem\s*=', line):
                 for v in re.findall(r'"([0-9]{4})"', line):
                     add(v, 'list')
+    # report labels: FormReport sets each Label's text from GetResourceDefReport(label Tag)
+    for path in glob.glob(os.path.join(SRC, 'PTMRep', '*.rpx')):
+        for e in ET.parse(path).iter('Label'):
+            if e.get('Tag') and e.get('Tag') not in report_set:   # ids the report code sets itself are left out
+                reports.setdefault(e.get('Tag'), set()).add(os.path.relpath(path, SRC))
     for v in ('1005', '1006', '1007', '1008', '1009', '1010', '1206'):   # side-bar entries (UISideBar)
         add(v, 'list')
     return ids, grids, reports
