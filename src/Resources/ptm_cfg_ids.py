@@ -1,13 +1,12 @@
 #!/usr/bin/env python3
-"""Lists the resource ids and grid names the code asks for and checks them against
-ptm_cfg.source.xml. Usage: ptm_cfg_ids.py [--list]  (run from anywhere)."""
+"""Lists the resource ids, grid names and report caption ids that the code (src/**/*.cs) and the
+report layouts (src/PTMRep/*.rpx) ask for and checks them against ptm_cfg.source.xml. Usage: ptm_cfg_ids.py [--list]  (run from anywhere)."""
 import os, re, sys, glob
 import xml.etree.ElementTree as ET
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 SRC = os.path.dirname(HERE)
 LIT = r'"([^"\\]+)"'
-ID = r'(?:[0-9]{4}|[A-Za-z][A-Za-z0-9]*\.[A-Za-z0-9_]+)'
 
 def scan():
     ids, grids, reports, report_set = {}, {}, {}, set()
