@@ -77,8 +77,12 @@ def defined():
     root = ET.parse(os.path.join(HERE, 'ptm_cfg.source.xml')).getroot()
     res = [r.get('id') for sec in ('captions_common', 'captions_databound') for r in root.findall(sec + '/res')]
     grids = [g.get('name') for g in root.findall('grid_descriptions/grid_columns/grid')]
+    styles = {st.get('name') for st in root.findall('grid_descriptions/grid_styles/style')}
+    # PTMGUIDecorator unboxes each column's style, so it must exist
+    bad = ['%s.%s' % (g.get('name'), c.get('name')) for g in root.findall('grid_descriptions/grid_columns/grid')
+           for c in g.findall('col') if c.get('style_name') not in styles]
     reps = [r.get('id') for r in root.findall('reports/res')]
-    return res, grids, reps
+    return res, grids, reps, bad
 
 if __name__ == '__main__':
     ids, grids, reports = scan()
@@ -90,8 +94,9 @@ if __name__ == '__main__':
         for r in sorted(reports):
             print('REPORT', r)
         sys.exit(0)
-    res, gr, reps = defined()
-    bad = 0
+    res, gr, reps, nostyle = defined()
+    bad = len(nostyle)
+    for x in nostyle: print('column without a defined style', x)
     for kind, have, want in (('id', res, ids), ('grid', gr, grids), ('report', reps, reports)):
         dup = sorted({x for x in have if have.count(x) > 1})
         miss = sorted(set(want) - set(have))
