@@ -1,16 +1,15 @@
 #!/usr/bin/env python3
-"""Lists the resource ids and grid names the code asks for and checks them against
-ptm_cfg.source.xml. Usage: ptm_cfg_ids.py [--list]  (run from anywhere)."""
+"""Lists the resource ids, grid names and report caption ids that the code (src/**/*.cs) and the
+report layouts (src/PTMRep/*.rpx) ask for and checks them against ptm_cfg.source.xml. Usage: ptm_cfg_ids.py [--list]  (run from anywhere)."""
 import os, re, sys, glob
 import xml.etree.ElementTree as ET
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 SRC = os.path.dirname(HERE)
 LIT = r'"([^"\\]+)"'
-ID = r'(?:[0-9]{4}|[A-Za-z][A-Za-z0-9]*\.[A-Za-z0-9_]+)'
 
 def scan():
-    ids, grids, reports = {}, {}, {}
+    ids, grids, reports, report_set = {}, {}, {}, set()
     for path in glob.glob(os.path.join(SRC, '**', '*.cs'), recursive=True):
         text = open(path, encoding='utf-8', errors='replace').read()
         rel = os.path.relpath(path, SRC)
@@ -49,6 +48,7 @@ def scan():
             if extra or types.get(m.group(1), '').endswith('UILookUpSelectorEx'):
                 for c in [lits[3]] + extra:
                     add(lits[0] + '.' + c, 'lookup')
+        report_set.update(re.findall(r'SetResourceDefReport\s*\(\s*' + LIT, text))
         # tag lists of menus, tool bars and tab pages (also over several lines)
         for m in re.finditer(r'(?:CreateMenu|DecorateToolbar|CreateToolbar|ToolbarItemAddRange)\s*\(([^;]*?)\)\s*;', text, re.S):
             for v in re.findall(r'"([0-9]{4})"', m.group(1)):
@@ -64,6 +64,11 @@ def scan():
             if re.search(r'CreateMenu|CreateToolbar|ToolbarItemAddRange|arrSubMenuItemTags|PTMEControlEventArgs\s*\(|SplashScreen\s*\(|MessageTag|SelectorTitleTag|CommentTag|ToolbarSelectedItem\s*=', line):
                 for v in re.findall(r'"([0-9]{4})"', line):
                     add(v, 'list')
+    # report labels: FormReport sets each Label's text from GetResourceDefReport(label Tag)
+    for path in glob.glob(os.path.join(SRC, 'PTMRep', '*.rpx')):
+        for e in ET.parse(path).iter('Label'):
+            if e.get('Tag') and e.get('Tag') not in report_set:   # ids the report code sets itself are left out
+                reports.setdefault(e.get('Tag'), set()).add(os.path.relpath(path, SRC))
     for v in ('1005', '1006', '1007', '1008', '1009', '1010', '1206'):   # side-bar entries (UISideBar)
         add(v, 'list')
     return ids, grids, reports
@@ -72,8 +77,12 @@ def defined():
     root = ET.parse(os.path.join(HERE, 'ptm_cfg.source.xml')).getroot()
     res = [r.get('id') for sec in ('captions_common', 'captions_databound') for r in root.findall(sec + '/res')]
     grids = [g.get('name') for g in root.findall('grid_descriptions/grid_columns/grid')]
+    styles = {st.get('name') for st in root.findall('grid_descriptions/grid_styles/style')}
+    # PTMGUIDecorator unboxes each column's style, so it must exist
+    bad = ['%s.%s' % (g.get('name'), c.get('name')) for g in root.findall('grid_descriptions/grid_columns/grid')
+           for c in g.findall('col') if c.get('style_name') not in styles]
     reps = [r.get('id') for r in root.findall('reports/res')]
-    return res, grids, reps
+    return res, grids, reps, bad
 
 if __name__ == '__main__':
     ids, grids, reports = scan()
@@ -85,8 +94,9 @@ if __name__ == '__main__':
         for r in sorted(reports):
             print('REPORT', r)
         sys.exit(0)
-    res, gr, reps = defined()
-    bad = 0
+    res, gr, reps, nostyle = defined()
+    bad = len(nostyle)
+    for x in nostyle: print('column without a defined style', x)
     for kind, have, want in (('id', res, ids), ('grid', gr, grids), ('report', reps, reports)):
         dup = sorted({x for x in have if have.count(x) > 1})
         miss = sorted(set(want) - set(have))
