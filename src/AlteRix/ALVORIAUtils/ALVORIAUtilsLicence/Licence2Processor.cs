@@ -6,6 +6,7 @@ using System.Management;
 using System.Runtime.InteropServices;
 
 using AlteRix.PTMUtils.PTMUtilsCommon;
+using ALVORIAUtilsCommon = AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence

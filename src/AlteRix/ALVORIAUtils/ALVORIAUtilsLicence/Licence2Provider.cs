@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using System.IO;
 using Microsoft.Win32;
 using AlteRix.PTMUtils.PTMUtilsCommon;
+using ALVORIAUtilsCommon = AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsLicence;
 
 namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
