@@ -95,11 +95,11 @@ namespace DataDynamics.ActiveReports.Export.Xls
 					sb.Append("<Row>");
 					foreach (PageItem i in row)
 					{
-						string text = string.Join("\n", i.Lines);
+						string text = System.Text.RegularExpressions.Regex.Replace(string.Join("\n", i.Lines), "[\\x00-\\x08\\x0B\\x0C\\x0E-\\x1F]", "");
 						double d;
-						bool num = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out d);
+						bool num = double.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out d);
 						sb.Append("<Cell><Data ss:Type=\"").Append(num ? "Number" : "String").Append("\">")
-							.Append(WebUtility.HtmlEncode(text)).Append("</Data></Cell>");
+							.Append(num ? d.ToString(CultureInfo.InvariantCulture) : WebUtility.HtmlEncode(text)).Append("</Data></Cell>");
 					}
 					sb.Append("</Row>\n");
 				}

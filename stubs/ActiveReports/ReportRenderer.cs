@@ -18,7 +18,7 @@ namespace DataDynamics.ActiveReports
 	{
 		private readonly ActiveReport3 m_report;
 		private Page m_page;
-		private float m_y;
+		private float m_y, m_bodyTop;
 		private global::DataDynamics.ActiveReports.Document.Document m_doc;
 		private DataRow m_pageRow;
 
@@ -45,7 +45,6 @@ namespace DataDynamics.ActiveReports
 				{
 					foreach (DataRow r in rows)
 					{
-						m_pageRow = r;
 						Bind(s, r);
 						s.RaiseFormat();
 						if (s.Visible) bands.AddRange(RenderSection(s));
@@ -68,10 +67,29 @@ namespace DataDynamics.ActiveReports
 			m_pageRow = table != null && table.Rows.Count > 0 ? table.Rows[0] : null;
 			List<Band> bands = RenderBands();
 			NewPage();
-			foreach (Band b in bands)
+			foreach (Band band in bands)
 			{
-				if (m_y + b.Height > Bottom() && m_y > m_report.Margin + 0.001f)
+				Band b = band;
+				while (m_y + b.Height > Bottom())
 				{
+					if (m_y <= m_bodyTop + 0.001f)
+					{
+						// Taller than a page: what fits stays here, the rest moves on
+						float cut = float.MaxValue;
+						foreach (PageItem i in b.Items)
+							if (m_y + i.Top + i.Height > Bottom()) cut = Math.Min(cut, i.Top);
+						if (cut <= 0f || cut == float.MaxValue) break;
+						Band rest = new Band { Height = b.Height - cut };
+						foreach (PageItem i in b.Items.FindAll(i => i.Top >= cut))
+						{
+							b.Items.Remove(i);
+							i.Top -= cut;
+							rest.Items.Add(i);
+						}
+						b.Height = cut;
+						Place(b);
+						b = rest;
+					}
 					EndPage();
 					NewPage();
 				}
@@ -103,6 +121,7 @@ namespace DataDynamics.ActiveReports
 				Bind(header, m_pageRow);
 				foreach (Band b in RenderSection(header)) Place(b);
 			}
+			m_bodyTop = m_y;
 		}
 
 		private void EndPage()
@@ -160,17 +179,24 @@ namespace DataDynamics.ActiveReports
 			return bands;
 		}
 
-		/// <summary>The controls whose top lies in [from, to) (or below, for the last band).</summary>
+		/// <summary>The controls whose top lies in [from, to) (or below, for the last band); a text
+		/// that wraps grows and pushes down the controls under it.</summary>
 		private static Band StaticBand(Section s, float from, float to)
 		{
 			Band band = new Band { Height = to - from };
 			bool last = to >= s.Height;
+			List<ARControl> controls = new List<ARControl>();
 			foreach (ARControl c in s.Controls)
+				if (c.Visible && !(c is SubReport) && c.Top >= from && (last || c.Top < to)) controls.Add(c);
+			controls.Sort((a, b) => a.Top.CompareTo(b.Top));
+			List<float[]> grown = new List<float[]>();
+			foreach (ARControl c in controls)
 			{
-				if (!c.Visible || c is SubReport || c.Top < from || (!last && c.Top >= to)) continue;
+				float shift = 0f;
+				foreach (float[] g in grown) if (g[0] <= c.Top + 0.001f) shift = Math.Max(shift, g[1]);
 				PageItem item = new PageItem
 				{
-					Left = c.Left, Top = c.Top - from, Width = c.Width, Height = c.Height,
+					Left = c.Left, Top = c.Top - from + shift, Width = c.Width, Height = c.Height,
 					FontSize = c.FontSize, Bold = c.Bold, Alignment = c.Alignment
 				};
 				if (c is Picture)
@@ -185,6 +211,7 @@ namespace DataDynamics.ActiveReports
 					item.Lines = Wrap(text ?? "", c.Width, c.FontSize);
 					item.Height = Math.Max(c.Height, item.Lines.Length * LineHeight(c.FontSize));
 				}
+				grown.Add(new float[] { c.Top + c.Height, shift + item.Height - c.Height });
 				band.Items.Add(item);
 				band.Height = Math.Max(band.Height, item.Top + item.Height);
 			}
