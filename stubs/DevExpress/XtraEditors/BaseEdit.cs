@@ -186,6 +186,15 @@ namespace DevExpress.XtraEditors {
 			set { properties.Appearance.ForeColor = value; }
 		}
 
+		protected override void OnParentChanged(EventArgs e) {
+			base.OnParentChanged(e);
+			ApplyAppearance();
+		}
+		protected override void OnParentBackColorChanged(EventArgs e) {
+			base.OnParentBackColorChanged(e);
+			ApplyAppearance();
+		}
+
 		protected override void OnGotFocus(EventArgs e) {
 			base.OnGotFocus(e);
 			inner.Focus();

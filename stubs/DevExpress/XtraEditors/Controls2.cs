@@ -141,10 +141,13 @@ namespace DevExpress.XtraEditors {
 		public StyleController StyleController {
 			get { return styleController; }
 			set {
+				if(styleController != null) styleController.Changed -= StyleControllerChanged;
 				styleController = value;
-				if(value != null) value.Appearance.ApplyTo(this);
+				if(value != null) value.Changed += StyleControllerChanged;
+				StyleControllerChanged(this, EventArgs.Empty);
 			}
 		}
+		void StyleControllerChanged(object sender, EventArgs e) { if(styleController != null) styleController.Appearance.ApplyTo(this); }
 		public void BeginInit() { }
 		public void EndInit() { }
 	}
