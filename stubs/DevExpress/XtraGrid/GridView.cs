@@ -104,7 +104,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			m_dgv.CellValidating += OnCellValidating;
 			m_dgv.CellParsing += OnCellParsing;
 			m_dgv.CellValueChanged += OnCellValueChanged;
-			m_dgv.CurrentCellDirtyStateChanged += OnDirtyStateChanged;
+			m_dgv.CellMouseClick += OnCellMouseClick;
+			m_dgv.KeyDown += OnKeyDown;
 			m_dgv.RowValidating += OnRowValidating;
 			m_dgv.DataError += (s, e) => { e.ThrowException = false; e.Cancel = !ValidateValue(null, e.Exception == null ? null : e.Exception.Message); };
 			m_dgv.ColumnHeaderMouseClick += OnHeaderMouseClick;
@@ -169,7 +170,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 					dc.Width = Math.Max(c.Width, 5);
 					dc.FillWeight = Math.Max(c.Width, 1);
 					dc.Resizable = c.OptionsColumn.FixedWidth ? DataGridViewTriState.False : DataGridViewTriState.True;
-					dc.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly || pd == null || pd.IsReadOnly;
+					// Check boxes are toggled by the view itself (OnCellMouseClick, OnKeyDown).
+					dc.ReadOnly = check || !IsEditable(c, pd);
 					dc.SortMode = c.OptionsColumn.AllowSort == DefaultBoolean.False ? DataGridViewColumnSortMode.NotSortable : DataGridViewColumnSortMode.Programmatic;
 					dc.DefaultCellStyle.Alignment = Align(c.AppearanceCell.TextOptions.HAlignment, !check && IsNumeric(type));
 					if (c.AppearanceHeader.Options.UseTextOptions)
@@ -184,6 +186,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			ApplyAppearance();
 			OnRowsChanged();
 			OnFocusedRowShown();
+		}
+
+		private static bool IsEditable(GridColumn c, PropertyDescriptor pd)
+		{
+			return c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly && pd != null && !pd.IsReadOnly;
 		}
 
 		private static DataGridViewContentAlignment Align(HorzAlignment a, bool numeric)
@@ -271,7 +278,20 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private void OnCurrentCellChanged(object sender, EventArgs e)
 		{
 			if (m_filling || m_dgv.CurrentCell == null) return;
-			if (m_dgv.CurrentCell.RowIndex != FocusedRowHandle) FocusedRowHandle = m_dgv.CurrentCell.RowIndex;
+			int row = m_dgv.CurrentCell.RowIndex;
+			if (row == FocusedRowHandle) return;
+			// Leaving an edited row validates it first; a refused row keeps the focus.
+			if (m_dirtyRow >= 0 && m_dirtyRow != row)
+			{
+				int dirty = m_dirtyRow;
+				if (!RaiseValidateRow(dirty))
+				{
+					m_dgv.BeginInvoke((MethodInvoker)OnFocusedRowShown);
+					return;
+				}
+				m_dirtyRow = -1;
+			}
+			FocusedRowHandle = row;
 		}
 
 		private static bool IsChecked(object v)
@@ -342,10 +362,24 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 		}
 
-		private void OnDirtyStateChanged(object sender, EventArgs e)
+		private void OnCellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
-			if (m_dgv.IsCurrentCellDirty && m_dgv.CurrentCell is DataGridViewCheckBoxCell)
-				m_dgv.CommitEdit(DataGridViewDataErrorContexts.Commit);
+			if (e.Button == MouseButtons.Left && e.RowIndex >= 0) ToggleCheck(e.RowIndex, e.ColumnIndex);
+		}
+
+		private void OnKeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Space && m_dgv.CurrentCell != null && !m_dgv.IsCurrentCellInEditMode)
+				e.Handled = ToggleCheck(m_dgv.CurrentCell.RowIndex, m_dgv.CurrentCell.ColumnIndex);
+		}
+
+		// Flips an editable check box cell; false when the cell is not one.
+		private bool ToggleCheck(int row, int column)
+		{
+			GridColumn c = ColumnAt(column);
+			if (c == null || !(m_dgv.Columns[column] is DataGridViewCheckBoxColumn) || !IsEditable(c, GetProperty(c.FieldName))) return false;
+			m_dgv.Rows[row].Cells[column].Value = !IsChecked(m_dgv.Rows[row].Cells[column].Value);
+			return true;
 		}
 
 		// Writes an edited cell into its row.
@@ -360,6 +394,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 				Type type = pd == null ? typeof(bool) : (Nullable.GetUnderlyingType(pd.PropertyType) ?? pd.PropertyType);
 				if (type != typeof(bool)) v = type == typeof(string) ? (object)((bool)v ? "1" : "0") : Convert.ChangeType((bool)v ? 1 : 0, type);
 			}
+			object old = GetRowCellValue(e.RowIndex, c);
+			if (Equals(old, v) || ((old == null || old == DBNull.Value) && (v == null || v == DBNull.Value))) return;
 			m_dirtyRow = e.RowIndex;
 			SetCellValue(e.RowIndex, c, v);
 		}
