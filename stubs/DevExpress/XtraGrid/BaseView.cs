@@ -259,6 +259,7 @@ namespace DevExpress.XtraGrid.Views.Base
 				m_cm = null;
 			}
 			m_props = null;
+			m_rows.Clear();
 			object ds = grid == null ? null : grid.DataSource;
 			if (ds != null)
 			{
