@@ -92,7 +92,6 @@ namespace DevExpress.XtraBars
 			strip.Invalidate();
 		}
 
-		internal ToolStrip Strip { get { return strip; } }
 	}
 
 	public class Bars : CollectionBase
@@ -112,7 +111,6 @@ namespace DevExpress.XtraBars
 
 	public class BarDockControls : CollectionBase
 	{
-		public BarDockControl this[int index] { get { return (BarDockControl)List[index]; } }
 		public int Add(BarDockControl control) { return List.Add(control); }
 	}
 
