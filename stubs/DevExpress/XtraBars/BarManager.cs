@@ -60,6 +60,7 @@ namespace DevExpress.XtraBars
 				strip = isMenu ? new MenuStrip() : new ToolStrip();
 				strip.GripStyle = ToolStripGripStyle.Hidden;
 				strip.AllowMerge = false;
+				strip.ShowItemToolTips = true;
 				strip.CanOverflow = true;
 				strip.ImageScalingSize = new Size(16, 16);
 			}
