@@ -119,7 +119,9 @@ namespace DevExpress.XtraBars
 			{
 				ti.DisplayStyle = glyph == null ? ToolStripItemDisplayStyle.Text
 					: PaintStyle == BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
-				ti.ToolTipText = ShortcutText.Length == 0 ? caption : caption + " (" + ShortcutText + ")";
+				ti.AutoToolTip = false;
+				ti.ToolTipText = ShortcutText.Length > 0 ? caption + " (" + ShortcutText + ")"
+					: ti.DisplayStyle == ToolStripItemDisplayStyle.Image ? caption : "";
 			}
 		}
 	}

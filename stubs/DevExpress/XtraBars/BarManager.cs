@@ -68,7 +68,8 @@ namespace DevExpress.XtraBars
 			strip.Items.Clear();
 			manager.FillBar(strip.Items, links, isMenu);
 			strip.Dock = System.Windows.Forms.DockStyle.Top;
-			strip.Renderer = new ToolStripProfessionalRenderer(new BarColorTable(this, manager.Controller));
+			strip.Renderer = new BarRenderer(new BarColorTable(this, manager.Controller));
+			ShareRenderer(strip.Items, strip.Renderer);
 			ApplyColors();
 			strip.ResumeLayout();
 
@@ -78,6 +79,17 @@ namespace DevExpress.XtraBars
 				host.Controls.Add(strip);
 				Form form = host as Form;
 				if (isMenu && form != null && !form.IsMdiChild && form.MainMenuStrip == null) form.MainMenuStrip = (MenuStrip)strip;
+			}
+		}
+
+		static void ShareRenderer(ToolStripItemCollection items, ToolStripRenderer renderer)
+		{
+			foreach (ToolStripItem i in items)
+			{
+				ToolStripDropDownItem dd = i as ToolStripDropDownItem;
+				if (dd == null || !dd.HasDropDownItems) continue;
+				dd.DropDown.Renderer = renderer;
+				ShareRenderer(dd.DropDownItems, renderer);
 			}
 		}
 
@@ -322,6 +334,16 @@ namespace DevExpress.XtraBars
 		public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
 		public BarAppearances AppearancesBar { get { return appearancesBar; } }
 		public BarProperties PropertiesBar { get { return propertiesBar; } }
+	}
+
+	class BarRenderer : ToolStripProfessionalRenderer
+	{
+		internal BarRenderer(ProfessionalColorTable colors) : base(colors) { }
+
+		protected override void OnRenderImageMargin(ToolStripRenderEventArgs e)
+		{
+			using (SolidBrush b = new SolidBrush(ColorTable.ImageMarginGradientMiddle)) e.Graphics.FillRectangle(b, e.AffectedBounds);
+		}
 	}
 
 	/// <summary>Strip colours taken from a controller: bar background, drop-down menu and its side strip.</summary>
