@@ -116,6 +116,11 @@ namespace DevExpress.XtraEditors {
 			if(DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out d)) { value = d; return true; }
 			return false;
 		}
+		protected override bool IsCompleteText(string text) {
+			DateTime d;
+			string format = Properties.EditFormat.FormatString;
+			return text.Trim().Length != 0 && DateTime.TryParseExact(text.Trim(), format.Length != 0 ? format : "d", CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out d);
+		}
 		bool IsEmptyMaskText(string text) {
 			foreach(char c in text) if(char.IsLetterOrDigit(c)) return false;
 			return true;
@@ -165,7 +170,7 @@ namespace DevExpress.XtraEditors {
 				box.Items.Clear();
 				foreach(object item in Properties.Items) box.Items.Add(item);
 				box.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
-				box.Enabled = !Properties.ReadOnly;
+				box.Enabled = OwnButtonsEnabled();
 			} finally { updatingDisplay = false; }
 			base.OnPropertiesChanged();
 		}
@@ -238,7 +243,7 @@ namespace DevExpress.XtraEditors {
 						box.Items.Add(entry);
 					}
 				}
-				box.Enabled = !Properties.ReadOnly;
+				box.Enabled = OwnButtonsEnabled();
 				if(Properties.PopupWidth > 0) box.DropDownWidth = Properties.PopupWidth;
 			} finally { updatingDisplay = false; }
 			base.OnPropertiesChanged();
