@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+
+namespace LandlordsPMP.Tests
+{
+    /// <summary>
+    /// Puts a fresh copy of the database that the build makes from the schema script where
+    /// PTMCSession opens it (beside the running exe), optionally brought to the current version by
+    /// the program's own patches.
+    /// </summary>
+    public static class DatabaseFixture
+    {
+        static string s_current;
+
+        public static string SessionDatabasePath
+        {
+            get
+            {
+                object session = typeof(PTMCSession).GetProperty("SessionInstance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null, null);
+                return Path.Combine(Application.StartupPath, ((PTMCSession)session).DataBaseFileName);
+            }
+        }
+
+        static string FreshFile
+        {
+            get { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(DatabaseFixture).Assembly.CodeBase).LocalPath), "freshdb", "LPMPDB.mdb"); }
+        }
+
+        /// <summary>The database as the build makes it, before any patch.</summary>
+        public static void UseFreshDatabase()
+        {
+            PTMCSession.DbConnectionClose();
+            File.Copy(FreshFile, SessionDatabasePath, true);
+        }
+
+        /// <summary>
+        /// The database at the current version: the fresh one with every schema patch applied in
+        /// version order (the licence patch 7.1700 touches no table and is left out).
+        /// </summary>
+        public static void UseCurrentDatabase()
+        {
+            lock (typeof(DatabaseFixture))
+            {
+                if (s_current == null)
+                {
+                    UseFreshDatabase();
+                    foreach (ALVORIAPatch patch in Patches())
+                        if (patch.GetType().Name != "ALVORIAUtilsDBPatch0007_1700") patch.ALVORIAPatchApply(null);
+                    PTMCSession.DbConnectionClose();
+                    s_current = Path.Combine(Path.GetDirectoryName(FreshFile), "current.mdb");
+                    File.Copy(SessionDatabasePath, s_current, true);
+                }
+                PTMCSession.DbConnectionClose();
+                File.Copy(s_current, SessionDatabasePath, true);
+            }
+        }
+
+        public static ALVORIAPatch[] Patches()
+        {
+            System.Collections.Generic.List<ALVORIAPatch> list = new System.Collections.Generic.List<ALVORIAPatch>();
+            foreach (Type t in typeof(ALVORIAPatch).Assembly.GetTypes())
+                if (t.BaseType == typeof(ALVORIAPatch)) list.Add((ALVORIAPatch)Activator.CreateInstance(t, true));
+            list.Sort((a, b) => a.ALVORIAPatchVersion.CompareTo(b.ALVORIAPatchVersion));
+            return list.ToArray();
+        }
+    }
+}
