@@ -43,6 +43,7 @@ namespace System.Data.OleDb
 							untyped[i] = string.IsNullOrEmpty(r.GetDataTypeName(i));
 							types[i] = untyped[i] ? null : r.GetFieldType(i);
 						}
+						QualifyDuplicates(r, names);
 						while (r.Read())
 						{
 							object[] v = new object[n];
@@ -89,6 +90,21 @@ namespace System.Data.OleDb
 			}
 			dataTable.EndLoadData();
 			return rows.Count;
+		}
+
+		// Jet names a column that the result holds twice by its table: Table.Column.
+		static void QualifyDuplicates(SqliteDataReader r, string[] names)
+		{
+			Dictionary<string, int> seen = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+			foreach (string n in names) seen[n] = seen.ContainsKey(n) ? seen[n] + 1 : 1;
+			DataTable schema = null;
+			for (int i = 0; i < names.Length; i++)
+			{
+				if (seen[names[i]] < 2) continue;
+				if (schema == null) schema = r.GetSchemaTable();
+				string table = schema.Rows[i]["BaseTableName"] as string;
+				if (!string.IsNullOrEmpty(table)) names[i] = table + "." + names[i];
+			}
 		}
 
 		// The type Jet gives a computed column, judged from the values SQLite returns.
