@@ -33,7 +33,9 @@ namespace System.Data.OleDb
 			if (o is long || o is double) return DateTime.FromOADate(Convert.ToDouble(o));
 			string s = o.ToString();
 			DateTime d;
+			double n;
 			if (DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return d;
+			if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out n)) return DateTime.FromOADate(n);
 			return DateTime.Parse(s, CultureInfo.CurrentCulture);
 		}
 
@@ -175,6 +177,8 @@ namespace System.Data.OleDb
 			if (JetFunctions.IsNull(args[0])) return DBNull.Value;
 			string f = JetFunctions.IsNull(args[1]) ? "" : args[1].ToString();
 			object v = args[0];
+			DateTime d;
+			if (v is string && !DateTime.TryParse((string)v, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return v;
 			if (v is string) v = JetFunctions.ToDate(v);
 			if (v is DateTime) return ((DateTime)v).ToString(JetFunctions.DotNetDatePattern(f), CultureInfo.CurrentCulture);
 			return Convert.ToDouble(v, CultureInfo.InvariantCulture).ToString(f, CultureInfo.CurrentCulture);

@@ -141,8 +141,15 @@ namespace System.Data.OleDb
 					{
 						bld.ConflictOption = ConflictOption.OverwriteChanges;
 						da.InsertCommand = Attach(bld.GetInsertCommand(), select);
-						da.UpdateCommand = Attach(bld.GetUpdateCommand(), select);
-						da.DeleteCommand = Attach(bld.GetDeleteCommand(), select);
+						// a table without a key takes new rows only, as with Jet
+						try
+						{
+							da.UpdateCommand = Attach(bld.GetUpdateCommand(), select);
+							da.DeleteCommand = Attach(bld.GetDeleteCommand(), select);
+						}
+						catch (InvalidOperationException)
+						{
+						}
 					}
 					return da.Update(dataTable);
 				}
