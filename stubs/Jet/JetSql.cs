@@ -355,10 +355,11 @@ namespace System.Data.OleDb
 		static void Aliases(List<T> t, int sel)
 		{
 			Dictionary<string, List<T>> aliases = new Dictionary<string, List<T>>(StringComparer.OrdinalIgnoreCase);
-			int itemStart = sel + 1;
+			int itemStart = Skip(t, sel + 1);
+			if (itemStart < t.Count && t[itemStart].Is("distinct")) itemStart++;
 			int depth = 0;
 			Stack<bool> subquery = new Stack<bool>();
-			for (int i = sel + 1; i <= t.Count; i++)
+			for (int i = itemStart; i <= t.Count; i++)
 			{
 				if (i < t.Count && t[i].Kind == K.LP)
 				{
