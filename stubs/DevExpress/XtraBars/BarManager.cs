@@ -11,8 +11,8 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraBars
 {
-	public enum BarDockStyle { None, Left, Top, Right, Bottom }
-	[Flags] public enum BarCanDockStyle { None = 0, Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, All = 31 }
+	public enum BarDockStyle { None, Top }
+	public enum BarCanDockStyle { None, Top }
 
 	public class BarOptions
 	{
@@ -30,7 +30,7 @@ namespace DevExpress.XtraBars
 		BarManager manager;
 		ToolStrip strip;
 
-		public Bar() { DockStyle = BarDockStyle.Top; CanDockStyle = BarCanDockStyle.All; }
+		public Bar() { DockStyle = BarDockStyle.Top; CanDockStyle = BarCanDockStyle.Top; }
 
 		public LinksInfo LinksPersistInfo { get { return links; } }
 		public BarOptions OptionsBar { get { return options; } }
@@ -59,16 +59,15 @@ namespace DevExpress.XtraBars
 			{
 				strip = isMenu ? new MenuStrip() : new ToolStrip();
 				strip.GripStyle = ToolStripGripStyle.Hidden;
+				strip.AllowMerge = false;
 				strip.CanOverflow = true;
 				strip.ImageScalingSize = new Size(16, 16);
 			}
 			strip.SuspendLayout();
 			strip.Items.Clear();
 			manager.FillBar(strip.Items, links, isMenu);
-			strip.Dock = DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
-				: DockStyle == BarDockStyle.Left ? System.Windows.Forms.DockStyle.Left
-				: DockStyle == BarDockStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.Top;
-			strip.Renderer = new ToolStripProfessionalRenderer(new BarColorTable(manager.Controller));
+			strip.Dock = System.Windows.Forms.DockStyle.Top;
+			strip.Renderer = new ToolStripProfessionalRenderer(new BarColorTable(this, manager.Controller));
 			ApplyColors();
 			strip.ResumeLayout();
 
@@ -77,7 +76,7 @@ namespace DevExpress.XtraBars
 			{
 				host.Controls.Add(strip);
 				Form form = host as Form;
-				if (isMenu && form != null && form.MainMenuStrip == null) form.MainMenuStrip = (MenuStrip)strip;
+				if (isMenu && form != null && !form.IsMdiChild && form.MainMenuStrip == null) form.MainMenuStrip = (MenuStrip)strip;
 			}
 		}
 
@@ -90,6 +89,7 @@ namespace DevExpress.XtraBars
 			use = appearance.Options.UseForeColor && !appearance.ForeColor.IsEmpty ? appearance
 				: common.Options.UseForeColor && !common.ForeColor.IsEmpty ? common : null;
 			if (use != null) strip.ForeColor = use.ForeColor;
+			strip.Invalidate();
 		}
 
 		internal ToolStrip Strip { get { return strip; } }
@@ -127,11 +127,29 @@ namespace DevExpress.XtraBars
 		}
 		public AppearanceObject Appearance { get { return appearance; } }
 
-		internal void FitBars()
+		bool Vertical { get { return Dock == System.Windows.Forms.DockStyle.Left || Dock == System.Windows.Forms.DockStyle.Right; } }
+
+		int BarsSize()
 		{
 			int size = 0;
-			foreach (Control c in Controls) size += Dock == System.Windows.Forms.DockStyle.Left || Dock == System.Windows.Forms.DockStyle.Right ? c.Width : c.Height;
-			if (Dock == System.Windows.Forms.DockStyle.Left || Dock == System.Windows.Forms.DockStyle.Right) Width = size; else Height = size;
+			foreach (Control c in Controls) size += Vertical ? c.Width : c.Height;
+			return size;
+		}
+
+		protected override void OnControlAdded(ControlEventArgs e)
+		{
+			base.OnControlAdded(e);
+			e.Control.SizeChanged += delegate { FitBars(); };
+			FitBars();
+		}
+
+		internal void FitBars() { if (Vertical) Width = BarsSize(); else Height = BarsSize(); }
+
+		// the size across the dock side always follows the bars docked in it
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			if (Controls.Count > 0) { if (Vertical) width = BarsSize(); else height = BarsSize(); }
+			base.SetBoundsCore(x, y, width, height, specified);
 		}
 	}
 
@@ -310,11 +328,12 @@ namespace DevExpress.XtraBars
 	/// <summary>Strip colours taken from a controller: bar background, drop-down menu and its side strip.</summary>
 	class BarColorTable : ProfessionalColorTable
 	{
+		readonly Bar bar;
 		readonly BarAndDockingController c;
-		internal BarColorTable(BarAndDockingController c) { this.c = c; UseSystemColors = false; }
+		internal BarColorTable(Bar bar, BarAndDockingController c) { this.bar = bar; this.c = c; UseSystemColors = false; }
 
 		static Color Pick(AppearanceObject a, Color fallback) { return a.Options.UseBackColor && !a.BackColor.IsEmpty ? a.BackColor : fallback; }
-		Color BarBack { get { return Pick(c.AppearancesBar.Bar, base.ToolStripGradientMiddle); } }
+		Color BarBack { get { return Pick(bar.Appearance, Pick(c.AppearancesBar.Bar, base.ToolStripGradientMiddle)); } }
 		Color MenuBack { get { return Pick(c.AppearancesBar.SubMenu.Menu, base.ToolStripDropDownBackground); } }
 		Color Side { get { return Pick(c.AppearancesBar.SubMenu.SideStrip, base.ImageMarginGradientMiddle); } }
 

@@ -59,12 +59,10 @@ namespace DevExpress.XtraEditors {
 				popupForm.StartPosition = FormStartPosition.Manual;
 				popupForm.Deactivate += delegate { if(popupOpen) ClosePopup(); };
 			}
-			if(content.Parent != popupForm) {
-				content.Parent = popupForm;
-				content.Dock = DockStyle.Fill;
-			}
-			Size size = content.Size;
-			popupForm.ClientSize = new Size(Math.Max(size.Width, Properties.PopupWidth > 0 ? Properties.PopupWidth : Width), Math.Max(size.Height, 20));
+			if(content.Parent != popupForm) content.Parent = popupForm;
+			content.Location = Point.Empty;
+			if(Properties.PopupWidth > content.Width) content.Width = Properties.PopupWidth;
+			popupForm.ClientSize = content.Size;
 			popupForm.Location = PointToScreen(new Point(0, Height));
 			popupOpen = true;
 			content.Visible = true;
@@ -118,6 +116,11 @@ namespace DevExpress.XtraEditors {
 			if(DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out d)) { value = d; return true; }
 			return false;
 		}
+		protected override bool IsCompleteText(string text) {
+			DateTime d;
+			string format = Properties.EditFormat.FormatString;
+			return text.Trim().Length != 0 && DateTime.TryParseExact(text.Trim(), format.Length != 0 ? format : "d", CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out d);
+		}
 		bool IsEmptyMaskText(string text) {
 			foreach(char c in text) if(char.IsLetterOrDigit(c)) return false;
 			return true;
@@ -133,7 +136,7 @@ namespace DevExpress.XtraEditors {
 				};
 			}
 			if(EditValue is DateTime) calendar.SetDate((DateTime)EditValue);
-			calendar.Size = calendar.PreferredSize;
+			calendar.Size = calendar.SingleMonthSize;
 			return calendar;
 		}
 	}
@@ -167,7 +170,7 @@ namespace DevExpress.XtraEditors {
 				box.Items.Clear();
 				foreach(object item in Properties.Items) box.Items.Add(item);
 				box.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
-				box.Enabled = !Properties.ReadOnly;
+				box.Enabled = OwnButtonsEnabled();
 			} finally { updatingDisplay = false; }
 			base.OnPropertiesChanged();
 		}
@@ -240,7 +243,7 @@ namespace DevExpress.XtraEditors {
 						box.Items.Add(entry);
 					}
 				}
-				box.Enabled = !Properties.ReadOnly;
+				box.Enabled = OwnButtonsEnabled();
 				if(Properties.PopupWidth > 0) box.DropDownWidth = Properties.PopupWidth;
 			} finally { updatingDisplay = false; }
 			base.OnPropertiesChanged();
