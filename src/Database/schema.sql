@@ -173,7 +173,7 @@ CREATE TABLE PropertyDetail (
 	TenPercentWearAndTear YESNO,
 	TypePropertyFurnitureId TEXT(16) COLLATE NOCASE,
 	TypePropertyId TEXT(16) COLLATE NOCASE,
-	fireAlarms YESNO,
+	fireAlarms INT,
 	houseAlarms YESNO
 );
 CREATE TABLE PropertyDetailPayment (
