@@ -1,5 +1,5 @@
-// Stand-in for System.Data.OleDb.OleDbConnection (Jet 4.0 provider): opens the connection
-// string's Data Source as a SQLite file through Mono.Data.Sqlite; Jet-only keys are ignored.
+// Stand-in for System.Data.OleDb.OleDbConnection and OleDbTransaction (Jet 4.0 provider): opens
+// the connection string's Data Source as a SQLite file through Mono.Data.Sqlite; Jet-only keys are ignored.
 using System.Data;
 using System.Data.Common;
 using System.IO;
@@ -62,7 +62,7 @@ namespace System.Data.OleDb
 
 		public OleDbTransaction BeginTransaction()
 		{
-			return new OleDbTransaction(this, Inner.BeginTransaction());
+			return new OleDbTransaction(Inner.BeginTransaction());
 		}
 
 		public void Close()
@@ -81,14 +81,12 @@ namespace System.Data.OleDb
 		}
 	}
 
-	public sealed class OleDbTransaction : IDisposable
+	public sealed class OleDbTransaction
 	{
 		internal SqliteTransaction Inner;
-		internal OleDbConnection Connection;
 
-		internal OleDbTransaction(OleDbConnection connection, SqliteTransaction inner)
+		internal OleDbTransaction(SqliteTransaction inner)
 		{
-			Connection = connection;
 			Inner = inner;
 		}
 
@@ -100,11 +98,6 @@ namespace System.Data.OleDb
 		public void Rollback()
 		{
 			Inner.Rollback();
-		}
-
-		public void Dispose()
-		{
-			Inner.Dispose();
 		}
 	}
 }

@@ -9,7 +9,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-	public sealed class OleDbDataAdapter : IDisposable
+	public sealed class OleDbDataAdapter
 	{
 		internal OleDbCommandBuilder Builder;
 
@@ -165,21 +165,13 @@ namespace System.Data.OleDb
 			cmd.Transaction = select.Transaction;
 			return cmd;
 		}
-
-		public void Dispose()
-		{
-		}
 	}
 
-	public sealed class OleDbCommandBuilder : IDisposable
+	public sealed class OleDbCommandBuilder
 	{
 		public OleDbCommandBuilder(OleDbDataAdapter adapter)
 		{
 			adapter.Builder = this;
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 }
