@@ -45,6 +45,7 @@ namespace LandlordsPMP.Tests
             int countries = Count("select count(*) from Country");
             int currencies = Count("select count(*) from SysCurrency");
             Assert.True(countries > 200);
+            Assert.Equal(1, Count("select count(*) from SysCurrency where scId = 'en-GB'"));
 
             new ALVORIAPatchBase().ApplyAllPatches();
 

@@ -314,9 +314,10 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 				while(enumHt.MoveNext())
 				{
 					// The currency symbol comes from .NET culture data, so it depends on the
-					// framework and OS running the patch; a culture name that is not recognised
-					// throws here and stops the remaining inserts.
-					scc = new CultureInfo(enumHt.Key.ToString()).NumberFormat.CurrencySymbol.ToString();
+					// framework and OS running the patch; a culture name that the runtime does not
+					// know (Mono lacks en-CB, ky-KZ, pa-IN, sa-IN, tt-RU) is skipped.
+					try { scc = new CultureInfo(enumHt.Key.ToString()).NumberFormat.CurrencySymbol.ToString(); }
+					catch (CultureNotFoundException) { continue; }
 					// Brackets and padding are stored in the name, e.g. "[ £   ]   English (United
 					// Kingdom)".
 					scc = "[ " + scc + "   ]   ";
