@@ -25,9 +25,20 @@ namespace LandlordsPMP.Tests
             }
         }
 
+        static string TestFolder
+        {
+            get { return Path.GetDirectoryName(new Uri(typeof(DatabaseFixture).Assembly.CodeBase).LocalPath); }
+        }
+
         static string FreshFile
         {
-            get { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(DatabaseFixture).Assembly.CodeBase).LocalPath), "freshdb", "LPMPDB.mdb"); }
+            get { return Path.Combine(TestFolder, "freshdb", "LPMPDB.mdb"); }
+        }
+
+        /// <summary>Puts a file that the build ships beside the exe (e.g. ptm_cfg.xml) beside the running one.</summary>
+        public static void ShipBesideExe(string fileName)
+        {
+            File.Copy(Path.Combine(TestFolder, fileName), Path.Combine(Application.StartupPath, fileName), true);
         }
 
         /// <summary>The database as the build makes it, before any patch.</summary>

@@ -26,6 +26,7 @@ namespace LandlordsPMP.Tests
         [Fact]
         public void AFreshDatabaseReachesTheCurrentVersionOnceThroughThePatchChain()
         {
+            DatabaseFixture.ShipBesideExe("ptm_cfg.xml");
             DatabaseFixture.UseFreshDatabase();
             // A fresh install: no application version saved yet
             PTMCSettingsProvider.Settings.ApplicationVersion = int.MinValue;
