@@ -6,6 +6,8 @@ using AlteRix.PTMUI;
 using System.Data;
 using AlteRix.ALVORIAUtils;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+using ALVORIAUtilsCommon = AlteRix.PTMUtils.PTMUtilsCommon;
+using ALVORIAUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
 
 namespace ZalmeRel.ALVORIAEntityForms
 {

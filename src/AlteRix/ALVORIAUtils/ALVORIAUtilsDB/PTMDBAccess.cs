@@ -252,7 +252,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDB
 			return dataTable;
 		}
 		
-		public DataTable TableDataLoad(String tableName , PTMDBParameterSimple queryParams , bool addEmptyRowIfTableIsEmpty)
+		public DataTable TableDataLoad(String tableName , PTMDBParameterSimple queryParams = null, bool addEmptyRowIfTableIsEmpty = false)
 		{
 			//load
 			string strSql = "select * from "+tableName;
