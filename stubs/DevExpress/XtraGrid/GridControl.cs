@@ -94,6 +94,13 @@ namespace DevExpress.XtraGrid
 			if (m_mainView != null && m_dataSource != null) m_mainView.DataChanged();
 		}
 
+		// Focus given to the grid goes on to its view's control.
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			if (m_mainView != null && m_mainView.InputControl != null && m_mainView.InputControl.CanFocus) m_mainView.InputControl.Focus();
+		}
+
 		protected override void OnLayout(LayoutEventArgs e)
 		{
 			if (m_mainView != null) m_mainView.ApplyAppearance();

@@ -237,6 +237,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			{
 				m_filling = false;
 			}
+			ApplyAppearance();
 			m_footer.Invalidate();
 		}
 
