@@ -109,8 +109,8 @@ namespace ZalmeRel.PTMLicenseForms
 			// 
 			// UIButtonBar1
 			// 
-			this.UIButtonBar1.Controls.Add(this.simpleButtonOk);
 			this.UIButtonBar1.Controls.Add(this.simpleButtonCancel);
+			this.UIButtonBar1.Controls.Add(this.simpleButtonOk);
 			this.UIButtonBar1.ControlsAreHoriznontal = true;
 			this.UIButtonBar1.ControlsHorizAlignment = System.Windows.Forms.HorizontalAlignment.Right;
 			this.UIButtonBar1.Dock = System.Windows.Forms.DockStyle.Bottom;

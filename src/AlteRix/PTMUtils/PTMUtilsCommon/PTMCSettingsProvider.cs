@@ -65,7 +65,7 @@ namespace AlteRix.PTMUtils.PTMUtilsCommon
                     // assembly identity. Changing the assembly identity makes saved settings
                     // unreachable.
                     IsolatedStorageFile storage = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
-                    bExist = !(storage.GetFileNames(SettingsConfFileName).Length == 0);
+                    bExist = !(storage.GetFileNames(SettingsConfFileName.TrimStart('\\')).Length == 0);
                 }
                 catch
                 {
@@ -79,7 +79,7 @@ namespace AlteRix.PTMUtils.PTMUtilsCommon
             try
             {
                 IsolatedStorageFile storage = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
-                if (storage.GetFileNames(SettingsConfFileName).Length == 0)
+                if (storage.GetFileNames(SettingsConfFileName.TrimStart('\\')).Length == 0)
                 {
                     // With no file present, the freshly built defaults are kept.
                     PTMCSettingsProvider.m_settings.ApplicationRunForFirstTime = false;
