@@ -9,7 +9,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-	public sealed class OleDbDataAdapter : IDisposable
+	public sealed class OleDbDataAdapter
 	{
 		internal OleDbCommandBuilder Builder;
 
@@ -43,6 +43,7 @@ namespace System.Data.OleDb
 							untyped[i] = string.IsNullOrEmpty(r.GetDataTypeName(i));
 							types[i] = untyped[i] ? null : r.GetFieldType(i);
 						}
+						QualifyDuplicates(r, names);
 						while (r.Read())
 						{
 							object[] v = new object[n];
@@ -91,6 +92,21 @@ namespace System.Data.OleDb
 			return rows.Count;
 		}
 
+		// Jet names a column that the result holds twice by its table: Table.Column.
+		static void QualifyDuplicates(SqliteDataReader r, string[] names)
+		{
+			Dictionary<string, int> seen = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+			foreach (string n in names) seen[n] = seen.ContainsKey(n) ? seen[n] + 1 : 1;
+			DataTable schema = null;
+			for (int i = 0; i < names.Length; i++)
+			{
+				if (seen[names[i]] < 2) continue;
+				if (schema == null) schema = r.GetSchemaTable();
+				string table = schema.Rows[i]["BaseTableName"] as string;
+				if (!string.IsNullOrEmpty(table)) names[i] = table + "." + names[i];
+			}
+		}
+
 		// The type Jet gives a computed column, judged from the values SQLite returns.
 		static Type JetType(List<object[]> rows, int i)
 		{
@@ -125,8 +141,15 @@ namespace System.Data.OleDb
 					{
 						bld.ConflictOption = ConflictOption.OverwriteChanges;
 						da.InsertCommand = Attach(bld.GetInsertCommand(), select);
-						da.UpdateCommand = Attach(bld.GetUpdateCommand(), select);
-						da.DeleteCommand = Attach(bld.GetDeleteCommand(), select);
+						// a table without a key takes new rows only, as with Jet
+						try
+						{
+							da.UpdateCommand = Attach(bld.GetUpdateCommand(), select);
+							da.DeleteCommand = Attach(bld.GetDeleteCommand(), select);
+						}
+						catch (InvalidOperationException)
+						{
+						}
 					}
 					return da.Update(dataTable);
 				}
@@ -142,21 +165,13 @@ namespace System.Data.OleDb
 			cmd.Transaction = select.Transaction;
 			return cmd;
 		}
-
-		public void Dispose()
-		{
-		}
 	}
 
-	public sealed class OleDbCommandBuilder : IDisposable
+	public sealed class OleDbCommandBuilder
 	{
 		public OleDbCommandBuilder(OleDbDataAdapter adapter)
 		{
 			adapter.Builder = this;
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 }
