@@ -180,8 +180,8 @@ namespace ZalmeRel.PTMLicenseForms
 			this.labelCUK.Name = "labelCUK";
 			this.labelCUK.Size = new System.Drawing.Size(31, 13);
 			this.labelCUK.TabIndex = 4;
-			this.labelCUK.Tag = "4094";
-			this.labelCUK.Text = "4094";
+			this.labelCUK.Tag = "";
+			this.labelCUK.Text = "Computer key:";
 			// 
 			// textEditCUK
 			// 

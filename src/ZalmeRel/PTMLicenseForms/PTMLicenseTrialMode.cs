@@ -140,8 +140,8 @@ namespace ZalmeRel.PTMLicenseForms
 			this.simpleButtonCancel.Size = new System.Drawing.Size(150, 22);
 			this.simpleButtonCancel.StyleController = this.styleControllerButton;
 			this.simpleButtonCancel.TabIndex = 36;
-			this.simpleButtonCancel.Tag = "1001";
-			this.simpleButtonCancel.Text = "1001";
+			this.simpleButtonCancel.Tag = "4094";
+			this.simpleButtonCancel.Text = "4094";
 			// 
 			// uiCaption2
 			// 
