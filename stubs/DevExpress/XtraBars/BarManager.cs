@@ -60,6 +60,7 @@ namespace DevExpress.XtraBars
 				strip = isMenu ? new MenuStrip() : new ToolStrip();
 				strip.GripStyle = ToolStripGripStyle.Hidden;
 				strip.AllowMerge = false;
+				strip.ShowItemToolTips = true;
 				strip.CanOverflow = true;
 				strip.ImageScalingSize = new Size(16, 16);
 			}
@@ -92,7 +93,6 @@ namespace DevExpress.XtraBars
 			strip.Invalidate();
 		}
 
-		internal ToolStrip Strip { get { return strip; } }
 	}
 
 	public class Bars : CollectionBase
@@ -112,7 +112,6 @@ namespace DevExpress.XtraBars
 
 	public class BarDockControls : CollectionBase
 	{
-		public BarDockControl this[int index] { get { return (BarDockControl)List[index]; } }
 		public int Add(BarDockControl control) { return List.Add(control); }
 	}
 
