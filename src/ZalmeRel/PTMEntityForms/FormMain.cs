@@ -1772,6 +1772,19 @@ namespace ZalmeRel.ALVORIAEntityForms
                             oldDatabasePathRegular = ZalmeRel.PTMBusinessLogic.PTMDBMigration.DBUpdatePreviousDBPathRegular;
 
                         oldDatabasePathVB6 = ZalmeRel.PTMBusinessLogic.PTMDBMigration.DBUpdatePreviousDBPathVB6;
+
+                        FormDialogDatabaseMigrate frmMigrate = new FormDialogDatabaseMigrate();
+                        string oldDatabasePath = oldDatabasePathRegular.Length > 0 ? oldDatabasePathRegular : oldDatabasePathVB6;
+                        if (frmMigrate.ShowDialog(this) == DialogResult.OK && oldDatabasePath.Length > 0)
+                        {
+                            PTMDBMigration migration = new PTMDBMigration(oldDatabasePath, PTMCSession.SessionInstance.ApplicationRootFolder + @"\" + PTMCSession.SessionInstance.DataBaseFileName);
+                            PTMCSession.DbConnectionClose();
+                            migration.DoUpdate();
+                            settings.DataBaseMigrated = true;
+                            if (migration.DBMigrateErrors.Count != 0)
+                                MessageBox.Show(this, PTMGUIDecorator.Instance.GetResourceDef("5069").resourceText.Replace("#1", "\r\n - " + String.Join("\r\n - ", (string[])migration.DBMigrateErrors.ToArray(typeof(string))) + "\r\n"), PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
+                        frmMigrate.Dispose();
                     }
                 }
             }
