@@ -9,7 +9,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-	public sealed class OleDbDataAdapter : IDisposable
+	public sealed class OleDbDataAdapter
 	{
 		internal OleDbCommandBuilder Builder;
 
@@ -141,8 +141,15 @@ namespace System.Data.OleDb
 					{
 						bld.ConflictOption = ConflictOption.OverwriteChanges;
 						da.InsertCommand = Attach(bld.GetInsertCommand(), select);
-						da.UpdateCommand = Attach(bld.GetUpdateCommand(), select);
-						da.DeleteCommand = Attach(bld.GetDeleteCommand(), select);
+						// a table without a key takes new rows only, as with Jet
+						try
+						{
+							da.UpdateCommand = Attach(bld.GetUpdateCommand(), select);
+							da.DeleteCommand = Attach(bld.GetDeleteCommand(), select);
+						}
+						catch (InvalidOperationException)
+						{
+						}
 					}
 					return da.Update(dataTable);
 				}
@@ -158,21 +165,13 @@ namespace System.Data.OleDb
 			cmd.Transaction = select.Transaction;
 			return cmd;
 		}
-
-		public void Dispose()
-		{
-		}
 	}
 
-	public sealed class OleDbCommandBuilder : IDisposable
+	public sealed class OleDbCommandBuilder
 	{
 		public OleDbCommandBuilder(OleDbDataAdapter adapter)
 		{
 			adapter.Builder = this;
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 }
