@@ -32,6 +32,7 @@ namespace ZalmeRel.ALVORIAEntityForms
         private System.ComponentModel.Container components = null;
 
         private DateTime m_backupDate = DateTime.Now;
+        private string m_backupComment = "";
 
         public FormDialogBackupComment()
         {
@@ -53,7 +54,7 @@ namespace ZalmeRel.ALVORIAEntityForms
         public string DatabaseBackupComment
         {
             get { return memoEditComment.Text; }
-            set { memoEditComment.Text = value; }
+            set { m_backupComment = value; memoEditComment.Text = value; }
         }
 
         public DateTime DatabaseBackupDate
@@ -276,7 +277,6 @@ namespace ZalmeRel.ALVORIAEntityForms
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormDialogBackupComment";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "FormDialogBackupComment";
             this.Load += new System.EventHandler(this.FormDialogBackupComment_Load);
             ((System.ComponentModel.ISupportInitialize)(this.m_EntityData)).EndInit();
@@ -301,6 +301,9 @@ namespace ZalmeRel.ALVORIAEntityForms
         private void FormDialogBackupComment_Load(object sender, System.EventArgs e)
         {
             DecorateLayout();
+            // The decorator empties the editors, so the values given before Load are shown again.
+            memoEditComment.Text = m_backupComment;
+            dateEditBackup.DateTime = m_backupDate;
 
             // The backup goes to the folder of the settings, or beside the program when none is set.
             string folder = PTMCSettingsProvider.Settings.DatabaseBackupPath;
