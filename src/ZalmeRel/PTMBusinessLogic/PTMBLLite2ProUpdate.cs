@@ -102,7 +102,10 @@ namespace ZalmeRel.PTMBusinessLogic
 
 			foreach(Process process in processList)
 			{
-				if(process.ProcessName.ToLower().Equals("LandlordsPTM".ToLower()))
+				// A process that ends while the list is read has no name any more; it is skipped.
+				string processName;
+				try { processName = process.ProcessName; } catch(InvalidOperationException) { continue; }
+				if(processName.ToLower().Equals("LandlordsPTM".ToLower()))
 				{
 					counter++;
 				}
