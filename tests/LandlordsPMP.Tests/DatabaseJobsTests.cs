@@ -267,10 +267,19 @@ namespace LandlordsPMP.Tests
         }
 
         [Fact]
-        public void TheOtherEditionsDatabaseIsOfferedForMigration()
+        public void TheOtherEditionsDatabaseIsOfferedForMigrationWhenItHoldsAProperty()
         {
+            DatabaseFixture.UseCurrentDatabase();
+            AddProperty("1 High Street");
+            PTMCSession.DbConnectionClose();
             string reg = Root + @"\" + Session.DataBaseFileNameReg;
-            Assert.Equal(File.Exists(reg) ? reg : "", PTMDBMigration.DBUpdatePreviousDBPathRegular);
+            string fresh = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DatabaseJobsTests).Assembly.CodeBase).LocalPath), "freshdb", Session.DataBaseFileNameReg);
+            File.Copy(fresh, reg, true);
+            Assert.Equal("", PTMDBMigration.DBUpdatePreviousDBPathRegular);
+
+            File.Copy(DatabaseFixture.SessionDatabasePath, reg, true);
+            Assert.Equal(reg, PTMDBMigration.DBUpdatePreviousDBPathRegular);
+            File.Delete(reg);
         }
 
         [Fact]

@@ -35,8 +35,8 @@ namespace ZalmeRel.PTMBusinessLogic
 		}
 
 		/// <summary>
-		/// The database of the other edition beside the program, offered to the Pro edition;
-		/// empty when there is none.
+		/// The database of the other edition beside the program, offered to the Pro edition when
+		/// it holds a property (a new install's holds none); empty otherwise.
 		/// </summary>
 		public static string DBUpdatePreviousDBPathRegular
 		{
@@ -45,7 +45,23 @@ namespace ZalmeRel.PTMBusinessLogic
 				PTMCSession session = PTMCSession.SessionInstance;
 				if (session.DataBaseFileName == session.DataBaseFileNameReg) return "";
 				string path = session.ApplicationRootFolder + @"\" + session.DataBaseFileNameReg;
-				return File.Exists(path) ? path : "";
+				return File.Exists(path) && HasProperty(path) ? path : "";
+			}
+		}
+
+		private static bool HasProperty(string dbPath)
+		{
+			try
+			{
+				using (OleDbConnection conn = new OleDbConnection(String.Format(PTMCSession.DBConnectionString, dbPath)))
+				{
+					conn.Open();
+					return new PTMDBAccess(conn).TableDataRecordCount("PropertyDetail", null) > 0;
+				}
+			}
+			catch
+			{
+				return false;
 			}
 		}
 
