@@ -243,7 +243,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 		#region Report Code
 		private void ReportShowTenantWelcomePack()
 		{
-			PTMReportBase locReport = new ALVORIAReportTenantWelcomePack();
+			PTMReportBase locReport = new PTMReportTenantWelcomePack();
 			// An empty id means the tenant has no tenancy or the choice was cancelled; no report
 			// is shown then.
 			string tenancyId        = ReportGetTenancy();
@@ -458,7 +458,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 					return;
 				}
 					
-				PTMReportBase locReport  = new ALVORIAReportTenantOverDueRents();
+				PTMReportBase locReport  = new PTMReportTenantOverDueRents();
 
 				// This report takes the filtered rows themselves rather than an id.
 				locReport.ReportParameter = filteredData;

@@ -75,10 +75,10 @@ namespace ZalmeRel.ALVORIAEntityForms {
 		
 			// Init DynamicTabControl main container
 			if ( PTMLicensePackageType.PTMCurrentPackageType == PTMLicensePackageType.PTM_PACKAGE_TYPE_PRO ) {
-				uiTabPage1.ToolbarItemAddRange( new ArrayList(new string[] {"1076", "1077", "1078", "1465", "1466", "1467"}), false );		// 1076 all, 1077 Tenancy history, 1078 rents, 1465 reports, 1466 documents, 1467 receipts
+				uiTabPage1.ToolbarItemAddRange( new ArrayList(new string[] {"1076", "1077", "1078", "1367", "1465", "1466", "1467"}), false );		// 1076 all, 1077 Tenancy history, 1078 rents, 1465 reports, 1466 documents, 1467 receipts
 			}
 			else {
-				uiTabPage1.ToolbarItemAddRange( new ArrayList(new string[] {"1076", "1077", "1078", "1465", "1467"}), false );		// 1076 all, 1077 Tenancy history, 1078 rents, 1465 reports, 1467 receipts
+				uiTabPage1.ToolbarItemAddRange( new ArrayList(new string[] {"1076", "1077", "1078", "1367", "1465", "1467"}), false );		// 1076 all, 1077 Tenancy history, 1078 rents, 1465 reports, 1467 receipts
 			}
 			uiTabPage1.ToolbarSelectedItem		= "1076";
 			uiTabPage1.ToolbarItemBackColor		= Color.White;
