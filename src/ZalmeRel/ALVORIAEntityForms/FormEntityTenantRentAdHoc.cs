@@ -11,6 +11,8 @@ using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAEntity;
 using AlteRix.PTMUI;
+using ALVORIAUtilsDB = AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+using ALVORIAUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
