@@ -370,7 +370,10 @@ namespace ZalmeRel.ALVORIAEntityControls
 					spinEditReturnedAmount.Validating += new CancelEventHandler(this.spinEditReturnedAmount_Validating);
 					m_bDecorated = true;
 				}
+				// The form's designer clears the key name, so the tenancy's columns are named here
 				m_EntityData = value;
+				m_EntityTableName = "TenantHistory";
+				m_EntityPKColName = "TenantHistoryId";
 				DataRow row = m_EntityData.Tables[m_EntityTableName].Rows[0];
 				m_EntityPKColValue = row[m_EntityPKColName].ToString();
 				// Unset flags read as unchecked

@@ -299,6 +299,9 @@ namespace ZalmeRel.ALVORIAEntityControls
 				gridView1.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.gridView1_FocusedRowChanged);
 				m_bLoaded = true;
 			}
+			// The form's designer clears the key name, so the table's columns are named again here
+			m_EntityTableName = "TenancyUtility";
+			m_EntityPKColName = "TenancyUtilityId";
 			m_EntityFKColValue = primaryKeyValue;
 			m_EntityPKColValue = primaryKeyValue;
 			LoadGridUtilities();
