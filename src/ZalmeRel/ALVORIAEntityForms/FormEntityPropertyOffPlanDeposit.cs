@@ -227,11 +227,11 @@ namespace ZalmeRel.ALVORIAEntityForms
 			}
 			catch( Exception sqlEx)
 			{
-				ALVORIAUtilsCommon.PTMCSession.LogEventToFile(sqlEx, m_EntityData.Tables[m_EntityTableName]);
+				AlteRix.PTMUtils.PTMUtilsCommon.PTMCSession.LogEventToFile(sqlEx, m_EntityData.Tables[m_EntityTableName]);
 				// The failing table is logged before rollback, and the form stays open because
 				// false is returned.
 				theDB.TransactionRollBack();
-				MessageBox.Show(this, sqlEx.Message, ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(this, sqlEx.Message, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			theDB = null;
 			return res;
@@ -279,7 +279,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			}
 			catch(Exception theException)
 			{
-				MessageBox.Show(this, theException.Message, ALVORIAUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(this, theException.Message, AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{ 

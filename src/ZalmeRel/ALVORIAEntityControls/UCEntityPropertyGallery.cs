@@ -1,0 +1,9 @@
+using System;
+using AlteRix.ALVORIAEntity;
+
+namespace ZalmeRel.ALVORIAEntityControls
+{
+	public class UCEntityPropertyGallery : UCEntityBase
+	{
+	}
+}

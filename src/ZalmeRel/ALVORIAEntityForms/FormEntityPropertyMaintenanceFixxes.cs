@@ -1,0 +1,9 @@
+using System;
+using AlteRix.ALVORIAEntity;
+
+namespace ZalmeRel.ALVORIAEntityForms
+{
+	public class FormEntityPropertyMaintenanceFixxes : FormBaseEntity
+	{
+	}
+}
