@@ -18,9 +18,9 @@ namespace ZalmeRel.PTMReports
     public enum REPORT_TYPE
     {
         /// <summary>
-        /// Spreadsheet is 0 and therefore the default presentation.
+        /// Tabular is 0 and therefore the default presentation.
         /// </summary>
-        REPORT_TYPE_SPREADSHEET = 0,
+        REPORT_TYPE_TABULAR = 0,
         REPORT_TYPE_GRAPHICS = 1
     }
 }
