@@ -7,8 +7,6 @@ using System.Security.Permissions;
 
 using AlteRix.ALVORIAUtils;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using ALVORIAUtilsDB = AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
-using ALVORIAUtilsGUI = AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsGUI;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using AlteRix.ALVORIAEntity;
