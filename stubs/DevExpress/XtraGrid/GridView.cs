@@ -100,9 +100,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			m_dgv.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
 			m_dgv.RowHeadersWidth = 20;
 			m_dgv.CurrentCellChanged += OnCurrentCellChanged;
-			m_dgv.CellFormatting += OnCellFormatting;
-			m_dgv.CellValidating += OnCellValidating;
-			m_dgv.CellParsing += OnCellParsing;
 			m_dgv.CellValueChanged += OnCellValueChanged;
 			m_dgv.CellMouseClick += OnCellMouseClick;
 			m_dgv.KeyDown += OnKeyDown;
@@ -160,13 +157,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 				foreach (GridColumn c in Columns.VisibleColumns)
 				{
 					PropertyDescriptor pd = GetProperty(c.FieldName);
-					Type type = pd == null ? typeof(string) : (Nullable.GetUnderlyingType(pd.PropertyType) ?? pd.PropertyType);
+					Type type = DataType(c);
 					bool check = c.ColumnEdit is RepositoryItemCheckEdit || type == typeof(bool);
 					DataGridViewColumn dc = check ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
 					dc.Tag = c;
 					dc.Name = c.Name ?? c.FieldName;
 					dc.HeaderText = c.Caption;
-					dc.ValueType = check ? typeof(bool) : type;
+					// Text cells hold the display text; OnCellValueChanged turns what the user types into the field's type.
+					dc.ValueType = check ? typeof(bool) : typeof(string);
 					dc.Width = Math.Max(c.Width, 5);
 					dc.FillWeight = Math.Max(c.Width, 1);
 					dc.Resizable = c.OptionsColumn.FixedWidth ? DataGridViewTriState.False : DataGridViewTriState.True;
@@ -186,6 +184,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 			ApplyAppearance();
 			OnRowsChanged();
 			OnFocusedRowShown();
+		}
+
+		private Type DataType(GridColumn c)
+		{
+			PropertyDescriptor pd = GetProperty(c.FieldName);
+			return pd == null ? typeof(string) : (Nullable.GetUnderlyingType(pd.PropertyType) ?? pd.PropertyType);
 		}
 
 		private static bool IsEditable(GridColumn c, PropertyDescriptor pd)
@@ -246,7 +250,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			for (int i = 0; i < m_dgv.Columns.Count; i++)
 			{
 				object v = GetRowCellValue(h, (GridColumn)m_dgv.Columns[i].Tag);
-				r.Cells[i].Value = m_dgv.Columns[i] is DataGridViewCheckBoxColumn ? (object)IsChecked(v) : v;
+				r.Cells[i].Value = m_dgv.Columns[i] is DataGridViewCheckBoxColumn ? (object)IsChecked(v) : FormatValue((GridColumn)m_dgv.Columns[i].Tag, v);
 			}
 		}
 
@@ -309,19 +313,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return index >= 0 && index < m_dgv.Columns.Count ? (GridColumn)m_dgv.Columns[index].Tag : null;
 		}
 
-		private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
-		{
-			GridColumn c = ColumnAt(e.ColumnIndex);
-			if (c == null || m_dgv.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) return;
-			e.Value = FormatValue(c, e.Value);
-			e.FormattingApplied = true;
-		}
-
-		// Turns the text typed in a cell into a value of the column's type; false when it is not one.
-		private bool TryParse(int columnIndex, object formatted, out object value)
+		// Turns the text typed in a cell into a value of the field's type; false when it is not one.
+		private static bool TryParse(Type type, object formatted, out object value)
 		{
 			value = formatted;
-			Type type = m_dgv.Columns[columnIndex].ValueType;
 			if (type == typeof(bool) || !(formatted is string)) return true;
 			string text = ((string)formatted).Trim();
 			value = DBNull.Value;
@@ -343,24 +338,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 			try { value = Convert.ChangeType(text, type, CultureInfo.CurrentCulture); return true; }
 			catch (Exception) { return false; }
-		}
-
-		private void OnCellValidating(object sender, DataGridViewCellValidatingEventArgs e)
-		{
-			if (m_filling || !m_dgv.IsCurrentCellInEditMode || m_dgv.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) return;
-			object value;
-			if (!TryParse(e.ColumnIndex, e.FormattedValue, out value)) e.Cancel = !ValidateValue(null, "Invalid value");
-			else e.Cancel = !ValidateValue(value, null);
-		}
-
-		private void OnCellParsing(object sender, DataGridViewCellParsingEventArgs e)
-		{
-			object value;
-			if (TryParse(e.ColumnIndex, e.Value, out value))
-			{
-				e.Value = value;
-				e.ParsingApplied = true;
-			}
 		}
 
 		private void OnCellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
@@ -389,11 +366,21 @@ namespace DevExpress.XtraGrid.Views.Grid
 			GridColumn c = ColumnAt(e.ColumnIndex);
 			if (m_filling || c == null || e.RowIndex < 0) return;
 			object v = m_dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+			Type type = DataType(c);
 			if (v is bool)
 			{
-				PropertyDescriptor pd = GetProperty(c.FieldName);
-				Type type = pd == null ? typeof(bool) : (Nullable.GetUnderlyingType(pd.PropertyType) ?? pd.PropertyType);
 				if (type != typeof(bool)) v = type == typeof(string) ? (object)((bool)v ? "1" : "0") : Convert.ChangeType((bool)v ? 1 : 0, type);
+			}
+			else
+			{
+				object parsed;
+				bool ok = TryParse(type, v ?? "", out parsed);
+				if (!(ok ? ValidateValue(parsed, null) : ValidateValue(null, "Invalid value")))
+				{
+					OnRowValueChanged(e.RowIndex);
+					return;
+				}
+				v = parsed;
 			}
 			object old = GetRowCellValue(e.RowIndex, c);
 			if (Equals(old, v) || ((old == null || old == DBNull.Value) && (v == null || v == DBNull.Value))) return;
