@@ -373,6 +373,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 			else
 			{
+				if (v as string == GetDisplayText(e.RowIndex, c)) return;
 				object parsed;
 				bool ok = TryParse(type, v ?? "", out parsed);
 				if (!(ok ? ValidateValue(parsed, null) : ValidateValue(null, "Invalid value")))
