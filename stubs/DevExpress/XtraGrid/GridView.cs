@@ -83,6 +83,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private readonly Panel m_footer = new Panel();
 		private bool m_filling;
 		private int m_dirtyRow = -1;
+		private ContextMenuStrip m_filterMenu;
 
 		public GridView()
 		{
@@ -419,7 +420,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			PropertyDescriptor pd = GetProperty(c.FieldName);
 			if (pd == null) return;
-			ContextMenuStrip menu = new ContextMenuStrip();
+			if (m_filterMenu == null) m_filterMenu = new ContextMenuStrip();
+			ContextMenuStrip menu = m_filterMenu;
+			menu.Items.Clear();
 			menu.Items.Add("(All)", null, (s, a) => RowFilter = "");
 			SortedDictionary<string, object> values = new SortedDictionary<string, object>();
 			for (int h = 0; h < RowCount && values.Count < 200; h++)
