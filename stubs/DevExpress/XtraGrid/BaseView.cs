@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using DevExpress.Data;
@@ -67,6 +66,12 @@ namespace DevExpress.XtraGrid.Views.Base
 		internal virtual Control InputControl { get { return ViewControl; } }
 		internal virtual void DataChanged() { }
 		internal virtual void ApplyAppearance() { }
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && ViewControl != null) ViewControl.Dispose();
+			base.Dispose(disposing);
+		}
 
 		// Raises ValidatingEditor, then InvalidValueException when the value is refused; false when refused.
 		internal bool ValidateValue(object value, string errorText)
