@@ -178,7 +178,6 @@ namespace ZalmeRel.ALVORIAEntityForms
 			this.uiTabPage1.ToolbarItemBorderColor = System.Drawing.SystemColors.Control;
 			this.uiTabPage1.ToolbarItemForeColor = System.Drawing.Color.Empty;
 			this.uiTabPage1.ToolbarSelectedItem = "";
-			this.uiTabPage1.Visible = false;
 			// 
 			// splitter1
 			// 
@@ -287,6 +286,11 @@ namespace ZalmeRel.ALVORIAEntityForms
 
 			// Navigate to the desired PK and populate the entity with data
 			NavigateToRecord(this.gridControl1, m_EntityPKColName, PTMCSession.SessionInstance.Portfolio.PortfolioID);
+
+			// Tabs: the portfolio details and its report header lines and logo
+			uiTabPage1.ToolbarItemAddRange(new ArrayList(new string[]{"1381", "1382"}), false);
+			uiTabPage1.ToolbarSelectedItem = "1381";
+			uiTabPage1.TabPageEvent += new PTMEClickEventHandler(this.EventHandlerTabPageEventMain);
 
 			// Decorate the dynamic layout of entities, reports 
 			ucEntityPortfolio1.DecorateLayout();
