@@ -320,14 +320,11 @@ namespace ZalmeRel.ALVORIAEntityForms
 			PTMDBAccess db = new PTMDBAccess();
 			DataTable dt = db.TableDataLoadFreeSQL(@"
 	select
-		TenantRent.*,
-		PropertyDetail.PropertyName
+		TenantRent.*
 	from
-		TenantRent,
-		PropertyDetail
+		TenantRent
 	where
-		TenantRent.PropertyId	= PropertyDetail.PropertyId
-	and TenantRent.TenancyId	= @PARAM_1
+		TenantRent.TenancyId	= @PARAM_1
 	order by
 		TenantRent.DateOwed,
 		TenantRent.DatePaid
