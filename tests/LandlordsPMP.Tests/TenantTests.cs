@@ -66,6 +66,7 @@ namespace LandlordsPMP.Tests
         static string NewPortfolioPropertyTenant(out string propertyId)
         {
             DatabaseFixture.UseCurrentDatabase();
+            DatabaseFixture.ShipBesideExe("ptm_cfg.xml");
             Save("Portfolio", "PortfolioId", "Name", "Test lets", "IsEarlyWarningActive", false);
             Session.Portfolio = new PTMCPortfolio(Query("select * from Portfolio where Name = @PARAM_1", "Test lets").Rows[0]);
             string portfolio = Session.Portfolio.PortfolioID;
@@ -279,7 +280,9 @@ namespace LandlordsPMP.Tests
                 using (DialogAnswerer answers = new DialogAnswerer(f => { }))
                 {
                     FillAndSaveAgreement(agreement, other, new DateTime(2026, 6, 1), new DateTime(2027, 5, 31), 400m, "4");
-                    Assert.Contains(answers.Messages, m => m == AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef("5036").resourceText);
+                    object decorator = typeof(AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator).GetProperty("Instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null, null);
+                    string overlap = ((AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIControl)Call(decorator, "GetResourceDef", "5036")).resourceText;
+                    Assert.Contains(overlap, answers.Messages);
                 }
             }
             Assert.Equal(1, Convert.ToInt32(Query("select count(*) from TenantHistory where TenantId = @PARAM_1", tenantId).Rows[0][0]));
