@@ -26,6 +26,7 @@ namespace LandlordsPMP.Tests
         [Fact]
         public void AFreshDatabaseReachesTheCurrentVersionOnceThroughThePatchChain()
         {
+            DatabaseFixture.ShipBesideExe("ptm_cfg.xml");
             DatabaseFixture.UseFreshDatabase();
             // A fresh install: no application version saved yet
             PTMCSettingsProvider.Settings.ApplicationVersion = int.MinValue;
@@ -45,6 +46,7 @@ namespace LandlordsPMP.Tests
             int countries = Count("select count(*) from Country");
             int currencies = Count("select count(*) from SysCurrency");
             Assert.True(countries > 200);
+            Assert.Equal(1, Count("select count(*) from SysCurrency where scId = 'en-GB'"));
 
             new ALVORIAPatchBase().ApplyAllPatches();
 
