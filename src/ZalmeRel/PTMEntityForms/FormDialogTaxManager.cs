@@ -514,6 +514,8 @@ namespace ZalmeRel.ALVORIAEntityForms
 			// The grid is filled on every activation, not once on load, so properties edited in
 			// other windows appear when the user returns. Each refill also resets the caption.
 			this.Activated +=new EventHandler(FormDialogTaxManager_Activated);
+			// Mono raises no Activated for an MDI child that is shown, so the grid is filled here too.
+			FillGrid();
 			SetCaptionTitle();
 		}
 		#endregion FormEventHandlers
