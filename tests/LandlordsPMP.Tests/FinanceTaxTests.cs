@@ -7,7 +7,6 @@ using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
 using AlteRix.PTMUtils.PTMUtilsCommon;
 using ZalmeRel.ALVORIAEntityControls;
 using ZalmeRel.ALVORIAEntityForms;
-using ZalmeRel.ALVORIAReports.ReportClasses;
 using ZalmeRel.PTMReports.ReportClasses;
 using Xunit;
 

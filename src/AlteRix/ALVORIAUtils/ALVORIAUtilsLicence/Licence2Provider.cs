@@ -34,8 +34,10 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsLicence
         //------------------------------------------------------------------
         public static void LicDataSave()
         {
+            // Nothing read yet: the stored licence (or the fresh one LicDataLoad writes) is what
+            // gets saved, never a blank record over it.
             if (m_licenseData == null)
-                m_licenseData = new Licence2Params();
+                LicDataLoad();
 
             //generate current xml config string
             XmlSerializer xmm = new XmlSerializer(typeof(Licence2Params));
