@@ -116,7 +116,6 @@ namespace ZalmeRel.ALVORIAEntityForms
             this.labelMemo.Name = "labelMemo";
             this.labelMemo.Size = new System.Drawing.Size(428, 30);
             this.labelMemo.TabIndex = 0;
-            this.labelMemo.Tag = "4801";
             this.labelMemo.Text = "4801";
             // 
             // memoEditText
@@ -208,6 +207,8 @@ namespace ZalmeRel.ALVORIAEntityForms
         private void FormDialogMemo_Load(object sender, System.EventArgs e)
         {
             DecorateLayout();
+            // A sentence, not a field label: shown as written, without the label colon.
+            labelMemo.Text = PTMGUIDecorator.Instance.GetResourceDef("4801").resourceText;
             // The decorator empties the editors, so the text given before Load is shown again.
             memoEditText.Font = new System.Drawing.Font("Courier New", 8.25F);
             memoEditText.Text = m_memoText;

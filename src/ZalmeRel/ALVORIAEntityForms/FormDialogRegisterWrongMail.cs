@@ -110,7 +110,6 @@ namespace ZalmeRel.ALVORIAEntityForms
             this.labelMemo.Name = "labelMemo";
             this.labelMemo.Size = new System.Drawing.Size(428, 60);
             this.labelMemo.TabIndex = 0;
-            this.labelMemo.Tag = "4806";
             this.labelMemo.Text = "4806";
             // 
             // memoEditText
@@ -202,6 +201,8 @@ namespace ZalmeRel.ALVORIAEntityForms
         private void FormDialogRegisterWrongMail_Load(object sender, System.EventArgs e)
         {
             DecorateLayout();
+            // A sentence, not a field label: shown as written, without the label colon.
+            labelMemo.Text = PTMGUIDecorator.Instance.GetResourceDef("4806").resourceText;
             // The address that the licensing server did not find.
             memoEditText.Text = Licence2Provider.Licence2Data.Lic2MailAddress;
             this.simpleButtonRegister.Click += new EventHandler(simpleButtonRegister_Click);
