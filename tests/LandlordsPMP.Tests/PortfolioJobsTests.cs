@@ -16,14 +16,22 @@ namespace LandlordsPMP.Tests
     /// quick start wizard, the password checks, the default portfolio at start and the delete.
     /// </summary>
     [Collection("Database")]
-    public class PortfolioJobsTests
+    public class PortfolioJobsTests : IDisposable
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        readonly Form m_mainForm;
 
         public PortfolioJobsTests()
         {
             DatabaseFixture.ShipBesideExe("ptm_cfg.xml");
             DatabaseFixture.UseCurrentDatabase();
+            m_mainForm = Session.MainForm;
+            Session.Portfolio = new PTMCPortfolio();
+        }
+
+        public void Dispose()
+        {
+            Session.MainForm = m_mainForm;
             Session.Portfolio = new PTMCPortfolio();
         }
 
