@@ -215,7 +215,7 @@ namespace DevExpress.XtraGrid.Views.Base
 			PropertyDescriptor pd = GetProperty(column.FieldName);
 			if (row == null || pd == null || pd.IsReadOnly) return;
 			pd.SetValue(row, value == null ? DBNull.Value : value);
-			if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(rowHandle, column, value));
+			if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(rowHandle));
 			OnRowValueChanged(rowHandle);
 		}
 
@@ -223,9 +223,9 @@ namespace DevExpress.XtraGrid.Views.Base
 		internal bool RaiseValidateRow(int rowHandle)
 		{
 			if (ValidateRow == null || !IsDataRow(rowHandle)) return true;
-			ValidateRowEventArgs e = new ValidateRowEventArgs(rowHandle, GetRow(rowHandle));
+			ValidateRowEventArgs e = new ValidateRowEventArgs();
 			ValidateRow(this, e);
-			return e.Valid || ValidateValue(null, e.ErrorText ?? "Invalid row");
+			return e.Valid || ValidateValue(null, "Invalid row");
 		}
 
 		internal string GetDisplayText(int rowHandle, GridColumn column)
@@ -438,33 +438,24 @@ namespace DevExpress.XtraGrid.Views.Base
 
 	public class CellValueChangedEventArgs : EventArgs
 	{
-		public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value)
+		public CellValueChangedEventArgs(int rowHandle)
 		{
 			RowHandle = rowHandle;
-			Column = column;
-			Value = value;
 		}
 
 		public int RowHandle { get; private set; }
-		public GridColumn Column { get; private set; }
-		public object Value { get; private set; }
 	}
 
 	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 
 	public class ValidateRowEventArgs : EventArgs
 	{
-		public ValidateRowEventArgs(int rowHandle, object row)
+		public ValidateRowEventArgs()
 		{
-			RowHandle = rowHandle;
-			Row = row;
 			Valid = true;
 		}
 
-		public int RowHandle { get; private set; }
-		public object Row { get; private set; }
 		public bool Valid { get; set; }
-		public string ErrorText { get; set; }
 	}
 
 	public delegate void ValidateRowEventHandler(object sender, ValidateRowEventArgs e);

@@ -82,10 +82,10 @@ namespace DevExpress.XtraGrid
 			}
 		}
 
-		public string DataMember
+		// The table of a DataSet source that the grid shows; the code sets none.
+		internal string DataMember
 		{
 			get { return m_dataMember; }
-			set { m_dataMember = value ?? ""; if (m_mainView != null) m_mainView.DataChanged(); }
 		}
 
 		protected override void OnBindingContextChanged(EventArgs e)
