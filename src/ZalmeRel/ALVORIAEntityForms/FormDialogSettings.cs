@@ -112,7 +112,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.panel1.DockPadding.All = 5;
 			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(800, 520);
+			this.panel1.Size = new System.Drawing.Size(760, 500);
 			this.panel1.TabIndex = 9;
 			// 
 			// UIPanel1
@@ -143,7 +143,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			this.panelLeft.Dock = System.Windows.Forms.DockStyle.Left;
 			this.panelLeft.DockPadding.Right = 5;
 			this.panelLeft.Name = "panelLeft";
-			this.panelLeft.Size = new System.Drawing.Size(395, 450);
+			this.panelLeft.Size = new System.Drawing.Size(380, 430);
 			this.panelLeft.TabIndex = 0;
 			// 
 			// uiCaptionGeneral
@@ -360,7 +360,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			this.UICaption1.Dock = System.Windows.Forms.DockStyle.Top;
 			this.UICaption1.Image = null;
 			this.UICaption1.Name = "UICaption1";
-			this.UICaption1.Size = new System.Drawing.Size(790, 20);
+			this.UICaption1.Size = new System.Drawing.Size(750, 20);
 			this.UICaption1.TabIndex = 0;
 			this.UICaption1.TabStop = false;
 			this.UICaption1.Tag = "3015";
@@ -368,7 +368,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			// FormDialogSettings
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(800, 520);
+			this.ClientSize = new System.Drawing.Size(760, 500);
 			this.Controls.Add(this.panel1);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
