@@ -139,9 +139,9 @@ namespace ZalmeRel.ALVORIAEntityForms
             // simpleButtonRegister
             // 
             this.simpleButtonRegister.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.HotFlat;
-            this.simpleButtonRegister.Location = new System.Drawing.Point(258, 9);
+            this.simpleButtonRegister.Location = new System.Drawing.Point(234, 9);
             this.simpleButtonRegister.Name = "simpleButtonRegister";
-            this.simpleButtonRegister.Size = new System.Drawing.Size(86, 22);
+            this.simpleButtonRegister.Size = new System.Drawing.Size(120, 22);
             this.simpleButtonRegister.StyleController = this.styleControllerButton;
             this.simpleButtonRegister.TabIndex = 1;
             this.simpleButtonRegister.Tag = "4807";
