@@ -40,6 +40,8 @@ namespace ZalmeRel.ALVORIAEntityForms
 		private AlteRix.PTMUI.UICaption UICaption1;
 		private AlteRix.PTMUI.UILookUpSelector uiLookUpSelector1;
 		private DevExpress.XtraEditors.TextEdit textEdit1;
+		private DevExpress.XtraEditors.TextEdit textEdit2;
+		private System.Windows.Forms.Label label6;
 		private System.Windows.Forms.Label label5;
 		private AlteRix.PTMUI.UIGroupBox uiGroupBox1;
 		private System.ComponentModel.Container components = null;
@@ -78,6 +80,8 @@ namespace ZalmeRel.ALVORIAEntityForms
 			this.UIPanel2 = new AlteRix.PTMUI.UIPanel();
 			this.uiGroupBox1 = new AlteRix.PTMUI.UIGroupBox();
 			this.textEdit1 = new DevExpress.XtraEditors.TextEdit();
+			this.textEdit2 = new DevExpress.XtraEditors.TextEdit();
+			this.label6 = new System.Windows.Forms.Label();
 			this.label5 = new System.Windows.Forms.Label();
 			this.uiLookUpSelector1 = new AlteRix.PTMUI.UILookUpSelector();
 			this.checkEdit1 = new DevExpress.XtraEditors.CheckEdit();
@@ -106,6 +110,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			this.UIPanel2.SuspendLayout();
 			this.uiGroupBox1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.textEdit1.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.textEdit2.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.checkEdit1.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.dateEditStart.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.dateEditEnd.Properties)).BeginInit();
@@ -142,6 +147,8 @@ namespace ZalmeRel.ALVORIAEntityForms
 
 			this.UIPanel2.Controls.Add(this.uiGroupBox1);
 			this.UIPanel2.Controls.Add(this.textEdit1);
+			this.UIPanel2.Controls.Add(this.label6);
+			this.UIPanel2.Controls.Add(this.textEdit2);
 			this.UIPanel2.Controls.Add(this.label5);
 			this.UIPanel2.Controls.Add(this.uiLookUpSelector1);
 			this.UIPanel2.Controls.Add(this.label3);
@@ -181,6 +188,26 @@ namespace ZalmeRel.ALVORIAEntityForms
 			this.textEdit1.StyleController = this.styleControllerInputText;
 			this.textEdit1.TabIndex = 2;
 			this.textEdit1.Tag = "Insurance.PolicyNumber";
+			// 
+			// label6
+			// 
+			this.label6.AutoSize = true;
+			this.label6.Location = new System.Drawing.Point(237, 206);
+			this.label6.Name = "label6";
+			this.label6.TabIndex = 9;
+			this.label6.Tag = "Insurance.Description";
+			this.label6.Text = "Insurance.Description";
+			// 
+			// textEdit2
+			// 
+			this.textEdit2.EditValue = "Insurance.Description";
+			this.textEdit2.Location = new System.Drawing.Point(240, 222);
+			this.textEdit2.Name = "textEdit2";
+			this.textEdit2.Properties.AutoHeight = false;
+			this.textEdit2.Size = new System.Drawing.Size(144, 21);
+			this.textEdit2.StyleController = this.styleControllerInputText;
+			this.textEdit2.TabIndex = 10;
+			this.textEdit2.Tag = "Insurance.Description";
 			// 
 			// label5
 			// 
@@ -369,6 +396,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			this.UIPanel2.ResumeLayout(false);
 			this.uiGroupBox1.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.textEdit1.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.textEdit2.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.checkEdit1.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.dateEditStart.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.dateEditEnd.Properties)).EndInit();
