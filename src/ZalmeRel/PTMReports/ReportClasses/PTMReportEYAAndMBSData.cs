@@ -490,6 +490,9 @@ namespace ZalmeRel.PTMReports.ReportClasses
 			PTMUtilsDB.PTMDBAccess dbAcc = new PTMUtilsDB.PTMDBAccess ();
 
 			DataTable dTable = dbAcc.TableDataLoadFreeSQL (SQL, "PropertyDetail", null);
+			// The rate is shown with its percent sign (below), so it is held as text.
+			DataTable typed = dTable.Clone (); typed.Columns["CurrentInterestRate"].DataType = typeof (string);
+			foreach (DataRow r in dTable.Rows) typed.ImportRow (r); dTable = typed;
 
 			//Cleanup...
 			string deletedProps = "";
