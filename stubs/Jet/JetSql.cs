@@ -260,11 +260,12 @@ namespace System.Data.OleDb
 		}
 
 		// Jet DDL: its column types, NOT NULL columns added to filled tables, DROP INDEX ... ON.
+		// A Yes/No column is never Null: False when no value (or Null) is given.
 		static string Ddl(List<T> t)
 		{
 			StringBuilder sb = new StringBuilder();
 			bool addColumn = false;
-			string lastType = null;
+			bool yesNo = false;
 			for (int i = 0; i < t.Count; i++)
 			{
 				T x = t[i];
@@ -274,17 +275,19 @@ namespace System.Data.OleDb
 						if (t[j].Is("on")) { t.RemoveRange(j, t.Count - j); break; }
 				}
 				if (x.Is("add") && Next(t, i, K.Word) && t[Skip(t, i + 1)].Is("column")) addColumn = true;
+				if (x.Kind == K.Comma || x.Kind == K.LP) yesNo = false;
 				if (x.Kind == K.Word && Prev(t, i, K.Word) && !Prev(t, i, K.Dot))
 				{
 					string mapped = DdlType(x.Text);
-					if (mapped != null) { lastType = x.Text.ToLowerInvariant(); x.Text = mapped; }
+					if (mapped == "YESNO") { yesNo = true; x.Text = "YESNO NOT NULL ON CONFLICT REPLACE DEFAULT 0"; }
+					else if (mapped != null) x.Text = mapped;
 				}
-				if (addColumn && x.Is("not") && Next(t, i, K.Word) && t[Skip(t, i + 1)].Is("null"))
+				if (x.Is("not") && Next(t, i, K.Word) && t[Skip(t, i + 1)].Is("null") && (addColumn || yesNo))
 				{
-					bool flag = lastType == "yesno" || lastType == "bit";
-					if (!flag) { i = Skip(t, i + 1); continue; }
-					sb.Append("DEFAULT 0 ");
+					i = Skip(t, i + 1);
+					continue;
 				}
+				if (yesNo && x.Is("null")) continue;
 				sb.Append(x.Text);
 			}
 			return sb.ToString();

@@ -92,18 +92,30 @@ namespace System.Data.OleDb
 			return rows.Count;
 		}
 
-		// Jet names a column that the result holds twice by its table: Table.Column.
+		// Jet names a column that the result holds from two tables by its table (Table.Column); a
+		// column named twice from the same table keeps its name the first time, later as ExprNNNN.
 		static void QualifyDuplicates(SqliteDataReader r, string[] names)
 		{
-			Dictionary<string, int> seen = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
-			foreach (string n in names) seen[n] = seen.ContainsKey(n) ? seen[n] + 1 : 1;
-			DataTable schema = null;
+			Dictionary<string, HashSet<string>> tables = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+			HashSet<string> taken = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			foreach (string n in names)
+				if (!taken.Add(n) && !tables.ContainsKey(n)) tables[n] = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			if (tables.Count == 0) return;
+			DataTable schema = r.GetSchemaTable();
+			string[] table = new string[names.Length];
 			for (int i = 0; i < names.Length; i++)
 			{
-				if (seen[names[i]] < 2) continue;
-				if (schema == null) schema = r.GetSchemaTable();
-				string table = schema.Rows[i]["BaseTableName"] as string;
-				if (!string.IsNullOrEmpty(table)) names[i] = table + "." + names[i];
+				if (!tables.ContainsKey(names[i])) continue;
+				table[i] = schema.Rows[i]["BaseTableName"] as string;
+				if (!string.IsNullOrEmpty(table[i])) tables[names[i]].Add(table[i]);
+			}
+			HashSet<string> named = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			for (int i = 0; i < names.Length; i++)
+			{
+				if (string.IsNullOrEmpty(table[i])) continue;
+				string column = schema.Rows[i]["BaseColumnName"] as string;
+				if (!named.Add(table[i] + "." + (column ?? names[i]))) names[i] = "Expr" + (1000 + i);
+				else if (tables[names[i]].Count > 1) names[i] = table[i] + "." + names[i];
 			}
 		}
 

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater;
 using AlteRix.PTMUtils.PTMUtilsCommon;
@@ -68,6 +70,23 @@ namespace LandlordsPMP.Tests
                 PTMCSession.DbConnectionClose();
                 File.Copy(s_current, SessionDatabasePath, true);
             }
+        }
+
+        /// <summary>
+        /// A SQL constant as its class runs it: a template's #1 line is filled as
+        /// ALVORIAReportMortgageLoanAnalyzer fills it (nothing for all dates, else its date conditions).
+        /// </summary>
+        public static IEnumerable<string> Filled(FieldInfo field)
+        {
+            string sql = (string)field.GetRawConstantValue();
+            if (!Regex.IsMatch(sql, @"^\s*#1\s*$", RegexOptions.Multiline))
+            {
+                yield return sql;
+                yield break;
+            }
+            yield return sql.Replace("#1", "");
+            if (field.Name == "SQL_MORTGAGE_LOAN_WITH_DETAILS")
+                yield return sql.Replace("#1", (string)field.DeclaringType.GetField("SQL_LOAN_WITH_DETAILS_PARAMS", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue());
         }
 
         public static ALVORIAPatch[] Patches()

@@ -23,8 +23,8 @@ namespace LandlordsPMP.Tests
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsLiteral || f.FieldType != typeof(string)) continue;
-                    string sql = (string)f.GetRawConstantValue();
-                    if (Statement.IsMatch(sql)) yield return new KeyValuePair<string, string>(t.Name + "." + f.Name, sql);
+                    if (!Statement.IsMatch((string)f.GetRawConstantValue())) continue;
+                    foreach (string sql in DatabaseFixture.Filled(f)) yield return new KeyValuePair<string, string>(t.Name + "." + f.Name, sql);
                 }
             }
         }

@@ -183,9 +183,9 @@ namespace LandlordsPMP.Tests
             summary.ReportParameter = new ArrayList(new object[] { "p1", 20000m, 750m, 50m, 2007m });
             DataSet result = summary.ProcessReport();
             DataRow totals = result.Tables[0].Rows[0];
-            Assert.Equal(11500m, Convert.ToDecimal(totals["TotalSumTotalProfitAndLoss"]));
-            Assert.Equal(500m, Convert.ToDecimal(totals["TotalSumFinanceCharges"]));
-            Assert.Equal(5000m, Convert.ToDecimal(totals["PersentOwnershipValue"]));
+            Assert.Equal(11500m, Convert.ToDecimal(totals["PropertyDetail.TotalSumTotalProfitAndLoss"]));
+            Assert.Equal(500m, Convert.ToDecimal(totals["PropertyDetail.TotalSumFinanceCharges"]));
+            Assert.Equal(5000m, Convert.ToDecimal(totals["PropertyDetail.PersentOwnershipValue"]));
             decimal taxed = 0, tax = 0;
             foreach (DataRow band in result.Tables[1].Rows)
             {
@@ -198,7 +198,7 @@ namespace LandlordsPMP.Tests
             // The detail report works the same figures out; a year without bands gives no tax table.
             PTMReportBase detail = new PTMReportIncomeTaxDetail();
             detail.ReportParameter = new ArrayList(new object[] { "p1", 20000m, 750m, 50m, 2007m });
-            Assert.Equal(11500m, Convert.ToDecimal(detail.ProcessReport().Tables[0].Rows[0]["TotalSumTotalProfitAndLoss"]));
+            Assert.Equal(11500m, Convert.ToDecimal(detail.ProcessReport().Tables[0].Rows[0]["PropertyDetail.TotalSumTotalProfitAndLoss"]));
             summary = new PTMReportIncomeTaxSummary();
             summary.ReportParameter = new ArrayList(new object[] { "p1", 20000m, 750m, 50m, 2010m });
             Assert.Equal(1, summary.ProcessReport().Tables.Count);
@@ -207,7 +207,7 @@ namespace LandlordsPMP.Tests
             Insert("PropertyIncome", "PropertyIncomeId", "i2", "PropertyIncomeTypeId", "1", "PropertyIncomePropertyId", "p2", "PropertyIncomeDateStart", new DateTime(2007, 7, 1), "PropertyIncomeDateEnd", new DateTime(2007, 7, 1), "PropertyIncomeAmmount", 6000m);
             PTMReportBase portfolio = new ALVORIAReportIncomeTaxSummaryPortfolio();
             portfolio.ReportParameter = new ArrayList(new object[] { "a24", 20000m, 750m, 50m, 2007m });
-            Assert.Equal(17500m, Convert.ToDecimal(portfolio.ProcessReport().Tables[0].Rows[0]["TotalSumTotalProfitAndLoss"]));
+            Assert.Equal(17500m, Convert.ToDecimal(portfolio.ProcessReport().Tables[0].Rows[0]["PropertyDetail.TotalSumTotalProfitAndLoss"]));
         }
     }
 }

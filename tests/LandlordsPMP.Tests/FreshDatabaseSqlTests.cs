@@ -39,19 +39,22 @@ namespace LandlordsPMP.Tests
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
                     {
                         if (!f.IsLiteral || f.FieldType != typeof(string) || !Statement.IsMatch((string)f.GetRawConstantValue())) continue;
-                        count++;
-                        string sql = Regex.Replace(Regex.Replace((string)f.GetRawConstantValue(), @"'\{\d+\}'", "'a24'"), @"\{\d+\}", "2008");
-                        var tx = conn.BeginTransaction();
-                        try
+                        foreach (string filled in DatabaseFixture.Filled(f))
                         {
-                            new OleDbCommand(sql, conn, tx).ExecuteNonQuery();
+                            count++;
+                            string sql = Regex.Replace(Regex.Replace(filled, @"'\{\d+\}'", "'a24'"), @"\{\d+\}", "2008");
+                            var tx = conn.BeginTransaction();
+                            try
+                            {
+                                new OleDbCommand(sql, conn, tx).ExecuteNonQuery();
+                            }
+                            catch (Exception e)
+                            {
+                                if (PatchMiss.IsMatch(e.Message)) misses++;
+                                else failed.Add(t.Name + "." + f.Name + ": " + e.Message.Split(new string[] { "\nSQL:" }, StringSplitOptions.None)[0].Replace("\n", " "));
+                            }
+                            tx.Rollback();
                         }
-                        catch (Exception e)
-                        {
-                            if (PatchMiss.IsMatch(e.Message)) misses++;
-                            else failed.Add(t.Name + "." + f.Name + ": " + e.Message.Split(new string[] { "\nSQL:" }, StringSplitOptions.None)[0].Replace("\n", " "));
-                        }
-                        tx.Rollback();
                     }
                 }
             }
