@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater;
@@ -32,6 +34,31 @@ namespace LandlordsPMP.Tests
             get { return Path.GetDirectoryName(new Uri(typeof(DatabaseFixture).Assembly.CodeBase).LocalPath); }
         }
 
+        [DllImport("__Internal")]
+        static extern int mono_runtime_set_main_args(int argc, string[] argv);
+
+        /// <summary>
+        /// Under dotnet test the process is the SDK's shared test host, whose folder would be
+        /// Application.StartupPath (PTMCSession's root) for every run on the machine. Mono is told
+        /// that the program's copy beside the tests is what runs, so each run keeps to its own folder.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void RunFromTestFolder()
+        {
+            string[] args = Environment.GetCommandLineArgs();
+            args[0] = Path.Combine(TestFolder, "LandlordsPMP.exe");
+            try
+            {
+                mono_runtime_set_main_args(args.Length, args);
+            }
+            catch (EntryPointNotFoundException)
+            {
+            }
+            catch (DllNotFoundException)
+            {
+            }
+        }
+
         static string FreshFile
         {
             get { return Path.Combine(TestFolder, "freshdb", "LPMPDB.mdb"); }
@@ -40,7 +67,8 @@ namespace LandlordsPMP.Tests
         /// <summary>Puts a file that the build ships beside the exe (e.g. ptm_cfg.xml) beside the running one.</summary>
         public static void ShipBesideExe(string fileName)
         {
-            File.Copy(Path.Combine(TestFolder, fileName), Path.Combine(Application.StartupPath, fileName), true);
+            string target = Path.Combine(Application.StartupPath, fileName);
+            if (Path.GetFullPath(target) != Path.Combine(TestFolder, fileName)) File.Copy(Path.Combine(TestFolder, fileName), target, true);
         }
 
         /// <summary>The database as the build makes it, before any patch.</summary>
@@ -97,5 +125,14 @@ namespace LandlordsPMP.Tests
             list.Sort((a, b) => a.ALVORIAPatchVersion.CompareTo(b.ALVORIAPatchVersion));
             return list.ToArray();
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>The C# 9 module initializer mark, which .NET Framework 4.8 does not ship.</summary>
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }

@@ -318,5 +318,32 @@ namespace LandlordsPMP.Tests
             Assert.Equal(all, RentRows(new PTMReportTenantPaymentHistoryAll(), tenantId));
             Assert.Equal(due, RentRows(new PTMReportTenantPaymentHistoryAllToDate(), tenantId));
         }
+
+        [Fact]
+        public void TheAssuredShortholdAgreementTakesTheTenancysDates()
+        {
+            string propertyId;
+            string tenantId = NewPortfolioPropertyTenant(out propertyId);
+            DateTime start = new DateTime(2025, 3, 15), end = new DateTime(2026, 3, 14);
+            NewTenancy(tenantId, propertyId, start, end, 650m, "4");
+
+            ALVORIAReportTenantLegalDocAssuredAgreement report = new ALVORIAReportTenantLegalDocAssuredAgreement();
+            report.ReportParameter = tenantId;
+            DataRow row = report.ProcessReport().Tables[0].Rows[0];
+            Assert.Equal(start, row["StartDate"]);
+            Assert.Equal("A term certain of 365 days from " + start.ToShortDateString() + " to " + end.ToShortDateString(), row["custMessage01"]);
+            Assert.Equal("for every calendar month", row["pttRentNote"]);
+            Assert.Contains("on the 15 day of each month", (string)row["pttTenantCovenantNote"]);
+            Assert.Contains(string.Format("{0:c}", 650m), (string)row["custMessage02"]);
+
+            // A tenant without a tenancy gets a message and no agreement
+            string other = Save("Tenant", "TenantId", "FName", "Charles", "LName", "Babbage", "PortfolioId", Session.Portfolio.PortfolioID)["TenantId"].ToString();
+            report.ReportParameter = other;
+            using (DialogAnswerer answerer = new DialogAnswerer(f => f.Close()))
+            {
+                Assert.Null(report.ProcessReport());
+                Assert.Contains("There is no tenancies found for the selected tenant.", answerer.Messages);
+            }
+        }
     }
 }
