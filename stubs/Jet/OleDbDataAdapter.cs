@@ -92,8 +92,9 @@ namespace System.Data.OleDb
 			return rows.Count;
 		}
 
-		// Jet names a column that the result holds from two tables by its table (Table.Column); a
-		// column named twice from the same table keeps its name the first time, later as ExprNNNN.
+		// Jet names a column that the result holds from two tables, or also as an expression's alias,
+		// by its table (Table.Column); one named twice from the same table keeps its name the first
+		// time, later as ExprNNNN.
 		static void QualifyDuplicates(SqliteDataReader r, string[] names)
 		{
 			Dictionary<string, HashSet<string>> tables = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
@@ -107,7 +108,8 @@ namespace System.Data.OleDb
 			{
 				if (!tables.ContainsKey(names[i])) continue;
 				table[i] = schema.Rows[i]["BaseTableName"] as string;
-				if (!string.IsNullOrEmpty(table[i])) tables[names[i]].Add(table[i]);
+				// an aliased expression keeps its alias: the table's column is the one qualified
+				tables[names[i]].Add(string.IsNullOrEmpty(table[i]) ? "" : table[i]);
 			}
 			HashSet<string> named = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 			for (int i = 0; i < names.Length; i++)
