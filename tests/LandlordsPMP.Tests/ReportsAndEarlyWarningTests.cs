@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using AlteRix.ALVORIAUtils.ALVORIAUtilsDB;
+using AlteRix.PTMUtils.PTMUtilsCommon;
+using ZalmeRel.PTMReports;
+using ZalmeRel.PTMReports.ReportClasses;
+using Xunit;
+
+namespace LandlordsPMP.Tests
+{
+    /// <summary>
+    /// Reports and early warnings on a small portfolio worked out by hand: Alpha House (rent 500 paid
+    /// on 5 Jan, 5 Feb and 5 Mar; valued 200000, mortgage 100000 ending in 60 days; tenancy ending in
+    /// 20 days, 4 weeks' notice; insurance expiring in 10 days, 2 weeks' notice) and Beta Flat (rent
+    /// 400 paid on 1 Feb and 1 Mar; valued 120000, mortgage 50000 ending in 2041; tenancy ending in 30
+    /// days, 2 weeks' notice; insurance expiring in 40 days, 4 weeks' notice).
+    /// </summary>
+    [Collection("Database")]
+    public class ReportsAndEarlyWarningTests
+    {
+        const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        static readonly int Year = DateTime.Today.Year;
+        string m_alpha, m_beta, m_portfolio;
+
+        public ReportsAndEarlyWarningTests()
+        {
+            DatabaseFixture.UseCurrentDatabase();
+            DatabaseFixture.ShipBesideExe("ptm_cfg.xml");
+            string layouts = Path.Combine(Application.StartupPath, "PTMRep");
+            Directory.CreateDirectory(layouts);
+            string shipped = Path.Combine(Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath), "PTMRep");
+            foreach (string f in Directory.GetFiles(shipped)) File.Copy(f, Path.Combine(layouts, Path.GetFileName(f)), true);
+
+            PTMDBAccess db = new PTMDBAccess();
+            DateTime today = DateTime.Today;
+            m_portfolio = Insert(db, "Portfolio", "PortfolioId", "Name", "Test portfolio", "IsEarlyWarningActive", true);
+            m_alpha = Property(db, "Alpha House", 4, today.AddDays(20), 200000m, 100000m, today.AddDays(60), today.AddDays(10), 2);
+            m_beta = Property(db, "Beta Flat", 2, today.AddDays(30), 120000m, 50000m, new DateTime(2041, 3, 1), today.AddDays(40), 4);
+            foreach (int m in new[] { 1, 2, 3 }) Rent(db, m_alpha, new DateTime(Year, m, 5), 500m);
+            foreach (int m in new[] { 2, 3 }) Rent(db, m_beta, new DateTime(Year, m, 1), 400m);
+
+            Session.GetType().GetProperty("MainForm").SetValue(Session, new Form { IsMdiContainer = true }, null);
+            DataTable portfolio = db.TableDataLoad("Portfolio", new PTMDBParameterSimple("PortfolioId", m_portfolio), true);
+            Session.GetType().GetProperty("Portfolio").SetValue(Session, new PTMCPortfolio(portfolio.Rows[0]), null);
+        }
+
+        static object Session
+        {
+            get { return typeof(PTMCSession).GetProperty("SessionInstance", ALL).GetValue(null, null); }
+        }
+
+        static string Insert(PTMDBAccess db, string table, string pk, params object[] values)
+        {
+            DataTable t = db.TableDataLoadEmpty(table);
+            t.Rows.Clear();
+            DataRow r = t.NewRow();
+            r[pk] = PTMDBAccess.NewPrimaryKey;
+            for (int i = 0; i < values.Length; i += 2) r[(string)values[i]] = values[i + 1];
+            t.Rows.Add(r);
+            db.TransactionStart();
+            db.TableDataSave(t, pk, null);
+            db.TransactionCommit();
+            return r[pk].ToString();
+        }
+
+        string Property(PTMDBAccess db, string name, int weeks, DateTime tenancyEnd, decimal valuation, decimal mortgage, DateTime mortgageEnd, DateTime insuranceEnd, int insuranceWeeks)
+        {
+            string address = Insert(db, "Address", "AddressId", "Line1", name);
+            string id = Insert(db, "PropertyDetail", "PropertyId", "PropertyName", name, "PortfolioId", m_portfolio, "AddressId", address,
+                "EarlyWarning", true, "EarlyWarningWeeks", weeks, "EarlyWarningHidden", false, "TypePropertyId", "1", "TypePropertyFurnitureId", "1");
+            string tenant = Insert(db, "Tenant", "TenantId", "FName", "Tenant", "LName", name, "PortfolioId", m_portfolio, "TenPropertyId", id);
+            Insert(db, "TenantHistory", "TenantHistoryId", "TenantId", tenant, "PropertyId", id, "PropertyName", name, "StartDate", tenancyEnd.AddYears(-1), "EndDate", tenancyEnd);
+            Insert(db, "Purchase", "PurchaseId", "PropertyId", id, "PurchaseDate", new DateTime(2019, 6, 1), "PurchasePrice", valuation - 50000m);
+            Insert(db, "Valuation", "ValuationId", "PropertyId", id, "Cost", valuation, "DateDone", new DateTime(Year, 1, 2));
+            Insert(db, "MortgageAndLoan", "MortgageId", "PropertyId", id, "Amount", mortgage, "StartDate", new DateTime(2020, 1, 1), "EndDate", mortgageEnd,
+                "Reference", name, "IsLoan", false, "TypeMLPaymentId", "1", "TypeMLMortId", "1", "TypeMLLendId", "2");
+            string type = Insert(db, "InsuranceType", "InsuranceTypeId", "Description", "Buildings");
+            Insert(db, "PropertyInsurance", "PInsId", "PInsPropertyDetailId", id, "PInsInsuranceTypeId", type, "PInsReference", name,
+                "PInsExpireDate", insuranceEnd, "PInsEarlyWarning", true, "PInsEarlyWarningWeeks", insuranceWeeks, "PInsEarlyWarningHidden", false);
+            return id;
+        }
+
+        void Rent(PTMDBAccess db, string property, DateTime paid, decimal amount)
+        {
+            Insert(db, "TenantRent", "TenantRentId", "PropertyId", property, "AmountOwed", amount, "AmountPaid", amount,
+                "DateOwed", paid, "DatePaid", paid, "TenantRentAdHoc", false, "BadDebt", false);
+        }
+
+        /// <summary>Answers the dialogs that open while the action runs: the named one by the given action, any other (a message) by closing it.</summary>
+        static List<string> WithDialogs(Action action, string dialog, Action<Form> answer)
+        {
+            List<string> others = new List<string>();
+            List<Form> answered = new List<Form>();
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (!f.Modal || !f.Visible || answered.Contains(f)) continue;
+                    answered.Add(f);
+                    if (f.GetType().Name == dialog) f.BeginInvoke(answer, f);
+                    else { others.Add(f.GetType().Name + ": " + f.Text); f.Close(); }
+                    return;
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return others;
+        }
+
+        static object Field(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, ALL);
+                if (f != null) return f.GetValue(o);
+            }
+            throw new ArgumentException(name);
+        }
+
+        static void Click(Form f, string button) { ((Button)Field(f, button)).PerformClick(); }
+
+        static void SetDate(Form f, string edit, DateTime value)
+        {
+            object e = Field(f, edit);
+            e.GetType().GetProperty("EditValue").SetValue(e, value, null);
+        }
+
+        [Fact]
+        public void ProfitAndLossReportOpensFromThePropertyReportsWithTheYearsFigures()
+        {
+            var reports = new ZalmeRel.ALVORIAEntityControls.UCEntityReportProperty();
+            reports.EntityPrimaryKeyValue = m_alpha;
+            WithDialogs(() => reports.GetType().GetMethod("ShowReportProfitAndLoss", ALL).Invoke(reports, null),
+                "FormDialogReportProfitAndLoss", f => Click(f, "simpleButton2"));
+
+            Form main = (Form)Session.GetType().GetProperty("MainForm").GetValue(Session, null);
+            var window = Assert.IsType<ZalmeRel.ALVORIAReports.ReportForms.FormReportProfitAndLoss>(Assert.Single(main.MdiChildren));
+            Application.DoEvents();
+            DataRow summary = window.ReportData.Tables[0].Rows[0];
+            Assert.Equal(1500m, Convert.ToDecimal(summary["total_rent_income"]));
+            Assert.Equal(1500m, Convert.ToDecimal(summary["total_profit"]));
+            window.Close();
+        }
+
+        [Fact]
+        public void ProfitAndLossCountsOnlyThePeriodForThePropertyAndThePortfolio()
+        {
+            ReportParameter p = new ReportParameter();
+            p.dateStart = new DateTime(Year, 2, 1);
+            p.dateEnd = new DateTime(Year, 3, 31);
+            p.propertyId = m_alpha;
+            p.portfolioId = m_portfolio;
+
+            PTMReportBase property = new PTMReportProfitAndLoss();
+            property.ReportParameter = p;
+            DataRow a = property.ProcessReport().Tables[0].Rows[0];
+            Assert.Equal(1000m, Convert.ToDecimal(a["total_rent_income"]));   // 5 Feb + 5 Mar
+
+            PTMReportBase portfolio = new PTMReportProfitAndLossEntirePortfolio();
+            portfolio.ReportParameter = p;
+            DataRow all = portfolio.ProcessReport().Tables[0].Rows[0];
+            Assert.Equal(1800m, Convert.ToDecimal(all["total_rent_income"])); // 1000 + 2 x 400
+            Assert.Equal(1800m, Convert.ToDecimal(all["total_profit"]));
+        }
+
+        [Fact]
+        public void PortfolioBalanceStartsFromTheGivenBalanceAndAddsThePeriod()
+        {
+            DataSet ds = null;
+            WithDialogs(() => ds = new ALVORIAReportPortfolioBalance().ProcessReport(), "FormDialogReportBalancePortfolio", f =>
+            {
+                SetDate(f, "dateEditStart", new DateTime(Year, 1, 1));
+                SetDate(f, "dateEditEnd", new DateTime(Year, 2, 28));
+                object balance = Field(f, "spinEditBalance");
+                balance.GetType().GetProperty("EditValue").SetValue(balance, 1000m, null);
+                Click(f, "simpleButton2");
+            });
+            DataRow totals = ds.Tables[0].Rows[0];
+            Assert.Equal(1900m, Convert.ToDecimal(totals["total_income"]));   // 500 + 500 + 400
+            Assert.Equal(2900m, Convert.ToDecimal(totals["total_profit"]));   // from a balance of 1000
+        }
+
+        [Fact]
+        public void ReportDialogsRefuseAnEndBeforeTheStart()
+        {
+            DialogResult result = DialogResult.None;
+            bool stayedOpen = false;
+            List<string> messages = WithDialogs(() =>
+            {
+                using (var dialog = new ZalmeRel.ALVORIAEntityForms.FormDialogReportCostHistory())
+                    result = dialog.ShowDialog();
+            }, "FormDialogReportCostHistory", f =>
+            {
+                SetDate(f, "dateEditStart", new DateTime(Year, 3, 1));
+                SetDate(f, "dateEditEnd", new DateTime(Year, 2, 1));
+                Click(f, "simpleButton2");
+                stayedOpen = f.Visible;
+                Click(f, "simpleButton1");
+            });
+            Assert.True(stayedOpen);
+            Assert.Equal(DialogResult.Cancel, result);
+            Assert.Single(messages);
+        }
+
+        [Fact]
+        public void ValuationGraphSetsEachPropertysValueAgainstWhatIsOwed()
+        {
+            DataTable graph = new PTMReportEYAAndMBSData(true).PTMReportGraphicDataEx().Tables[0];
+            Assert.Equal(2, graph.Rows.Count);
+            Assert.Equal("Alpha House", graph.Rows[0]["PropertyName"]);
+            Assert.Equal(200000m, Convert.ToDecimal(graph.Rows[0]["ValuationCost"]));
+            Assert.Equal(100000m, Convert.ToDecimal(graph.Rows[0]["MortgageAndLoanLeft"]));
+            Assert.Equal(120000m, Convert.ToDecimal(graph.Rows[1]["ValuationCost"]));
+            Assert.Equal(50000m, Convert.ToDecimal(graph.Rows[1]["MortgageAndLoanLeft"]));
+        }
+
+        static DataTable Warnings(AlteRix.ALVORIAEntity.UCEntityBase view, bool showAll)
+        {
+            view.DecorateLayout();
+            ((DevExpress.XtraEditors.CheckEdit)Field(view, "checkEdit2")).Checked = showAll;
+            view.EntityDataLoad("");
+            object grid = Field(view, "gridControl3");
+            object source = grid.GetType().GetProperty("DataSource").GetValue(grid, null);
+            return source as DataTable ?? ((DataView)source).Table;
+        }
+
+        [Fact]
+        public void EarlyWarningsListOnlyWhatFallsInsideItsNoticeWeeks()
+        {
+            // Alpha's tenancy ends in 20 days (< 4 weeks), Beta's in 30 (> 2 weeks)
+            DataTable tenancies = Warnings(new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningViewExpiringTenancies(), false);
+            Assert.Equal("Alpha House", Assert.Single(tenancies.Rows.Cast()).Field("PropertyName"));
+            // Alpha's policy expires in 10 days (< 2 weeks), Beta's in 40 (> 4 weeks)
+            DataTable insurances = Warnings(new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningViewExpiringInsurances(), false);
+            Assert.Equal("Alpha House", Assert.Single(insurances.Rows.Cast()).Field("PropertyName"));
+            // Alpha's mortgage ends in 60 days (< 13 weeks); with "show all" Beta's shows too
+            DataTable finances = Warnings(new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningViewFinances(), false);
+            Assert.Equal("Alpha House", Assert.Single(finances.Rows.Cast()).Field("PropertyName"));
+            Assert.Equal(2, Warnings(new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningViewFinances(), true).Rows.Count);
+        }
+
+        [Fact]
+        public void HiddenTenancyWarningsShowOnlyWithShowHidden()
+        {
+            PTMDBAccess db = new PTMDBAccess();
+            DataTable property = db.TableDataLoad("PropertyDetail", new PTMDBParameterSimple("PropertyId", m_alpha), false);
+            property.Rows[0]["EarlyWarningHidden"] = true;
+            db.TransactionStart();
+            db.TableDataSave(property, "PropertyId", null);
+            db.TransactionCommit();
+
+            Assert.Empty(Warnings(new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningViewExpiringTenancies(), false).Rows);
+            Assert.Single(Warnings(new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningViewExpiringTenancies(), true).Rows);
+        }
+    }
+
+    static class RowHelpers
+    {
+        public static IEnumerable<DataRow> Cast(this DataRowCollection rows) { foreach (DataRow r in rows) yield return r; }
+        public static object Field(this DataRow row, string column) { return row[column]; }
+    }
+}
