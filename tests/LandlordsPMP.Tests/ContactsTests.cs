@@ -223,6 +223,37 @@ namespace LandlordsPMP.Tests
         }
 
         [Fact]
+        public void ContactInUseIsKeptAndAnUnusedOneGoesWithItsAddressAndPortfolioLink()
+        {
+            List<string> messages;
+            string used = AddContact("Lee Plumbing", "", true, out messages);
+            string unused = AddContact("Bob Stone", "", true, out messages);
+            PTMDBAccess db = new PTMDBAccess();
+            DataTable valuation = db.TableDataLoadEmpty("Valuation");
+            valuation.Rows[0]["ContactId"] = used;
+            db.TransactionStart();
+            db.TableDataSave(valuation, "ValuationId", null);
+            db.TransactionCommit();
+
+            foreach (string id in new[] { used, unused })
+            {
+                Form host;
+                UCEntityContact panel = NewContactPanel(out host);
+                panel.EntityDataLoad(id);
+                string addressId = Load("Contact", "ContactId", id).Rows[0]["AddressId"].ToString();
+                bool deleted = false;
+                messages = Messages(() => deleted = panel.EntityDataDelete());
+                host.Dispose();
+                Assert.Equal(id == unused, deleted);
+                Assert.Equal(id == unused ? new string[0] : new[] { Text("5017") }, messages.ToArray());
+                int left = id == unused ? 0 : 1;
+                Assert.Equal(left, Load("Contact", "ContactId", id).Rows.Count);
+                Assert.Equal(left, Load("Address", "AddressId", addressId).Rows.Count);
+                Assert.Equal(left, Load("SysPortfolioContact", "spcContactId", id).Rows.Count);
+            }
+        }
+
+        [Fact]
         public void ContactListReportHasEveryContactByNameWithItsAddressOnOneLine()
         {
             List<string> messages;
