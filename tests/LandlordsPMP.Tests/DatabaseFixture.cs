@@ -29,7 +29,7 @@ namespace LandlordsPMP.Tests
             }
         }
 
-        static string TestFolder
+        internal static string TestFolder
         {
             get { return Path.GetDirectoryName(new Uri(typeof(DatabaseFixture).Assembly.CodeBase).LocalPath); }
         }

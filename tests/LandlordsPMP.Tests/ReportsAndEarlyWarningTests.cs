@@ -30,10 +30,8 @@ namespace LandlordsPMP.Tests
         {
             DatabaseFixture.UseCurrentDatabase();
             DatabaseFixture.ShipBesideExe("ptm_cfg.xml");
-            string layouts = Path.Combine(Application.StartupPath, "PTMRep");
-            Directory.CreateDirectory(layouts);
-            string shipped = Path.Combine(Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath), "PTMRep");
-            foreach (string f in Directory.GetFiles(shipped)) File.Copy(f, Path.Combine(layouts, Path.GetFileName(f)), true);
+            foreach (string f in Directory.GetFiles(Path.Combine(DatabaseFixture.TestFolder, "PTMRep")))
+                DatabaseFixture.ShipBesideExe(Path.Combine("PTMRep", Path.GetFileName(f)));
 
             PTMDBAccess db = new PTMDBAccess();
             DateTime today = DateTime.Today;
