@@ -84,22 +84,47 @@ namespace LandlordsPMP.Tests
                 {
                     try
                     {
-                        Control c = (Control)Activator.CreateInstance(t, true);
-                        current = c as Form ?? new Form();
-                        if (!(c is Form)) current.Controls.Add(c);
-                        current.Show();
-                        Application.DoEvents();
-                        current.Dispose();
+                        // as the program does: the parameterless constructor, or the one its callers use with each flag off and on
+                        ConstructorInfo ctor = t.GetConstructor(Any, null, Type.EmptyTypes, null) ?? t.GetConstructors().First();
+                        foreach (bool flag in ctor.GetParameters().Any(a => a.ParameterType == typeof(bool)) ? new[] { false, true } : new[] { false })
+                        {
+                            Control c = (Control)ctor.Invoke(ctor.GetParameters().Select(a => a.ParameterType == typeof(bool) ? (object)flag : "").ToArray());
+                            AlteRix.ALVORIAEntity.FormBaseSelector selector = c as AlteRix.ALVORIAEntity.FormBaseSelector;
+                            if (selector != null)
+                            {
+                                // set up as the inventory report's property selector sets it
+                                selector.EntitySelectorGridName = "PropertyDetail";
+                                selector.EntitySelectorPKColumnName = "PropertyId";
+                                selector.EntitySelectorTitleTag = "1189";
+                                selector.EntitySelectorCommentTag = "1190";
+                                selector.EntitySelectorGridSource = new PTMDBAccess().TableDataLoad("PropertyDetail", new PTMDBParameterSimple("PortfolioId", session.Portfolio.PortfolioID), false);
+                            }
+                            current = c as Form ?? new Form();
+                            if (!(c is Form)) current.Controls.Add(c);
+                            if (c is AlteRix.ALVORIAEntity.FormBaseContainer && !current.IsMdiContainer)
+                            {
+                                current.MdiParent = new Form { IsMdiContainer = true };
+                                current.MdiParent.Show();
+                            }
+                            current.Show();
+                            Application.DoEvents();
+                            (current.MdiParent ?? current).Dispose();
+                        }
                     }
                     catch (Exception e)
                     {
-                        failed.Add(t.FullName + ": " + (e.InnerException ?? e).Message);
+                        failed.Add(t.FullName + ": " + (e.InnerException ?? e).ToString());
                     }
                 }
             }
             finally
             {
                 timer.Dispose();
+                foreach (string[] t in tables)
+                {
+                    FieldInfo f = typeof(PTMGUIDecorator).GetField(t[0], Any);
+                    f.SetValue(decorator, new Hashtable((Hashtable)f.GetValue(decorator)));
+                }
             }
             Assert.True(missed.Count == 0 && failed.Count == 0, "Missing resource ids: " + string.Join(", ", missed) + "\nTypes not created: " + string.Join("\n", failed));
         }
