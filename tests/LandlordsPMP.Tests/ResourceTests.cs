@@ -139,6 +139,10 @@ namespace LandlordsPMP.Tests
             Assert.Equal("00/00/0000", reader.DateFormatEmpty);
             DateTime start = new DateTime(DateTime.Today.Year, 4, 6);
             Assert.Equal(DateTime.Now < start ? start.AddYears(-1) : start, reader.CurrentTaxYearStartDate);
+
+            // the decorator applies the locale to the culture that formats money
+            ((PTMGUIDecorator)Static(typeof(PTMGUIDecorator), "Instance")).CurrentCurrency = reader.LocaleCode;
+            Assert.Equal("£1,234.50", 1234.5m.ToString("C"));
         }
     }
 }

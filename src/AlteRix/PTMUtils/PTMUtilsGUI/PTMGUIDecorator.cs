@@ -125,7 +125,8 @@ namespace AlteRix.PTMUtils.PTMUtilsGUI
 				m_LocaleCode			= value;
 				// The culture is built with user overrides allowed (true). An unknown locale code
 				// throws here.
-				Application.CurrentCulture	= new CultureInfo( m_LocaleCode, true );
+				// What Application.CurrentCulture's setter does on .NET; Mono's setter leaves the thread's culture as it was.
+				System.Threading.Thread.CurrentThread.CurrentCulture	= new CultureInfo( m_LocaleCode, true );
 			}
 		}
 		public PTMGUIImageLibrary GraphicResourceLibrary
