@@ -74,10 +74,13 @@ namespace LandlordsPMP.Tests
             return t.Rows[0][key].ToString();
         }
 
-        /// <summary>The current database, the default portfolio in the session, one property.</summary>
+        /// <summary>The patched database, the default portfolio in the session, one property.</summary>
         static string Start(string propertyName)
         {
-            DatabaseFixture.UseCurrentDatabase();
+            // The database as the program finds it after its start: fresh, brought up by the patch chain
+            DatabaseFixture.UseFreshDatabase();
+            PTMCSettingsProvider.Settings.ApplicationVersion = int.MinValue;
+            new AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater.ALVORIAPatchBase().ApplyAllPatches();
             if (Session.MainForm == null) Session.MainForm = new Form();
             DataTable p = new PTMDBAccess().TableDataLoad("Portfolio", new PTMDBParameterSimple("DefaultP", true), false);
             Session.Portfolio = new PTMCPortfolio(p.Rows[0]);
@@ -110,21 +113,37 @@ namespace LandlordsPMP.Tests
             return said;
         }
 
-        /// <summary>Types the values into the dialog's editors, as the user leaves each field, and presses Save.</summary>
+        static void Press(FormBaseEntity form, string tag)
+        {
+            DevExpress.XtraBars.BarButtonItem item = new DevExpress.XtraBars.BarButtonItem();
+            item.Tag = tag;
+            Call(form, "EventHandlerToolbarItemClicked", null, new DevExpress.XtraBars.ItemClickEventArgs(item));
+        }
+
+        /// <summary>
+        /// Opens the dialog as the property manager does (ShowDialog), types the values into its
+        /// editors as the user leaves each field, presses Save, and closes it if it stays open.
+        /// </summary>
         static void SaveDialog(FormBaseEntity form, string propertyId, params object[] fieldsAndValues)
         {
             form.EntityForeignKeyValue = propertyId;
             form.EntityPrimaryKeyValue = "";
-            form.Show();
-            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
             {
-                Control c = (Control)Field(form, (string)fieldsAndValues[i]);
-                c.GetType().GetProperty("EditValue").SetValue(c, fieldsAndValues[i + 1], null);
-                foreach (Binding b in c.DataBindings) b.WriteValue();
-            }
-            DevExpress.XtraBars.BarButtonItem save = new DevExpress.XtraBars.BarButtonItem();
-            save.Tag = "1012";
-            Call(form, "EventHandlerToolbarItemClicked", null, new DevExpress.XtraBars.ItemClickEventArgs(save));
+                timer.Stop();
+                for (int i = 0; i < fieldsAndValues.Length; i += 2)
+                {
+                    Control c = (Control)Field(form, (string)fieldsAndValues[i]);
+                    c.GetType().GetProperty("EditValue").SetValue(c, fieldsAndValues[i + 1], null);
+                    foreach (Binding b in c.DataBindings) b.WriteValue();
+                }
+                Press(form, "1012");
+                if (!form.IsDisposed && form.Visible) Press(form, "1014");
+            };
+            timer.Start();
+            form.ShowDialog(Session.MainForm);
+            timer.Dispose();
             form.Dispose();
         }
 
