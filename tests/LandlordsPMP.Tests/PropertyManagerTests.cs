@@ -129,8 +129,11 @@ namespace LandlordsPMP.Tests
             form.EntityForeignKeyValue = propertyId;
             form.EntityPrimaryKeyValue = "";
             Timer timer = new Timer { Interval = 100 };
+            int ticks = 0;
             timer.Tick += delegate
             {
+                // Only once the dialog is shown and runs its own modal loop
+                if (!form.Visible || ++ticks < 3) return;
                 timer.Stop();
                 for (int i = 0; i < fieldsAndValues.Length; i += 2)
                 {
