@@ -86,7 +86,9 @@ namespace LandlordsPMP.Tests
 
         void Rent(PTMDBAccess db, string property, DateTime paid, decimal amount)
         {
-            Insert(db, "TenantRent", "TenantRentId", "PropertyId", property, "AmountOwed", amount, "AmountPaid", amount,
+            DataTable tenancy = db.TableDataLoad("TenantHistory", new PTMDBParameterSimple("PropertyId", property), false);
+            Insert(db, "TenantRent", "TenantRentId", "PropertyId", property, "TenantId", tenancy.Rows[0]["TenantId"], "TenancyId", tenancy.Rows[0]["TenantHistoryId"],
+                "AmountOwed", amount, "AmountPaid", amount,
                 "DateOwed", paid, "DatePaid", paid, "TenantRentAdHoc", false, "BadDebt", false);
         }
 
@@ -123,6 +125,15 @@ namespace LandlordsPMP.Tests
             throw new ArgumentException(name);
         }
 
+        /// <summary>A total of the report's first table, whose columns carry their table's name in front.</summary>
+        static decimal Total(DataSet report, string column)
+        {
+            DataTable t = report.Tables[0];
+            foreach (DataColumn c in t.Columns)
+                if (c.ColumnName == column || c.ColumnName.EndsWith("." + column)) return Convert.ToDecimal(t.Rows[0][c]);
+            throw new ArgumentException(column);
+        }
+
         static void Click(Form f, string button) { ((Button)Field(f, button)).PerformClick(); }
 
         static void SetDate(Form f, string edit, DateTime value)
@@ -142,9 +153,8 @@ namespace LandlordsPMP.Tests
             Form main = (Form)Session.GetType().GetProperty("MainForm").GetValue(Session, null);
             var window = Assert.IsType<ZalmeRel.ALVORIAReports.ReportForms.FormReportProfitAndLoss>(Assert.Single(main.MdiChildren));
             Application.DoEvents();
-            DataRow summary = window.ReportData.Tables[0].Rows[0];
-            Assert.Equal(1500m, Convert.ToDecimal(summary["total_rent_income"]));
-            Assert.Equal(1500m, Convert.ToDecimal(summary["total_profit"]));
+            Assert.Equal(1500m, Total(window.ReportData, "total_rent_income"));
+            Assert.Equal(1500m, Total(window.ReportData, "total_profit"));
             window.Close();
         }
 
@@ -157,33 +167,36 @@ namespace LandlordsPMP.Tests
             p.propertyId = m_alpha;
             p.portfolioId = m_portfolio;
 
+            // (the messages of cost queries the database can't run are closed, as a user would)
+            DataSet ds = null;
             PTMReportBase property = new PTMReportProfitAndLoss();
             property.ReportParameter = p;
-            DataRow a = property.ProcessReport().Tables[0].Rows[0];
-            Assert.Equal(1000m, Convert.ToDecimal(a["total_rent_income"]));   // 5 Feb + 5 Mar
+            WithDialogs(() => ds = property.ProcessReport(), null, null);
+            Assert.Equal(1000m, Total(ds, "total_rent_income"));   // 5 Feb + 5 Mar
 
             PTMReportBase portfolio = new PTMReportProfitAndLossEntirePortfolio();
             portfolio.ReportParameter = p;
-            DataRow all = portfolio.ProcessReport().Tables[0].Rows[0];
-            Assert.Equal(1800m, Convert.ToDecimal(all["total_rent_income"])); // 1000 + 2 x 400
-            Assert.Equal(1800m, Convert.ToDecimal(all["total_profit"]));
+            WithDialogs(() => ds = portfolio.ProcessReport(), null, null);
+            Assert.Equal(1800m, Total(ds, "total_rent_income")); // 1000 + 2 x 400
+            Assert.Equal(1800m, Total(ds, "total_profit"));
         }
 
         [Fact]
         public void PortfolioBalanceStartsFromTheGivenBalanceAndAddsThePeriod()
         {
             DataSet ds = null;
-            WithDialogs(() => ds = new ALVORIAReportPortfolioBalance().ProcessReport(), "FormDialogReportBalancePortfolio", f =>
+            PTMReportBase balance = new ALVORIAReportPortfolioBalance();
+            balance.ReportParameter = m_portfolio;
+            WithDialogs(() => ds = balance.ProcessReport(), "FormDialogReportBalancePortfolio", f =>
             {
                 SetDate(f, "dateEditStart", new DateTime(Year, 1, 1));
                 SetDate(f, "dateEditEnd", new DateTime(Year, 2, 28));
-                object balance = Field(f, "spinEditBalance");
-                balance.GetType().GetProperty("EditValue").SetValue(balance, 1000m, null);
+                object start = Field(f, "spinEditBalance");
+                start.GetType().GetProperty("EditValue").SetValue(start, 1000m, null);
                 Click(f, "simpleButton2");
             });
-            DataRow totals = ds.Tables[0].Rows[0];
-            Assert.Equal(1900m, Convert.ToDecimal(totals["total_income"]));   // 500 + 500 + 400
-            Assert.Equal(2900m, Convert.ToDecimal(totals["total_profit"]));   // from a balance of 1000
+            Assert.Equal(1400m, Total(ds, "total_income"));   // 5 Jan 500 + 5 Feb 500 + 1 Feb 400
+            Assert.Equal(2400m, Total(ds, "total_profit"));   // from a balance of 1000
         }
 
         [Fact]
