@@ -82,16 +82,23 @@ namespace DevExpress.XtraGrid
 			}
 		}
 
-		public string DataMember
+		// The table of a DataSet source that the grid shows; the code sets none.
+		internal string DataMember
 		{
 			get { return m_dataMember; }
-			set { m_dataMember = value ?? ""; if (m_mainView != null) m_mainView.DataChanged(); }
 		}
 
 		protected override void OnBindingContextChanged(EventArgs e)
 		{
 			base.OnBindingContextChanged(e);
 			if (m_mainView != null && m_dataSource != null) m_mainView.DataChanged();
+		}
+
+		// Focus given to the grid goes on to its view's control.
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			if (m_mainView != null && m_mainView.InputControl != null && m_mainView.InputControl.CanFocus) m_mainView.InputControl.Focus();
 		}
 
 		protected override void OnLayout(LayoutEventArgs e)
