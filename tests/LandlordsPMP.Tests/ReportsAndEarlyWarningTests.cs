@@ -33,7 +33,8 @@ namespace LandlordsPMP.Tests
             string layouts = Path.Combine(Application.StartupPath, "PTMRep");
             Directory.CreateDirectory(layouts);
             string shipped = Path.Combine(Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath), "PTMRep");
-            foreach (string f in Directory.GetFiles(shipped)) File.Copy(f, Path.Combine(layouts, Path.GetFileName(f)), true);
+            if (Path.GetFullPath(shipped) != Path.GetFullPath(layouts))
+                foreach (string f in Directory.GetFiles(shipped)) File.Copy(f, Path.Combine(layouts, Path.GetFileName(f)), true);
 
             PTMDBAccess db = new PTMDBAccess();
             DateTime today = DateTime.Today;
