@@ -41,6 +41,9 @@ namespace LandlordsPMP.Tests
                         if (!f.Visible || !f.Modal || m_Seen.Contains(f)) continue;
                         m_Seen.Add(f);
                         Shown.Add(f.GetType().Name);
+                        if (f.GetType().Name.Contains("MessageBox"))
+                            foreach (FieldInfo fi in f.GetType().GetFields(Private))
+                                if (fi.FieldType == typeof(string) && fi.GetValue(f) != null) Shown.Add((string)fi.GetValue(f));
                         Control[] button = f.Controls.Find(trialButton, true);
                         if (f.GetType().Name.StartsWith("PTMLicenseTrial") && button.Length == 1)
                             f.BeginInvoke((MethodInvoker)delegate { ((Button)button[0]).PerformClick(); });
@@ -84,13 +87,14 @@ namespace LandlordsPMP.Tests
         [Fact]
         public void FreshInstallRefusesAndTakesTheTrialExpiredPath()
         {
-            RegistryKey key = LicenceKey();
-            object stored = key.GetValue("ld");
+            object stored;
+            using (RegistryKey key = LicenceKey()) stored = key.GetValue("ld");
             DateTime lastRun = PTMCSettingsProvider.Settings.LicenseLastDateRunning;
             try
             {
                 // A fresh install: no stored licence, so the provider writes its first one.
-                if (stored != null) key.DeleteValue("ld");
+                if (stored != null)
+                    using (RegistryKey key = LicenceKey()) key.DeleteValue("ld");
                 Licence2Provider.Licence2Data = null;
                 Assert.False(Licence2Provider.Licence2Data.Lic2IsRegistered);
 
@@ -115,12 +119,12 @@ namespace LandlordsPMP.Tests
                         Assert.Empty(form.MdiChildren);
                     }
                 }
-                Assert.NotNull(key.GetValue("ld"));
+                using (RegistryKey key = LicenceKey()) Assert.NotNull(key.GetValue("ld"));
             }
             finally
             {
-                if (stored != null) key.SetValue("ld", stored);
-                key.Close();
+                if (stored != null)
+                    using (RegistryKey key = LicenceKey()) key.SetValue("ld", stored);
                 Licence2Provider.Licence2Data = null;
                 PTMCSettingsProvider.Settings.LicenseLastDateRunning = lastRun;
             }
