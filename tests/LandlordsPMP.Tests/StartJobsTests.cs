@@ -167,7 +167,23 @@ namespace LandlordsPMP.Tests
         }
 
         // FormMain shown as Main runs it: its Load opens the database, runs the licence check
-        // (the trial-expired dialog is closed) and builds the menus.
+        // (the trial-expired dialog is closed) and builds the menus. The session's main form is
+        // given back when the test ends, as later jobs own their dialogs by it.
+        static void WithMainForm(Action<FormMain, List<string>> test)
+        {
+            PTMCSession session = (PTMCSession)Static(typeof(PTMCSession), "SessionInstance");
+            Form before = session.MainForm;
+            List<string> shown = new List<string>();
+            try
+            {
+                using (FormMain form = StartMainForm(shown)) test(form, shown);
+            }
+            finally
+            {
+                session.MainForm = before;
+            }
+        }
+
         static FormMain StartMainForm(List<string> shown)
         {
             DatabaseFixture.UseCurrentDatabase();
@@ -185,8 +201,7 @@ namespace LandlordsPMP.Tests
         [Fact]
         public void MainFormBuildsTheMenusTheCodeLists()
         {
-            List<string> shown = new List<string>();
-            using (FormMain form = StartMainForm(shown))
+            WithMainForm(delegate (FormMain form, List<string> shown)
             {
                 Assert.Contains("PTMLicenseTrialExpired", shown);
 
@@ -211,14 +226,13 @@ namespace LandlordsPMP.Tests
                         tags.Add(link.Item is BarMdiChildrenListItem ? "*" : (string)link.Item.Tag);
                     Assert.Equal(expected[i][1], String.Join(" ", tags.ToArray()));
                 }
-            }
+            });
         }
 
         [Fact]
         public void AnOpenFormIsBroughtToTheFrontInsteadOfOpeningASecond()
         {
-            List<string> shown = new List<string>();
-            using (FormMain form = StartMainForm(shown))
+            WithMainForm(delegate (FormMain form, List<string> shown)
             {
                 SideBar(form, "1007");
                 Assert.Single(form.MdiChildren);
@@ -234,7 +248,7 @@ namespace LandlordsPMP.Tests
                 Assert.Single(form.MdiChildren);
                 Assert.Same(support, form.MdiChildren[0]);
                 Assert.Same(support, form.ActiveMdiChild);
-            }
+            });
         }
     }
 }
