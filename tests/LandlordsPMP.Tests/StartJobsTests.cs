@@ -83,19 +83,36 @@ namespace LandlordsPMP.Tests
             return Registry.CurrentUser.CreateSubKey(@"Software\PSTMv" + PTMLicensePackageType.PTMCurrentPackageType);
         }
 
-        [Fact]
-        public void FreshInstallRefusesAndTakesTheTrialExpiredPath()
+        // Runs the test on a fresh install's licence record: none stored, so the provider writes
+        // its first one. The stored record and the last-run date are given back afterwards.
+        static void WithFreshLicence(Action test)
         {
             object stored;
             using (RegistryKey key = LicenceKey()) stored = key.GetValue("ld");
             DateTime lastRun = PTMCSettingsProvider.Settings.LicenseLastDateRunning;
             try
             {
-                // A fresh install: no stored licence, so the provider writes its first one.
                 if (stored != null)
                     using (RegistryKey key = LicenceKey()) key.DeleteValue("ld");
                 Licence2Provider.Licence2Data = null;
+                test();
+            }
+            finally
+            {
+                if (stored != null)
+                    using (RegistryKey key = LicenceKey()) key.SetValue("ld", stored);
+                Licence2Provider.Licence2Data = null;
+                PTMCSettingsProvider.Settings.LicenseLastDateRunning = lastRun;
+            }
+        }
+
+        [Fact]
+        public void FreshInstallRefusesAndTakesTheTrialExpiredPath()
+        {
+            WithFreshLicence(delegate
+            {
                 Assert.False(Licence2Provider.Licence2Data.Lic2IsRegistered);
+                using (RegistryKey key = LicenceKey()) Assert.NotNull(key.GetValue("ld"));
 
                 using (FormMain form = new FormMain())
                 {
@@ -118,15 +135,7 @@ namespace LandlordsPMP.Tests
                         Assert.Empty(form.MdiChildren);
                     }
                 }
-                using (RegistryKey key = LicenceKey()) Assert.NotNull(key.GetValue("ld"));
-            }
-            finally
-            {
-                if (stored != null)
-                    using (RegistryKey key = LicenceKey()) key.SetValue("ld", stored);
-                Licence2Provider.Licence2Data = null;
-                PTMCSettingsProvider.Settings.LicenseLastDateRunning = lastRun;
-            }
+            });
         }
 
         [Fact]
@@ -175,7 +184,10 @@ namespace LandlordsPMP.Tests
             List<string> shown = new List<string>();
             try
             {
-                using (FormMain form = StartMainForm(shown)) test(form, shown);
+                WithFreshLicence(delegate
+                {
+                    using (FormMain form = StartMainForm(shown)) test(form, shown);
+                });
             }
             finally
             {
@@ -186,7 +198,6 @@ namespace LandlordsPMP.Tests
         static FormMain StartMainForm(List<string> shown)
         {
             DatabaseFixture.UseCurrentDatabase();
-            Licence2Provider.Licence2Data = null;
             FormMain form = new FormMain();
             using (DialogCloser closer = new DialogCloser("simpleButtonCancel"))
             {
@@ -202,7 +213,7 @@ namespace LandlordsPMP.Tests
         {
             WithMainForm(delegate (FormMain form, List<string> shown)
             {
-                Assert.Contains("PTMLicenseTrialExpired", shown);
+                Assert.Equal(new[] { "PTMLicenseTrialExpired" }, shown.ToArray());
 
                 PTMCSession session = (PTMCSession)Static(typeof(PTMCSession), "SessionInstance");
                 bool withLite = File.Exists(Path.Combine(session.ApplicationRootFolder, session.DataBaseFileNameReg));
