@@ -530,7 +530,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 					
                     for (int i = 0; i < exes.Length; i++)
                     {
-                        string currentFile = exes[i].Substring(exes[i].LastIndexOf(@"\") + 1);
+                        string currentFile = exes[i].Substring(exes[i].LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar }) + 1);
                         // The lower-cased file name is compared with the prefix as given, so a
                         // prefix with capital letters never matches. The update manager must also
                         // exist for an update to start.
@@ -557,7 +557,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 
                             // process Checks;
                             string startWPath = Application.ExecutablePath;
-                            int newindex = startWPath.LastIndexOf( @"\") + 1;
+                            int newindex = startWPath.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar }) + 1;
                             // Only the file name of this executable is passed, not its folder.
                             startWPath = startWPath.Substring( newindex, startWPath.Length - newindex);
 
@@ -1541,7 +1541,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 
                 // process Checks;
                 string startWPath = Application.ExecutablePath;
-                int newindex = startWPath.LastIndexOf(@"\") + 1;
+                int newindex = startWPath.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar }) + 1;
                 startWPath = startWPath.Substring(newindex, startWPath.Length - newindex);
 
                 string extraParams = string.Format("R '{0}'", startWPath);
