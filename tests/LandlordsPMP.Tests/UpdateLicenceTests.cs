@@ -55,6 +55,7 @@ namespace LandlordsPMP.Tests
             PTMCSettingsProvider.Settings.ApplicationVersion = m_appVersion;
             Licence2Provider.Licence2Data.Lic2MailAddress = m_mail;
             Licence2Provider.Licence2Data.Lic2SerialNumber = m_serial;
+            Licence2Provider.LicDataSave();
             Session.AutoUpdateParameters = new ALVORIAAutoUpdateParameters();
             Session.AutoUpdateFormOpened = false;
             Directory.Delete(m_folder, true);
