@@ -201,6 +201,8 @@ namespace LandlordsPMP.Tests
             Form form = OpenAutoUpdate();
             try
             {
+                // nothing fetched yet: nothing to download
+                Assert.False(Find<Button>(form, "simpleButton1").Enabled);
                 Find<Button>(form, "simpleButton4").PerformClick();
                 Assert.False(Find<Button>(form, "simpleButton1").Enabled);
                 Assert.Equal(Text("1224"), Find<Label>(form, "label2").Text);

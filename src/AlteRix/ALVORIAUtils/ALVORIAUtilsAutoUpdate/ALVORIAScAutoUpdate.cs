@@ -38,7 +38,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsAutoUpdate
 			set{m_totalFileSize=value;}
 		} 
 
-		decimal				m_version=Decimal.MinValue;
+		decimal				m_version=int.MinValue;
 		public decimal VersionNumber 
 		{ 
 			get{return(m_version);}
