@@ -176,6 +176,28 @@ namespace LandlordsPMP.Tests
             finally { form.Dispose(); }
         }
 
+        [Fact]
+        public void U1_AbortStopsTheDownloadAndRemovesThePartFile()
+        {
+            PublishUpdate(DBVersion + 0.01m, 4000000);
+            Form form = OpenAutoUpdate();
+            try
+            {
+                Find<Button>(form, "simpleButton4").PerformClick();
+                Button abort = Find<Button>(form, "simpleButton2");
+                Timer timer = new Timer { Interval = 50 };
+                timer.Tick += delegate { if (abort.Enabled) { timer.Stop(); abort.PerformClick(); } };
+                timer.Start();
+                Find<Button>(form, "simpleButton1").PerformClick();
+                timer.Dispose();
+                ALVORIAAutoUpdate updater = (ALVORIAAutoUpdate)typeof(ZalmeRel.PTMUpdateForms.FormAutoUpdate).GetField("m_updater", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Assert.False(File.Exists(updater.UpdateParamters.Filename));
+                Assert.Equal(Text("1229"), Find<Label>(form, "label3").Text);
+                Assert.True(Find<Button>(form, "simpleButton1").Enabled);
+            }
+            finally { form.Dispose(); }
+        }
+
         [Theory]
         [InlineData(-0.01, false)]
         [InlineData(0, false)]
