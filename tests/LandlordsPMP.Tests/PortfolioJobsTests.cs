@@ -131,6 +131,9 @@ namespace LandlordsPMP.Tests
                 Find<Button>(wizard, "simpleButtonNext").PerformClick();
                 Assert.True(page2.Visible);
                 Enter(Tagged(page2, "PropertyDetail.PropertyName"), property);
+                Control furnishing = Tagged(page2, "PropertyDetail.TypePropertyFurnitureId");
+                ((AlteRix.PTMUI.UILookUpSelector)furnishing).EditValue = "1";
+                foreach (Binding b in furnishing.DataBindings) b.WriteValue();
                 Find<Button>(wizard, "simpleButtonFinish").PerformClick();
                 Assert.Equal(DialogResult.OK, wizard.DialogResult);
                 return wizard.PortfolioId;
