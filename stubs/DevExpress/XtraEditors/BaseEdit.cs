@@ -96,16 +96,24 @@ namespace DevExpress.XtraEditors {
 
 		void WriteBoundValue() {
 			foreach(Binding b in DataBindings) {
-				if(b.DataSourceUpdateMode != DataSourceUpdateMode.Never && b.BindingManagerBase != null && b.BindingManagerBase.Count > 0)
+				if(writtenBindings.Contains(b) && b.BindingManagerBase != null && b.BindingManagerBase.Count > 0)
 					b.WriteValue();
 			}
 		}
+
+		/// <summary>Bindings that a user's edit writes to their row. The editor writes them itself, on a
+		/// real change only, so a focus change (Mono pushes every binding on validation) writes nothing.</summary>
+		readonly System.Collections.ArrayList writtenBindings = new System.Collections.ArrayList();
 
 		readonly System.Collections.ArrayList boundTables = new System.Collections.ArrayList();
 
 		/// <summary>Listens to the bound tables so that a change made to the bound row in code shows in the editor.</summary>
 		void HookBoundLists() {
 			foreach(Binding b in DataBindings) {
+				if(b.DataSourceUpdateMode != DataSourceUpdateMode.Never && !writtenBindings.Contains(b)) {
+					writtenBindings.Add(b);
+					b.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+				}
 				CurrencyManager cm = b.BindingManagerBase as CurrencyManager;
 				System.Data.DataView view = cm != null ? cm.List as System.Data.DataView : null;
 				if(view != null && view.Table != null && !boundTables.Contains(view.Table)) {
