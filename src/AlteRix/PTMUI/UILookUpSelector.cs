@@ -61,7 +61,9 @@ namespace AlteRix.PTMUI
 					if((m_dtTableMain != null) && (m_dtTableMain.Rows.Count != 0))
 						oValue = m_dtTableMain.Rows[0][m_columnBoundedToParent];
 				}
+				m_bSettingValue = true;
 				lookUpEdit1.EditValue = oValue;
+				m_bSettingValue = false;
 				// Setting the value raises EditValueChanged, which sets the flag to true, so it
 				// has to be cleared afterwards; only user changes should count as data changes.
 				m_isSelectedValueChanged = false;
@@ -295,9 +297,16 @@ namespace AlteRix.PTMUI
 			this.m_isSelectedValueChanged = false;
 		}
 
+		private bool m_bSettingValue = false;
+
 		private void lookUpEdit1_EditValueChanged(object sender, EventArgs e)
 		{
 			m_isSelectedValueChanged = true;
+			// A pick is written to the bound row at once: Mono's Form.Validate() pushes no binding,
+			// so a Save clicked on the tool bar right after the pick would not see it.
+			if(!m_bSettingValue)
+				foreach(Binding b in DataBindings)
+					b.WriteValue();
 		}
 
 		private void lookUpEdit1_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
