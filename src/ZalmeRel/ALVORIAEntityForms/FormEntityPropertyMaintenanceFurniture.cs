@@ -280,6 +280,9 @@ namespace ZalmeRel.ALVORIAEntityForms
 		}
 		#endregion
 
+		/// <summary>The maintenance type the dialog saves: "2", furniture.</summary>
+		protected virtual string MaintenanceTypeId { get { return "2"; } }
+
 		private void FormEntityPropertyMaintenanceFurniture_Load(object sender, System.EventArgs e)
 		{
 			DecorateLayout();
@@ -339,7 +342,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				m_EntityData.Tables[m_EntityTableName].Rows[0]["PropMaintenancePropertyId"] = 
 					m_EntityFKColValue;
 				m_EntityData.Tables[m_EntityTableName].Rows[0]["PropMaintenanceTypeId"] = 
-					"2";
+					MaintenanceTypeId;
 
 
 				DataTable tDT_Entity		= db.TableDataSave(

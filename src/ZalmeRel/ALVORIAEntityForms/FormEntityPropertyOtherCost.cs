@@ -379,6 +379,9 @@ namespace ZalmeRel.ALVORIAEntityForms
 		#endregion
 
 		#region Form Events
+		/// <summary>The expense type the dialog saves: "2", other costs.</summary>
+		protected virtual string ExpenseTypeId { get { return "2"; } }
+
 		private void FormEntityPropertyOtherCost_Load(object sender, System.EventArgs e)
 		{
 			//Decorations
@@ -429,7 +432,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				PTMDBAccess.TransactionStart ();
 				// The type and owning property are written just before saving, so the user cannot
 				// set them. m_EntityFKColValue must already be set by the caller.
-				m_EntityData.Tables[m_EntityTableName].Rows[0]["PExpenseTypeId"] = "2"; //Value for the cost's type constant
+				m_EntityData.Tables[m_EntityTableName].Rows[0]["PExpenseTypeId"] = ExpenseTypeId; //Value for the cost's type constant
 				m_EntityData.Tables[m_EntityTableName].Rows[0]["PExpensePropertyId"] = m_EntityFKColValue;
 				DataTable resultDataTable = PTMDBAccess.TableDataSave (m_EntityData.Tables[m_EntityTableName], m_EntityPKColName, this);
 				// Read the key back from the saved result so the form holds the key of the stored
