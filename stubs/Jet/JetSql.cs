@@ -53,8 +53,10 @@ namespace System.Data.OleDb
 				}
 			}
 			Concat(t);
+			Plus(t);
 			if (First(t, "delete")) DeleteStar(t);
 			if (First(t, "alter") || First(t, "create") || First(t, "drop")) return Ddl(t);
+			Unions(t);
 			t = Select(t);
 			StringBuilder sb = new StringBuilder();
 			foreach (T x in t) sb.Append(x.Text);
@@ -194,6 +196,62 @@ namespace System.Data.OleDb
 					t.InsertRange(start, result);
 					i = start + result.Count - 1;
 					break;
+				}
+			}
+		}
+
+		// Jet's a + 'x' + b between strings joins them, Null when any operand is Null (SQLite's ||).
+		// A chain of + with a string literal among its operands is a string join.
+		static void Plus(List<T> t)
+		{
+			for (int i = 0; i < t.Count; i++)
+			{
+				if (t[i].Kind != K.Op || t[i].Text != "+" || Back(t, i - 1) < 0) continue;
+				int start = OperandStart(t, Back(t, i - 1));
+				List<int> plus = new List<int>();
+				bool text = t[Back(t, i - 1)].Kind == K.Str && Back(t, i - 1) == start;
+				int end = i;
+				while (end < t.Count && t[end].Kind == K.Op && t[end].Text == "+")
+				{
+					plus.Add(end);
+					int o = Skip(t, end + 1);
+					if (o >= t.Count) break;
+					int e = OperandEnd(t, o);
+					if (e == o && t[o].Kind == K.Str) text = true;
+					end = Skip(t, e + 1);
+				}
+				if (!text) { i = plus[plus.Count - 1]; continue; }
+				foreach (int p in plus) t[p].Text = "||";
+				int last = Back(t, end - 1);
+				t.Insert(last + 1, new T(K.RP, ")"));
+				t.Insert(start, new T(K.LP, "("));
+				i = last + 2;
+			}
+		}
+
+		// Jet's nested unions, ((select ...) union select ...) union select ...: SQLite takes
+		// no brackets around the members of a compound select, and UNION is the same unbracketed.
+		static void Unions(List<T> t)
+		{
+			bool changed = true;
+			while (changed)
+			{
+				changed = false;
+				for (int i = 0; i < t.Count && !changed; i++)
+				{
+					if (t[i].Kind != K.LP) continue;
+					int first = Skip(t, i + 1);
+					if (first >= t.Count || !(t[first].Is("select") || t[first].Kind == K.LP)) continue;
+					int e = Close(t, i);
+					int before = Back(t, i - 1), after = Skip(t, e + 1);
+					bool unionBefore = before >= 0 && (t[before].Is("union") || t[before].Is("all"));
+					bool unionAfter = after < t.Count && t[after].Is("union");
+					if (!(unionBefore || unionAfter)) continue;
+					if (!(before < 0 || unionBefore || t[before].Kind == K.LP)) continue;
+					if (!(after >= t.Count || unionAfter || t[after].Kind == K.RP)) continue;
+					t[e] = new T(K.Ws, " ");
+					t[i] = new T(K.Ws, " ");
+					changed = true;
 				}
 			}
 		}

@@ -126,5 +126,45 @@ namespace LandlordsPMP.Tests
             Assert.Equal(2008, r["yr"]);
             Assert.Equal(1, r["wk"]);
         }
+
+        [Fact]
+        public void PlusJoinsStringsAsJetDoes()
+        {
+            DatabaseFixture.UseCurrentDatabase();
+            DataRow r = new PTMDBAccess().TableDataLoadFreeSQL(
+                "select (FName + ' ' + LName) as n, (@PARAM_1 + ' ' + LName) as z, VersionNumber + 1 as v from SysVersion, " +
+                "(select 'Ann' as FName, 'Lee' as LName) as x", "p", new ArrayList { DBNull.Value }).Rows[0];
+            Assert.Equal("Ann Lee", r["n"]);
+            Assert.Equal(DBNull.Value, r["z"]);
+            Assert.Equal(0m, Convert.ToDecimal(r["v"]) % 1);
+        }
+
+        [Fact]
+        public void NestedUnionsOfTheReportClassesRun()
+        {
+            DatabaseFixture.UseCurrentDatabase();
+            List<string> failed = new List<string>();
+            foreach (Type t in typeof(PTMDBSQL).Assembly.GetTypes())
+            {
+                if (t.Namespace == null || !t.Namespace.EndsWith(".ReportClasses")) continue;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static))
+                {
+                    if (!f.IsLiteral || f.FieldType != typeof(string) || !Regex.IsMatch((string)f.GetRawConstantValue(), @"^\s*\(\s*\(", RegexOptions.None)) continue;
+                    ArrayList args = new ArrayList();
+                    for (int i = 0; i < 18; i++) args.Add(i % 3 == 0 ? (object)"x" : new DateTime(2008, 1, 1));
+                    try { new PTMDBAccess().TableDataLoadFreeSQL((string)f.GetRawConstantValue(), "u", args); }
+                    catch (Exception e) { failed.Add(t.Name + "." + f.Name + ": " + e.Message); }
+                }
+            }
+            Assert.Empty(failed);
+        }
+
+        [Fact]
+        public void ThePatchChainCreatesThePropertyTaskTable()
+        {
+            DatabaseFixture.UseCurrentDatabase();
+            PTMDBAccess db = new PTMDBAccess();
+            db.TableDataLoadFreeSQL("select PropertyTaskId, PropertyId, DateDue, Notes, PropertyTaskIsDone, PropertyTaskPriority from PropertyTask", "t", null);
+        }
     }
 }
