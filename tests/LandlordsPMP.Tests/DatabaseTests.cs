@@ -132,11 +132,11 @@ namespace LandlordsPMP.Tests
         {
             DatabaseFixture.UseCurrentDatabase();
             DataRow r = new PTMDBAccess().TableDataLoadFreeSQL(
-                "select (FName + ' ' + LName) as n, (@PARAM_1 + ' ' + LName) as z, VersionNumber + 1 as v from SysVersion, " +
+                "select (FName + ' ' + LName) as n, (@PARAM_1 + ' ' + LName) as z, 2 + 3 as v from SysVersion, " +
                 "(select 'Ann' as FName, 'Lee' as LName) as x", "p", new ArrayList { DBNull.Value }).Rows[0];
             Assert.Equal("Ann Lee", r["n"]);
             Assert.Equal(DBNull.Value, r["z"]);
-            Assert.Equal(0m, Convert.ToDecimal(r["v"]) % 1);
+            Assert.Equal(5, Convert.ToInt32(r["v"]));
         }
 
         [Fact]
