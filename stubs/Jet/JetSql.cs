@@ -229,8 +229,9 @@ namespace System.Data.OleDb
 			}
 		}
 
-		// Jet's nested unions, ((select ...) union select ...) union select ...: SQLite takes
-		// no brackets around the members of a compound select, and UNION is the same unbracketed.
+		// Jet's nested unions, ((select ... order by x) union select ...) union select ...: SQLite
+		// takes no brackets and no ORDER BY around the members of a compound select; a UNION is
+		// the same unbracketed, and the order of a member's rows doesn't reach the union.
 		static void Unions(List<T> t)
 		{
 			bool changed = true;
@@ -249,6 +250,13 @@ namespace System.Data.OleDb
 					if (!(unionBefore || unionAfter)) continue;
 					if (!(before < 0 || unionBefore || t[before].Kind == K.LP)) continue;
 					if (!(after >= t.Count || unionAfter || t[after].Kind == K.RP)) continue;
+					for (int j = i + 1, depth = 0; j < e; j++)
+					{
+						if (t[j].Kind == K.LP) depth++;
+						else if (t[j].Kind == K.RP) depth--;
+						else if (depth == 0 && t[j].Is("order"))
+							for (; j < e; j++) t[j] = new T(K.Ws, " ");
+					}
 					t[e] = new T(K.Ws, " ");
 					t[i] = new T(K.Ws, " ");
 					changed = true;

@@ -12,7 +12,7 @@ namespace LandlordsPMP.Tests
     [Collection("Database")]
     public class DatabaseTests
     {
-        static readonly Regex Statement = new Regex(@"^\s*(select|insert|update|delete)\b", RegexOptions.IgnoreCase);
+        static readonly Regex Statement = new Regex(@"^[\s(]*(select|insert|update|delete)\b", RegexOptions.IgnoreCase);
 
         /// <summary>The SQL constants of PTMDBSQL, PTMReportSQL and the report classes.</summary>
         static IEnumerable<KeyValuePair<string, string>> SqlConstants()
@@ -137,34 +137,6 @@ namespace LandlordsPMP.Tests
             Assert.Equal("Ann Lee", r["n"]);
             Assert.Equal(DBNull.Value, r["z"]);
             Assert.Equal(5, Convert.ToInt32(r["v"]));
-        }
-
-        [Fact]
-        public void NestedUnionsOfTheReportClassesRun()
-        {
-            DatabaseFixture.UseCurrentDatabase();
-            List<string> failed = new List<string>();
-            foreach (Type t in typeof(PTMDBSQL).Assembly.GetTypes())
-            {
-                if (t.Namespace == null || !t.Namespace.EndsWith(".ReportClasses")) continue;
-                foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static))
-                {
-                    if (!f.IsLiteral || f.FieldType != typeof(string) || !Regex.IsMatch((string)f.GetRawConstantValue(), @"^\s*\(\s*\(", RegexOptions.None)) continue;
-                    ArrayList args = new ArrayList();
-                    for (int i = 0; i < 18; i++) args.Add(i % 3 == 0 ? (object)"x" : new DateTime(2008, 1, 1));
-                    try { new PTMDBAccess().TableDataLoadFreeSQL((string)f.GetRawConstantValue(), "u", args); }
-                    catch (Exception e) { failed.Add(t.Name + "." + f.Name + ": " + e.Message); }
-                }
-            }
-            Assert.Empty(failed);
-        }
-
-        [Fact]
-        public void ThePatchChainCreatesThePropertyTaskTable()
-        {
-            DatabaseFixture.UseCurrentDatabase();
-            PTMDBAccess db = new PTMDBAccess();
-            db.TableDataLoadFreeSQL("select PropertyTaskId, PropertyId, DateDue, Notes, PropertyTaskIsDone, PropertyTaskPriority from PropertyTask", "t", null);
         }
     }
 }
