@@ -201,7 +201,8 @@ namespace System.Data.OleDb
 		}
 
 		// Jet's a + 'x' + b between strings joins them, Null when any operand is Null (SQLite's ||).
-		// A chain of + with a string literal among its operands is a string join.
+		// A chain of + with a string literal, or an IIF choosing between string literals, among its
+		// operands is a string join.
 		static void Plus(List<T> t)
 		{
 			for (int i = 0; i < t.Count; i++)
@@ -209,7 +210,7 @@ namespace System.Data.OleDb
 				if (t[i].Kind != K.Op || t[i].Text != "+" || Back(t, i - 1) < 0) continue;
 				int start = OperandStart(t, Back(t, i - 1));
 				List<int> plus = new List<int>();
-				bool text = t[Back(t, i - 1)].Kind == K.Str && Back(t, i - 1) == start;
+				bool text = TextOperand(t, start, Back(t, i - 1));
 				int end = i;
 				while (end < t.Count && t[end].Kind == K.Op && t[end].Text == "+")
 				{
@@ -217,7 +218,7 @@ namespace System.Data.OleDb
 					int o = Skip(t, end + 1);
 					if (o >= t.Count) break;
 					int e = OperandEnd(t, o);
-					if (e == o && t[o].Kind == K.Str) text = true;
+					if (TextOperand(t, o, e)) text = true;
 					end = Skip(t, e + 1);
 				}
 				if (!text) { i = plus[plus.Count - 1]; continue; }
@@ -262,6 +263,24 @@ namespace System.Data.OleDb
 					changed = true;
 				}
 			}
+		}
+
+		static bool TextOperand(List<T> t, int start, int end)
+		{
+			if (start == end) return t[start].Kind == K.Str;
+			if (!t[start].Is("iif")) return false;
+			int depth = 0;
+			for (int j = Skip(t, start + 1); j < end; j++)
+			{
+				if (t[j].Kind == K.LP) depth++;
+				else if (t[j].Kind == K.RP) depth--;
+				else if (depth == 1 && t[j].Kind == K.Comma)
+				{
+					int a = Skip(t, j + 1);
+					if (t[a].Kind == K.Str && t[Skip(t, a + 1)].Kind != K.Op) return true;
+				}
+			}
+			return false;
 		}
 
 		static int OperandStart(List<T> t, int j)

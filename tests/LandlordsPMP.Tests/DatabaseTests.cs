@@ -132,11 +132,12 @@ namespace LandlordsPMP.Tests
         {
             DatabaseFixture.UseCurrentDatabase();
             DataRow r = new PTMDBAccess().TableDataLoadFreeSQL(
-                "select (FName + ' ' + LName) as n, (@PARAM_1 + ' ' + LName) as z, 2 + 3 as v from SysVersion, " +
+                "select (FName + ' ' + LName) as n, (@PARAM_1 + ' ' + LName) as z, 2 + 3 as v, LName + IIF(1 = 1, ' (Ad-Hoc)', '') as a from SysVersion, " +
                 "(select 'Ann' as FName, 'Lee' as LName) as x", "p", new ArrayList { DBNull.Value }).Rows[0];
             Assert.Equal("Ann Lee", r["n"]);
             Assert.Equal(DBNull.Value, r["z"]);
             Assert.Equal(5, Convert.ToInt32(r["v"]));
+            Assert.Equal("Lee (Ad-Hoc)", r["a"]);
         }
     }
 }

@@ -17,7 +17,8 @@ namespace LandlordsPMP.Tests
     /// on 5 Jan, 5 Feb and 5 Mar; valued 200000, mortgage 100000 ending in 60 days; tenancy ending in
     /// 20 days, 4 weeks' notice; insurance expiring in 10 days, 2 weeks' notice) and Beta Flat (rent
     /// 400 paid on 1 Feb and 1 Mar; valued 120000, mortgage 50000 ending in 2041; tenancy ending in 30
-    /// days, 2 weeks' notice; insurance expiring in 40 days, 4 weeks' notice).
+    /// days, 2 weeks' notice; insurance expiring in 40 days, 4 weeks' notice). Alpha's costs: travel of
+    /// 100 on 10 Feb and a lease's legal cost of 50 on 10 Jan.
     /// </summary>
     [Collection("Database")]
     public class ReportsAndEarlyWarningTests
@@ -40,6 +41,9 @@ namespace LandlordsPMP.Tests
             m_beta = Property(db, "Beta Flat", 2, today.AddDays(30), 120000m, 50000m, new DateTime(2041, 3, 1), today.AddDays(40), 4);
             foreach (int m in new[] { 1, 2, 3 }) Rent(db, m_alpha, new DateTime(Year, m, 5), 500m);
             foreach (int m in new[] { 2, 3 }) Rent(db, m_beta, new DateTime(Year, m, 1), 400m);
+            string mileage = Insert(db, "TravelType", "TravelTypeId", "Description", "Mileage");
+            Insert(db, "Travel", "TravelId", "PropertyId", m_alpha, "TravelTypeId", mileage, "DatePaid", new DateTime(Year, 2, 10), "Cost", 100m);
+            Insert(db, "LegalNProf", "LegalNProfId", "PropertyId", m_alpha, "Description", "Lease", "DatePaid", new DateTime(Year, 1, 10), "Cost", 50m);
 
             Session.GetType().GetProperty("MainForm").SetValue(Session, new Form { IsMdiContainer = true }, null);
             DataTable portfolio = db.TableDataLoad("Portfolio", new PTMDBParameterSimple("PortfolioId", m_portfolio), true);
@@ -152,7 +156,8 @@ namespace LandlordsPMP.Tests
             var window = Assert.IsType<ZalmeRel.ALVORIAReports.ReportForms.FormReportProfitAndLoss>(Assert.Single(main.MdiChildren));
             Application.DoEvents();
             Assert.Equal(1500m, Total(window.ReportData, "total_rent_income"));
-            Assert.Equal(1500m, Total(window.ReportData, "total_profit"));
+            Assert.Equal(150m, Total(window.ReportData, "total_expences"));
+            Assert.Equal(1350m, Total(window.ReportData, "total_profit"));
             window.Close();
         }
 
@@ -165,18 +170,19 @@ namespace LandlordsPMP.Tests
             p.propertyId = m_alpha;
             p.portfolioId = m_portfolio;
 
-            // (the messages of cost queries the database can't run are closed, as a user would)
             DataSet ds = null;
             PTMReportBase property = new PTMReportProfitAndLoss();
             property.ReportParameter = p;
-            WithDialogs(() => ds = property.ProcessReport(), null, null);
+            Assert.Empty(WithDialogs(() => ds = property.ProcessReport(), null, null));
             Assert.Equal(1000m, Total(ds, "total_rent_income"));   // 5 Feb + 5 Mar
+            Assert.Equal(100m, Total(ds, "total_expences"));       // the travel of 10 Feb, not the lease of 10 Jan
+            Assert.Equal(900m, Total(ds, "total_profit"));
 
             PTMReportBase portfolio = new PTMReportProfitAndLossEntirePortfolio();
             portfolio.ReportParameter = p;
-            WithDialogs(() => ds = portfolio.ProcessReport(), null, null);
+            Assert.Empty(WithDialogs(() => ds = portfolio.ProcessReport(), null, null));
             Assert.Equal(1800m, Total(ds, "total_rent_income")); // 1000 + 2 x 400
-            Assert.Equal(1800m, Total(ds, "total_profit"));
+            Assert.Equal(1700m, Total(ds, "total_profit"));
         }
 
         [Fact]
@@ -194,7 +200,26 @@ namespace LandlordsPMP.Tests
                 Click(f, "simpleButton2");
             });
             Assert.Equal(1400m, Total(ds, "total_income"));   // 5 Jan 500 + 5 Feb 500 + 1 Feb 400
-            Assert.Equal(2400m, Total(ds, "total_profit"));   // from a balance of 1000
+            Assert.Equal(150m, Total(ds, "total_expences"));  // 10 Jan 50 + 10 Feb 100
+            Assert.Equal(2250m, Total(ds, "total_profit"));   // from a balance of 1000
+        }
+
+        [Fact]
+        public void CostHistoryTotalsAndListsOnlyThePeriodsCosts()
+        {
+            DataSet ds = null;
+            PTMReportBase history = new PTMReportCostHistory();
+            history.ReportParameter = m_alpha;
+            Assert.Empty(WithDialogs(() => ds = history.ProcessReport(), "FormDialogReportCostHistory", f =>
+            {
+                SetDate(f, "dateEditStart", new DateTime(Year, 2, 1));
+                SetDate(f, "dateEditEnd", new DateTime(Year, 2, 28));
+                Click(f, "simpleButton2");
+            }));
+            Assert.Equal(100m, Total(ds, "totalGie"));   // the travel of 10 Feb, not the lease of 10 Jan
+            DataRow travel = Assert.Single(ds.Tables[1].Rows.Cast(), r => (string)r["repCostType"] == "Travel");
+            Assert.Equal("Mileage", travel["repCostName"]);
+            Assert.Equal(100m, Convert.ToDecimal(travel["repCostSum"]));
         }
 
         [Fact]
