@@ -254,17 +254,50 @@ namespace LandlordsPMP.Tests
         }
 
         [Fact]
-        public void ContactListReportHasEveryContactByNameWithItsAddressOnOneLine()
+        public void ContactListReportWindowShowsEveryContactWithItsAddressOnOneLineAndExportsIt()
         {
+            foreach (string f in Directory.GetFiles(Path.Combine(DatabaseFixture.TestFolder, "PTMRep")))
+                DatabaseFixture.ShipBesideExe(Path.Combine("PTMRep", Path.GetFileName(f)));
             List<string> messages;
             AddContact("Mill Glaziers", "", false, out messages);
-            AddContact("Harness Builders", "", true, out messages);
+            string harness = AddContact("Harness Builders", "", true, out messages);
+            PTMDBAccess db = new PTMDBAccess();
+            DataTable contact = Load("Contact", "ContactId", harness);
+            contact.Rows[0]["FName"] = "Ann";
+            contact.Rows[0]["LName"] = "Lee";
+            db.TransactionStart();
+            db.TableDataSave(contact, "ContactId", null);
+            db.TransactionCommit();
 
-            DataSet data = null;
-            Assert.Empty(Messages(() => data = new PTMReportContacts().ProcessReport()));
-            DataTable report = data.Tables[0];
-            Assert.Equal(new object[] { "Harness Builders", "Mill Glaziers" }, new object[] { report.Rows[0]["ContactName"], report.Rows[1]["ContactName"] });
-            Assert.Equal("2 Mill Lane, Hull,", report.Rows[0]["AddressFull"]);
+            // the report button of the contact manager, answering Outlook's "report or export" with the report
+            Form main = new Form { IsMdiContainer = true };
+            main.Show();
+            object session = typeof(PTMCSession).GetProperty("SessionInstance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null, null);
+            session.GetType().GetProperty("MainForm").SetValue(session, main, null);
+            Form host;
+            UCEntityContact panel = NewContactPanel(out host);
+            Assert.Single(Messages(() => typeof(UCEntityContact).GetMethod("simpleButton1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { null, EventArgs.Empty })));
+            host.Dispose();
+            Form window = Assert.IsType<ZalmeRel.ALVORIAReports.ReportForms.FormReport>(Assert.Single(main.MdiChildren));
+            Application.DoEvents();
+
+            DataDynamics.ActiveReports.Document.Document document = ((DataDynamics.ActiveReports.Viewer.Viewer)typeof(ZalmeRel.ALVORIAReports.ReportForms.FormReport)
+                .GetField("viewer1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window)).Document;
+            List<string> texts = new List<string>();
+            foreach (DataDynamics.ActiveReports.Document.Page page in document.Pages)
+                foreach (DataDynamics.ActiveReports.Document.PageItem item in page.Items) texts.Add(item.Text);
+            string shown = string.Join("|", texts.ToArray());
+            Assert.True(shown.IndexOf("Harness Builders") < shown.IndexOf("Mill Glaziers"), shown);
+            Assert.Contains("|Ann Lee|", shown);
+            Assert.Contains("|2 Mill Lane, Hull,|", shown);
+
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".html");
+            new DataDynamics.ActiveReports.Export.Html.HtmlExport().Export(document, file);
+            string html = File.ReadAllText(file);
+            File.Delete(file);
+            main.Dispose();
+            foreach (string value in new[] { "Harness Builders", "Mill Glaziers", "Ann Lee", "2 Mill Lane, Hull," })
+                Assert.Contains("<td>" + value + "</td>", html);
         }
     }
 }
