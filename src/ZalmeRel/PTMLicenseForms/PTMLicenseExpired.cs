@@ -166,15 +166,20 @@ namespace ZalmeRel.PTMLicenseForms
 
 			this.Text = PTMGUIDecorator.Instance.GetResourceDefFormated(this.Tag.ToString());
 
+			label1.Text = LicenceMessage();
+
+			this.simpleButtonOk.Click += new EventHandler(this.simpleButtonOk_Click);
+		}
+
+		/// <summary>The text of the dialog; the refunded and renewal notices give their own.</summary>
+		protected virtual string LicenceMessage()
+		{
 			// {0} is the day the licence expired, {1} the days left before the program locks.
 			Licence2Helper l2h = new Licence2Helper();
 			string expired = Licence2Provider.Licence2Data.Lic2LicenseExpireDate.ToString(PTMGUIDecorator.Instance.DateFormatFull);
 			if (l2h.Are14DaysAfterExpirationPassed)
-				label1.Text = String.Format(PTMGUIDecorator.Instance.GetResourceDefFormated("4099"), expired);
-			else
-				label1.Text = String.Format(PTMGUIDecorator.Instance.GetResourceDefFormated("4098"), expired, l2h.DaysCountTillLock);
-
-			this.simpleButtonOk.Click += new EventHandler(this.simpleButtonOk_Click);
+				return String.Format(PTMGUIDecorator.Instance.GetResourceDefFormated("4099"), expired);
+			return String.Format(PTMGUIDecorator.Instance.GetResourceDefFormated("4098"), expired, l2h.DaysCountTillLock);
 		}
 
 		private void simpleButtonOk_Click(object sender, System.EventArgs e)

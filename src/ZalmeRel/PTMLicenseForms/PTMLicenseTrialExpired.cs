@@ -180,14 +180,19 @@ namespace ZalmeRel.PTMLicenseForms
 
 			this.Text = PTMGUIDecorator.Instance.GetResourceDefFormated(this.Tag.ToString());
 
-			// A clock set back before the last run counts as expired (DVLic), and says so.
-			if (AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.Settings.LicenseLastDateRunning.CompareTo(DateTime.Now) > 0)
-				label1.Text = PTMGUIDecorator.Instance.GetResourceDefFormated("4092");
-			else
-				label1.Text = PTMGUIDecorator.Instance.GetResourceDefFormated("4091");
+			label1.Text = LicenceMessage();
 
 			this.simpleButtonOk.Click += new EventHandler(this.simpleButtonOk_Click);
 			this.simpleButtonCancel.Click += new EventHandler(this.simpleButtonCancel_Click);
+		}
+
+		/// <summary>The text of the dialog; the running trial's notice gives its own.</summary>
+		protected virtual string LicenceMessage()
+		{
+			// A clock set back before the last run counts as expired (DVLic), and says so.
+			if (AlteRix.PTMUtils.PTMUtilsCommon.PTMCSettingsProvider.Settings.LicenseLastDateRunning.CompareTo(DateTime.Now) > 0)
+				return PTMGUIDecorator.Instance.GetResourceDefFormated("4092");
+			return PTMGUIDecorator.Instance.GetResourceDefFormated("4091");
 		}
 
 		private void simpleButtonOk_Click(object sender, System.EventArgs e)
