@@ -113,6 +113,15 @@ namespace LandlordsPMP.Tests
             return said;
         }
 
+        static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control inner in AllControls(c)) yield return inner;
+            }
+        }
+
         static void Press(FormBaseEntity form, string tag)
         {
             DevExpress.XtraBars.BarButtonItem item = new DevExpress.XtraBars.BarButtonItem();
@@ -180,12 +189,46 @@ namespace LandlordsPMP.Tests
                 SaveDialog(new FormEntityPropertyRoom(), property, "textEdit1", "");
                 SaveDialog(new FormEntityPropertyRRIRate(), property, "spinEditSrc", 10m);
                 SaveDialog(new FormEntityPropertyMaintenanceFixxes(), property, "textEdit1", "Shower", "dateEdit1", DateTime.Today.AddDays(30));
+                // Its grid joins the fee types, so a fee without one would never be listed
+                SaveDialog(new FormEntityPropertySellingFee(), property, "spinEditSrc", 250m);
             });
 
-            Assert.Equal(0, Count("select count(*) from Room") + Count("select count(*) from Rate") + Count("select count(*) from PropertyMaintenance"));
+            Assert.Equal(0, Count("select count(*) from Room") + Count("select count(*) from Rate") + Count("select count(*) from PropertyMaintenance") + Count("select count(*) from SellingFee"));
+            Assert.Contains("Fee", said);
             Assert.Contains("Room name", said);
             Assert.Contains("Rate type", said);
             Assert.Contains("future", said);
+        }
+
+        [Fact]
+        public void ThePropertysPictureIsPickedKeptAndCleared()
+        {
+            string property = Start("5 Ash Row");
+            string picture = Path.Combine(Path.GetTempPath(), "property_test.png");
+            using (Bitmap b = new Bitmap(20, 10)) b.Save(picture);
+
+            foreach (string tag in new[] { "1045", "1046" })
+            {
+                UCEntityPropertyDetail detail = new UCEntityPropertyDetail();
+                detail.EntityDataLoad(property);
+                Assert.Equal(tag == "1046", ((PictureBox)Field(detail, "pictureBox1")).Image != null);
+                // The file dialog is answered with the picture's path, as a user types it
+                Timer timer = new Timer { Interval = 200 };
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToList())
+                    {
+                        AllControls(f).OfType<ComboBox>().First(x => x.DropDownStyle == ComboBoxStyle.DropDown).Text = picture;
+                        AllControls(f).OfType<Button>().First(x => x.Text.Contains("Open")).PerformClick();
+                    }
+                };
+                timer.Start();
+                Call(detail, "EventHandlerButtonClick", Field(detail, tag == "1045" ? "simpleButtonImageAdd" : "simpleButtonImageClear"), EventArgs.Empty);
+                timer.Dispose();
+                Assert.True(detail.EntityDataSave());
+                detail.Dispose();
+            }
+            Assert.Equal("", new PTMDBAccess().TableDataLoad("PropertyDetail", new PTMDBParameterSimple("PropertyId", property), false).Rows[0]["PropertyImage"]);
         }
 
         [Fact]
