@@ -343,7 +343,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 					if (r["TenancyUtilityId"].ToString() == utilityId)
 						row = r;
 			}
-			uiLookUpSelectorType.EditValue	= row == null ? null : row["TenancyUtilityTypeId"];
+			uiLookUpSelectorType.EditValue	= row == null ? DBNull.Value : row["TenancyUtilityTypeId"];
 			dateEditDate.EditValue			= row == null ? (object)DateTime.Today : row["TenancyUtilityDate"];
 			textEditReading.EditValue		= row == null ? "" : row["TenancyUtilityReading"].ToString();
 			memoEditNote.EditValue			= row == null ? "" : row["TenancyUtilityNote"].ToString();
