@@ -292,6 +292,51 @@ namespace LandlordsPMP.Tests
             Assert.Equal(2, Convert.ToInt32(Query("select count(*) from TenantHistory where TenantId = @PARAM_1", tenantId).Rows[0][0]));
         }
 
+        [Fact]
+        public void AnEditOnTheTenancyUtilitiesTabChangesOnlyThePickedReading()
+        {
+            string propertyId;
+            string tenantId = NewPortfolioPropertyTenant(out propertyId);
+            string tenancy = NewTenancy(tenantId, propertyId, new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), 650m, "4");
+            using (FormEntityTenantTenancyAgreement agreement = new FormEntityTenantTenancyAgreement())
+            using (DialogAnswerer answers = new DialogAnswerer(f => f.Close()))
+            {
+                agreement.EntityForeignKeyValue = tenantId;
+                agreement.EntityPrimaryKeyValue = tenancy;
+                agreement.Show();
+                Call(agreement, "uiTabPage1_TabPageEvent", Member(agreement, "uiTabPage1"), new PTMEControlEventArgs("1495"));
+                object utilities = Member(agreement, "ucEntityTenancyUtility1");
+                AlteRix.PTMUI.UILookUpSelector type = (AlteRix.PTMUI.UILookUpSelector)Member(utilities, "uiLookUpSelectorType");
+                DevExpress.XtraEditors.TextEdit reading = (DevExpress.XtraEditors.TextEdit)Member(utilities, "textEditReading");
+                Action<string, int, string> save = (t, days, value) =>
+                {
+                    if (t != null) type.EditValue = t;
+                    ((DevExpress.XtraEditors.DateEdit)Member(utilities, "dateEditDate")).EditValue = DateTime.Today.AddDays(-days);
+                    reading.EditValue = value;
+                    ((Button)Member(utilities, "simpleButtonSave")).PerformClick();
+                };
+                save("id002G", 10, "01234.5");
+                ((Button)Member(utilities, "simpleButtonAdd")).PerformClick();
+                Assert.Equal(DBNull.Value, type.EditValue);
+                save("id003E", 1, "5678");
+
+                // Picking a reading in the list brings it into the editors, and saving changes it alone
+                DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)((DevExpress.XtraGrid.GridControl)Member(utilities, "gridControl1")).MainView;
+                foreach (string picked in new[] { "id003E", "id002G" })
+                {
+                    view.FocusedRowHandle = view.GetDataRow(0)["TenancyUtilityTypeId"].Equals(picked) ? 0 : 1;
+                    Assert.Equal(picked, type.EditValue);
+                    Assert.Equal(picked == "id002G" ? "01234.5" : "5678", reading.Text);
+                }
+                save(null, 10, "01300.0");
+                Assert.Empty(answers.Messages);
+            }
+            DataTable rows = Query("select TenancyUtilityTypeId, TenancyUtilityReading from TenancyUtility where TenancyUtilityTenancyId = @PARAM_1 order by TenancyUtilityTypeId", tenancy);
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal("01300.0", rows.Rows[0][1]);
+            Assert.Equal("5678", rows.Rows[1][1]);
+        }
+
         static int RentRows(PTMReportBase report, object parameter)
         {
             report.ReportParameter = parameter;

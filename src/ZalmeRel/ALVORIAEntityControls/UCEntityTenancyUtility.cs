@@ -280,6 +280,8 @@ namespace ZalmeRel.ALVORIAEntityControls
 		{
 			base.DecorateLayout();
 			PTMGUIDecorator.Instance.DecorateGridAndInitColumns(this.gridControl1, "TenancyUtility", false);
+			// The decorator gives the grid a view of its own, the list the user sees; the row picking follows it
+			gridView1 = gridControl1.MainView as DevExpress.XtraGrid.Views.Grid.GridView;
 		}
 
 		/// <summary>
