@@ -458,8 +458,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 			DataTable table = accessor.TableDataLoadFreeSQL(SQLScript, "TenantRent", null);
 			this.FillGridWithData(gridControl1, table, true);
 
-			// The total is formatted into label1, whose text DecorateLayout set to resource 5112
-			// as a format string.
+			// The total is formatted into label1 from resource 5112.
 			decimal total = 0;
 			for (int rowIndex = 0; rowIndex < table.Rows.Count; rowIndex++)
 			{
@@ -474,7 +473,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 			}			
 
 			//Decorate the captions
-			this.label1.Text = string.Format(this.label1.Text, total);
+			this.label1.Text = string.Format(PTMGUIDecorator.Instance.GetResourceDef("5112").resourceText, total);
 		}
 
 		/// <summary>
@@ -551,7 +550,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 			}
 
 			//Decorate the captions
-			this.label2.Text = string.Format(this.label2.Text, total);
+			this.label2.Text = string.Format(PTMGUIDecorator.Instance.GetResourceDef("5113").resourceText, total);
 		}
 
 		/// <summary>
@@ -582,8 +581,8 @@ namespace ZalmeRel.ALVORIAEntityControls
 
 			//Decorate the captions
 			this.label1.Text = PTMGUIDecorator.Instance.GetResourceDef("5112").resourceText;
-			// These texts are format strings that the load methods fill with totals. Formatting
-			// consumes the placeholder, so they must be reset here before each reload.
+			// These texts are format strings; the load methods format each reload's totals from
+			// the resources themselves.
 			this.label2.Text = PTMGUIDecorator.Instance.GetResourceDef("5113").resourceText;
 		}
 
