@@ -165,6 +165,8 @@ namespace ZalmeRel.ALVORIAEntityForms
 			// The handler is attached here, after layout and toolbar setup, so every later
 			// activation reloads the data.
 			this.Activated += new System.EventHandler(this.FormMainEarlyWarningEdit_Activated);
+			// Mono raises no Activated for an MDI child that is shown, so the grids are filled here too.
+			ucEarlyWarningEditStatus1.EntityDataLoad("");
 			this.Text = PTMGUIDecorator.Instance.GetResourceDef(this.Tag.ToString()).resourceText;
 		}
 
