@@ -228,7 +228,7 @@ namespace LandlordsPMP.Tests
         [Fact]
         public void DeleteIsRefusedWithAWrongPasswordAndTakesThePropertiesWithTheRightOne()
         {
-            string id = RunWizard("Alpha", "abc", "Flat 1");
+            string id = RunWizard("Alpha", "Abc1", "Flat 1");
             using (Form main = MainForm())
             using (Form host = new Form())
             {
@@ -239,11 +239,11 @@ namespace LandlordsPMP.Tests
                 control.EntityDataLoad(id);
 
                 bool deleted = true;
-                WithAnswers("abd", () => deleted = control.EntityDataDelete());
+                WithAnswers("Abd1", () => deleted = control.EntityDataDelete());
                 Assert.False(deleted);
                 Assert.NotNull(Portfolio("Alpha"));
 
-                WithAnswers("abc", () => deleted = control.EntityDataDelete());
+                WithAnswers("Abc1", () => deleted = control.EntityDataDelete());
                 Assert.True(deleted);
                 Assert.Null(Portfolio("Alpha"));
                 Assert.Equal(0, new PTMDBAccess().TableDataLoad("PropertyDetail", new PTMDBParameterSimple("PortfolioId", id), false).Rows.Count);

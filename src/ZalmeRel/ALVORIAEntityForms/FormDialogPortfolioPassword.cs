@@ -234,7 +234,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 		private void VerifyPassword()
 		{
 			string password = this.textEdit1.Text;
-			if (!password.ToLower().Equals(m_strPass))
+			if (!password.ToLower().Equals(m_strPass.ToLower()))
 			{
 				MessageBox.Show(this, PTMGUIDecorator.Instance.GetResourceDef("5012").resourceText,
 					PTMGUIDecorator.Instance.GetApplicationTitle,
