@@ -443,10 +443,10 @@ namespace ZalmeRel.ALVORIAEntityForms
 					// The bytes are read from the full path before the path is cut down to the
 					// bare name.
 					doInsertBinaryData(filename);
-					// Keeps the text after the last backslash, for example C:\Docs\lease.pdf gives
-					// lease.pdf. With no backslash, LastIndexOf returns -1 and the whole string is
-					// kept.
-					filename=filename.Substring(filename.LastIndexOf(@"\")+1);
+					// Keeps the text after the last backslash or directory separator, for example
+					// C:\Docs\lease.pdf gives lease.pdf. With neither, LastIndexOfAny returns -1 and
+					// the whole string is kept.
+					filename=filename.Substring(filename.LastIndexOfAny(new char[] { '\\', System.IO.Path.DirectorySeparatorChar })+1);
 					this.textEdit1.EditValue=filename;
 					m_EntityData.Tables[m_EntityTableName].Rows[0]["SysBinariesFileName"]=filename;
 				}

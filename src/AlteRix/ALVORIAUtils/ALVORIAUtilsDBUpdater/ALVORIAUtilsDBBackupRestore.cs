@@ -127,9 +127,9 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 
                  }
 
-                // Shows only the file name after the last backslash; a path without one gives the
-                // whole string.
-                String databaseBackupFile = databaseBackupPath.Substring(databaseBackupPath.LastIndexOf(@"\") + 1);
+                // Shows only the file name after the last backslash or directory separator; a path
+                // without either gives the whole string.
+                String databaseBackupFile = databaseBackupPath.Substring(databaseBackupPath.LastIndexOfAny(new char[] { '\\', System.IO.Path.DirectorySeparatorChar }) + 1);
 
                 String strMsg = PTMGUIDecorator.Instance.GetResourceDef("5058").resourceText;
                 strMsg = String.Format(strMsg, databaseBackupFile);
