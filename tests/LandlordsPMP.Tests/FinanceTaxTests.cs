@@ -131,6 +131,55 @@ namespace LandlordsPMP.Tests
             Assert.Equal(100000m - 1800m - 5000m, Outstanding("m1"));
         }
 
+        /// <summary>
+        /// New and Save in the finance manager, the property picked in its selector: with no start
+        /// typed the mortgage starts today; either way it ends its term later and offsets its interest.
+        /// </summary>
+        [Fact]
+        public void ANewMortgageStartsTodayOrOnItsDateAndEndsAfterItsTerm()
+        {
+            Form main = new Form { IsMdiContainer = true };
+            object session = typeof(PTMCSession).GetProperty("SessionInstance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null, null);
+            session.GetType().GetProperty("MainForm").SetValue(session, main, null);
+            FormMainFinance finance = new FormMainFinance { MdiParent = main };
+            main.Show();
+            finance.Show();
+            object mortgage = Member(finance, "ucEntityFinanceManagerMain1");
+            Timer answer = new Timer { Interval = 100 };
+            answer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is FormDialogSelectorCommon && f.Visible) { ((Button)f.Controls.Find("simpleButton2", true)[0]).PerformClick(); return; }
+                    if (f.Modal && f.Visible) { f.DialogResult = DialogResult.No; return; }
+                }
+            };
+            answer.Start();
+            foreach (DateTime start in new[] { DateTime.Today, new DateTime(2023, 1, 1) })
+            {
+                Press(finance, "1011");
+                Enter(mortgage, "textEdit1", "NEW " + start.Year);
+                if (start != DateTime.Today) Enter(mortgage, "dateEdit2", start);
+                Enter(mortgage, "spinEdit2", 90000m);
+                Enter(mortgage, "spinEdit1", 25m);
+                Enter(mortgage, "spinEdit3", 4m);
+                Press(finance, "1012");
+                DataRow saved = Query("select * from MortgageAndLoan where Reference = @PARAM_1", "NEW " + start.Year).Rows[0];
+                Assert.Equal(start, Convert.ToDateTime(saved["StartDate"]).Date);
+                Assert.Equal(start.AddYears(25), Convert.ToDateTime(saved["EndDate"]).Date);
+                Assert.True(Convert.ToBoolean(saved["OffsetInterestAgainstRentalIncome"]));
+            }
+            answer.Dispose();
+            main.Dispose();
+        }
+
+        static void Press(Form form, string tag)
+        {
+            DevExpress.XtraBars.BarButtonItem item = new DevExpress.XtraBars.BarButtonItem();
+            item.Tag = tag;
+            form.GetType().GetMethod("EventHandlerToolbarItemClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, new DevExpress.XtraBars.ItemClickEventArgs(item) });
+        }
+
         [Fact]
         public void RateHistoryAppliesTheLatestChangeOnOrBeforeTheDate()
         {

@@ -2,6 +2,7 @@
 // control that hosts the matching Windows Forms control and holds its value in EditValue.
 using System;
 using System.ComponentModel;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
@@ -65,10 +66,12 @@ namespace DevExpress.XtraEditors {
 
 		public RepositoryItem Properties { get { return properties; } }
 
+		/// <summary>A value that code puts in reaches the bound row as a user's edit does; the value
+		/// a binding reads from its row is the row's already and is not written back.</summary>
 		[Bindable(true)]
 		public virtual object EditValue {
 			get { return editValue; }
-			set { SetEditValue(value, false); }
+			set { SetEditValue(value, !RowHolds(value)); }
 		}
 		public event EventHandler EditValueChanged;
 		public event ChangingEventHandler EditValueChanging;
@@ -84,8 +87,9 @@ namespace DevExpress.XtraEditors {
 			}
 			editValue = e.NewValue;
 			UpdateDisplay();
-			OnEditValueChanged();
+			// The row has the value before the handlers run, so their changes to it can't read the old one back
 			if(byUser) WriteBoundValue();
+			OnEditValueChanged();
 			return true;
 		}
 		static bool SameValue(object a, object b) {
@@ -100,6 +104,19 @@ namespace DevExpress.XtraEditors {
 					b.WriteValue();
 			}
 		}
+
+		bool RowHolds(object value) {
+			foreach(Binding b in DataBindings) {
+				DataRowView row = writtenBindings.Contains(b) && b.BindingManagerBase != null && b.BindingManagerBase.Count > 0 ? b.BindingManagerBase.Current as DataRowView : null;
+				if(row == null) continue;
+				object held = row[b.BindingMemberInfo.BindingField];
+				if(IsEmpty(value) || IsEmpty(held)) return IsEmpty(value) == IsEmpty(held);
+				try { return held.Equals(Convert.ChangeType(value, held.GetType())); } catch(Exception) { return false; }
+			}
+			return true;
+		}
+
+		static bool IsEmpty(object value) { return value == null || value == DBNull.Value || "".Equals(value); }
 
 		/// <summary>Bindings that a user's edit writes to their row. The editor writes them itself, on a
 		/// real change only, so a focus change (Mono pushes every binding on validation) writes nothing.</summary>
