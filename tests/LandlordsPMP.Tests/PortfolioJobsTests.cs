@@ -164,6 +164,9 @@ namespace LandlordsPMP.Tests
                 List<string> ids = new List<string>();
                 foreach (object item in list.Items) ids.Add(((DataRowView)item)["PortfolioId"].ToString());
                 Assert.Contains(id, ids);
+                // It opens on the first portfolio, and OK makes that one current
+                Find<Button>(select, "simpleButtonOk").PerformClick();
+                Assert.Equal(ids[0], Session.Portfolio.PortfolioID);
             }
         }
 

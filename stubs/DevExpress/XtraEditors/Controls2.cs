@@ -150,6 +150,13 @@ namespace DevExpress.XtraEditors {
 		void StyleControllerChanged(object sender, EventArgs e) { if(styleController != null) styleController.Appearance.ApplyTo(this); }
 		public void BeginInit() { }
 		public void EndInit() { }
+
+		/// <summary>A list bound to a data source has its first row selected; Mono's list drops the
+		/// selection when its display or value member changes.</summary>
+		protected override void OnDataSourceChanged(EventArgs e) { base.OnDataSourceChanged(e); SelectFirst(); }
+		protected override void OnDisplayMemberChanged(EventArgs e) { base.OnDisplayMemberChanged(e); SelectFirst(); }
+		protected override void OnValueMemberChanged(EventArgs e) { base.OnValueMemberChanged(e); SelectFirst(); }
+		void SelectFirst() { if(DataSource != null && SelectedIndex < 0 && Items.Count > 0) SelectedIndex = 0; }
 	}
 
 	/// <summary>A checked list box whose Items are CheckedListBoxItems; their check state shows in the list.</summary>
