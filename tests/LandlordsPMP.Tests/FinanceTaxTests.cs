@@ -140,6 +140,7 @@ namespace LandlordsPMP.Tests
         {
             Form main = new Form { IsMdiContainer = true };
             object session = typeof(PTMCSession).GetProperty("SessionInstance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null, null);
+            object shownMain = session.GetType().GetProperty("MainForm").GetValue(session, null);
             session.GetType().GetProperty("MainForm").SetValue(session, main, null);
             FormMainFinance finance = new FormMainFinance { MdiParent = main };
             main.Show();
@@ -171,6 +172,7 @@ namespace LandlordsPMP.Tests
             }
             answer.Dispose();
             main.Dispose();
+            session.GetType().GetProperty("MainForm").SetValue(session, shownMain, null);
         }
 
         static void Press(Form form, string tag)

@@ -61,7 +61,8 @@ namespace DevExpress.XtraEditors {
 
 		/// <summary>Makes the typed text the editor's value; a text that does not parse brings the old value back.</summary>
 		internal void CommitText() {
-			if(Properties.ReadOnly || !TextIsValue) return;
+			// A text that only shows the value (nothing typed) leaves it as it is
+			if(Properties.ReadOnly || !TextIsValue || Inner.Text == FormatValue(EditValue, true) || Inner.Text == FormatValue(EditValue, false)) return;
 			object value;
 			if(!ParseText(Inner.Text, out value)) {
 				UpdateDisplay();
