@@ -142,20 +142,27 @@ namespace LandlordsPMP.Tests
             object session = typeof(PTMCSession).GetProperty("SessionInstance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null, null);
             object shownMain = session.GetType().GetProperty("MainForm").GetValue(session, null);
             session.GetType().GetProperty("MainForm").SetValue(session, main, null);
-            FormMainFinance finance = new FormMainFinance { MdiParent = main };
-            main.Show();
-            finance.Show();
-            object mortgage = Member(finance, "ucEntityFinanceManagerMain1");
+            new PTMDBAccess().PTMDBExecuteFreeSQL("delete from MortgageAndLoan");
+            int asked = 0;
             Timer answer = new Timer { Interval = 100 };
             answer.Tick += delegate
             {
                 foreach (Form f in Application.OpenForms)
                 {
                     if (f is FormDialogSelectorCommon && f.Visible) { ((Button)f.Controls.Find("simpleButton2", true)[0]).PerformClick(); return; }
-                    if (f.Modal && f.Visible) { f.DialogResult = DialogResult.No; return; }
+                    if (f.Modal && f.Visible) { asked++; f.DialogResult = DialogResult.No; return; }
                 }
             };
             answer.Start();
+            main.Show();
+            // With no mortgage yet, an untouched manager closes and goes to New without asking to save
+            FormMainFinance untouched = new FormMainFinance { MdiParent = main };
+            untouched.Show();
+            Press(untouched, "1014");
+            Assert.True(untouched.IsDisposed);
+            FormMainFinance finance = new FormMainFinance { MdiParent = main };
+            finance.Show();
+            object mortgage = Member(finance, "ucEntityFinanceManagerMain1");
             foreach (DateTime start in new[] { DateTime.Today, new DateTime(2023, 1, 1) })
             {
                 Press(finance, "1011");
@@ -170,6 +177,7 @@ namespace LandlordsPMP.Tests
                 Assert.Equal(start.AddYears(25), Convert.ToDateTime(saved["EndDate"]).Date);
                 Assert.True(Convert.ToBoolean(saved["OffsetInterestAgainstRentalIncome"]));
             }
+            Assert.Equal(0, asked);
             answer.Dispose();
             main.Dispose();
             session.GetType().GetProperty("MainForm").SetValue(session, shownMain, null);

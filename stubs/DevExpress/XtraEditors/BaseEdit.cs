@@ -66,18 +66,19 @@ namespace DevExpress.XtraEditors {
 
 		public RepositoryItem Properties { get { return properties; } }
 
-		/// <summary>A value that code puts in reaches the bound row as a user's edit does; the value
-		/// a binding reads from its row is the row's already and is not written back.</summary>
+		/// <summary>A value that code puts in reaches the bound row, but it is not a user's edit and raises
+		/// no Parse; the value a binding reads from its row is the row's already and is not written back.</summary>
 		[Bindable(true)]
 		public virtual object EditValue {
 			get { return editValue; }
-			set { SetEditValue(value, !RowHolds(value)); }
+			set { ChangeEditValue(value, false, !RowHolds(value)); }
 		}
 		public event EventHandler EditValueChanged;
 		public event ChangingEventHandler EditValueChanging;
 
 		/// <summary>Sets the value; false when EditValueChanging cancelled it (the old value stays).</summary>
-		internal bool SetEditValue(object value, bool byUser) {
+		internal bool SetEditValue(object value, bool byUser) { return ChangeEditValue(value, byUser, false); }
+		bool ChangeEditValue(object value, bool byUser, bool byCode) {
 			if(SameValue(value, editValue)) return true;
 			ChangingEventArgs e = new ChangingEventArgs(editValue, value);
 			EditValueChanging?.Invoke(this, e);
@@ -88,7 +89,7 @@ namespace DevExpress.XtraEditors {
 			editValue = e.NewValue;
 			UpdateDisplay();
 			// The row has the value before the handlers run, so their changes to it can't read the old one back
-			if(byUser) WriteBoundValue();
+			if(byUser || byCode) WriteBoundValue(byUser);
 			OnEditValueChanged();
 			return true;
 		}
@@ -98,10 +99,12 @@ namespace DevExpress.XtraEditors {
 		}
 		protected virtual void OnEditValueChanged() { EditValueChanged?.Invoke(this, EventArgs.Empty); }
 
-		void WriteBoundValue() {
+		void WriteBoundValue(bool byUser) {
 			foreach(Binding b in DataBindings) {
-				if(writtenBindings.Contains(b) && b.BindingManagerBase != null && b.BindingManagerBase.Count > 0)
-					b.WriteValue();
+				if(!writtenBindings.Contains(b) || b.BindingManagerBase == null || b.BindingManagerBase.Count == 0) continue;
+				DataRowView row = b.BindingManagerBase.Current as DataRowView;
+				if(byUser || row == null) b.WriteValue();
+				else row[b.BindingMemberInfo.BindingField] = IsEmpty(editValue) ? DBNull.Value : editValue;
 			}
 		}
 
