@@ -30,7 +30,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 			@"
 			select
 				MortgageAndLoanPayment.MALPaymentMortgageId			as MortgageId,
-				(select max(Contact.ContactName) from Contact where ContactId = Contact.ContactId)	as ContactName,
+				(select max(Contact.ContactName) from Contact where MortgageAndLoan.ContactId = Contact.ContactId)	as ContactName,
 				max(MortgageAndLoan.Amount)							as Amount,
 				max(MortgageAndLoan.StartDate)						as StartDate,
 				max(MortgageAndLoan.EndDate)						as EndDate,
@@ -41,7 +41,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 				from
 					TypeMortgageAndLoanPayment
 				where
-					TypeMLPaymentId = TypeMortgageAndLoanPayment.TypeMLPaymentId)	as TypeMLPaymentName,
+					MortgageAndLoan.TypeMLPaymentId = TypeMortgageAndLoanPayment.TypeMLPaymentId)	as TypeMLPaymentName,
 				sum(MortgageAndLoanPayment.MALPaymentInterest)		as MALPaymentInterest,
 				sum(MortgageAndLoanPayment.MALPaymentRepayment)		as MALPaymentRepayment
 			from
@@ -54,6 +54,8 @@ namespace ZalmeRel.PTMReports.ReportClasses
 			and MortgageAndLoanPayment.MALPaymentDate		<= @PARAM_3
 			group by
 				MALPaymentMortgageId,
+				MortgageAndLoan.ContactId,
+				MortgageAndLoan.TypeMLPaymentId,
 				StartDate
 			order by
 				StartDate
