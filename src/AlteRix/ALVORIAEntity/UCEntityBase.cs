@@ -337,13 +337,12 @@ namespace AlteRix.ALVORIAEntity
 				DevExpress.XtraEditors.DateEdit ctrlDate = b.Control as DevExpress.XtraEditors.DateEdit;
 				if(orgDateValue == null && ctrlDate.EditValue == null)
 				{
-					m_IsDataModified = false;
 					return;
 				}
-				// The flag is assigned here rather than only raised, so a date that matches the
-				// loaded value sets it back to false, even after an earlier edit in another
-				// control raised it.
-				m_IsDataModified = orgDateValue.Equals(ctrlDate.EditValue) ? false : true;
+				// The flag is only raised here, never cleared, so a date that matches the
+				// loaded value keeps an earlier edit in another control.
+				if(!orgDateValue.Equals(ctrlDate.EditValue))
+					m_IsDataModified = true;
 				return;
 			}
 			//standard data
