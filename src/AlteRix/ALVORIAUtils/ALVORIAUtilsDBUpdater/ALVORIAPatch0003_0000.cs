@@ -112,9 +112,9 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 
 
 
-			// Everything from here to the currency inserts shares one try block, so the first
-			// failing statement skips all later steps in the block, including the SysCurrency
-			// rows.
+			// The Contact steps, the Portfolio column with its en-GB default and the currency steps
+			// each have their own try block, so a failing statement skips only the later steps of
+			// its own block.
 			try
 			{
 
@@ -154,6 +154,14 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 
 				db.PTMDBExecuteFreeSQL(sql);
 
+			}
+			catch 
+			{
+			}
+
+			try
+			{
+
 			#endregion
 			
 
@@ -171,6 +179,14 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
 				sql = "UPDATE Portfolio SET PortfolioCurrency = 'en-GB'";
 
 				db.PTMDBExecuteFreeSQL(sql);
+
+			}
+			catch 
+			{
+			}
+
+			try
+			{
 
 
 
