@@ -66,6 +66,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                 PTMCSettingsProvider.Settings.LatestNewMajorVersion = 0;
 
                 PTMDBAccess pTMDBAccess = new PTMDBAccess();
+                bool bCommitted = false;
                 System.Data.DataTable _dt = pTMDBAccess.TableDataLoad("SysVersion", null, false);
                 // Assumes SysVersion holds at least one row; an empty table throws here, outside
                 // the try.
@@ -75,6 +76,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                     pTMDBAccess.TransactionStart();
                     pTMDBAccess.TableDataSave(_dt, "VersionId", null);
                     pTMDBAccess.TransactionCommit();
+                    bCommitted = true;
 
                     // Reset to -1 after the save, so the session's stored version is not reused.
                     PTMCSession.DBVersion = -1;
@@ -94,7 +96,11 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                 }
                 catch
                 {
-                    pTMDBAccess.TransactionRollBack();
+                    if (!bCommitted)
+                    {
+                        pTMDBAccess.TransactionRollBack();
+                    }
+                    throw;
                 }
             }
         }
