@@ -125,10 +125,10 @@ namespace AlteRix.PTMUI
                         }
                         if ( this.m_buttonAlignment == HorizontalAlignment.Left )
                         {
-                            // Left alignment moves forward before placing, so even the first
-                            // control starts one width plus the gap from the left edge, not at 0.
-                            nOffSetY += childControl.Width + this.m_nOffSetH + this.DockPadding.Left;
-                            childControl.Left = nOffSetY;
+                            // Left alignment places each control, then moves forward by its width
+                            // plus the gap, so the first control starts at the left edge.
+                            childControl.Left = nOffSetY + this.DockPadding.Left;
+                            nOffSetY += childControl.Width + this.m_nOffSetH;
                         }
                     }
                     else 
