@@ -169,10 +169,11 @@ namespace AlteRix.PTMUI
                     DevExpress.XtraEditors.Controls.EditorButton edb = new DevExpress.XtraEditors.Controls.EditorButton();
                     edb.Tag = EDIT_BUTTON_SHOW_FORM;
                     lookUpEdit1.Properties.Buttons.Add(edb);
+                    lookUpEdit1.ButtonClick -= new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(lookUpEdit1_ButtonClick);
                     lookUpEdit1.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(lookUpEdit1_ButtonClick);
                 }
-                // Passing false removes the edit button again. A later true adds it back and
-                // attaches a second ButtonClick handler.
+                // Passing false removes the edit button again. A later true adds it back, and the
+                // ButtonClick handler stays attached only once.
                 if ((value == false) && (lookUpEdit1.Properties.Buttons.Count == 2))
                     lookUpEdit1.Properties.Buttons.RemoveAt(1);
             }
