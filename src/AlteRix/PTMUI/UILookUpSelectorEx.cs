@@ -445,8 +445,7 @@ namespace AlteRix.PTMUI
             this.UILookUpSelectorEx_Resize(null, null);
    
             // This runs after binding when the form binds in its constructor. Columns.Clear
-            // removes any grid columns built before Load, and LoadAndBindData rebuilds them only
-            // on the next load.
+            // runs only when no table has been bound yet, so columns built before Load are kept.
             this.ActionInit();
         }
         #endregion
@@ -455,6 +454,8 @@ namespace AlteRix.PTMUI
         private void ActionInit()
         {
             this.popupContainerEdit1.Text = "";
+            if (this.m_EditValue != null)
+                this.ActionChangesReject();
 
             //adding the combo button
             this.popupContainerEdit1.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
@@ -503,7 +504,8 @@ namespace AlteRix.PTMUI
             this.gridView1.PaintStyleName = "Flat";
 
             //clear old columns
-            this.gridView1.Columns.Clear();
+            if (this.m_dtTableMain == null)
+                this.gridView1.Columns.Clear();
 
             //bind the garid to the existing DataTable
             this.gridControl1.DataSource = this.m_dtTableMain;
@@ -520,7 +522,7 @@ namespace AlteRix.PTMUI
             this.m_condition = this.m_condition.Replace("'", "");
 
             //apply filtering
-            this.m_dtTableMain.DefaultView.RowFilter =  this.m_columnNameToDisplay + " like '" + this.m_condition + "%'";
+            this.m_dtTableMain.DefaultView.RowFilter =  this.m_columnNameToDisplay + " like '" + EscapeLikeValue(this.m_condition) + "%'";
             
             //this prevents default bahaviour for the popup to be displayed BEHING this one
             if ( !this.m_bPopupOpened)
@@ -536,7 +538,7 @@ namespace AlteRix.PTMUI
             else	//sanitaze method
             {
                 this.m_condition = this.m_condition.Replace("'", "");
-                this.m_dtTableMain.DefaultView.RowFilter = this.m_columnNameToDisplay + " like '" + this.m_condition + "%'";
+                this.m_dtTableMain.DefaultView.RowFilter = this.m_columnNameToDisplay + " like '" + EscapeLikeValue(this.m_condition) + "%'";
             }
 
             //empty table, restore criteira..
@@ -547,7 +549,7 @@ namespace AlteRix.PTMUI
                 {
                     //no matching found ...
                     this.m_condition = this.m_condition.Substring(0, this.m_condition.Length - 1); 
-                    this.m_dtTableMain.DefaultView.RowFilter = this.m_columnNameToDisplay + " like '" + this.m_condition + "%'";  
+                    this.m_dtTableMain.DefaultView.RowFilter = this.m_columnNameToDisplay + " like '" + EscapeLikeValue(this.m_condition) + "%'";  
                 }
 
                 //restore the last working row ID
@@ -561,6 +563,22 @@ namespace AlteRix.PTMUI
 			}
         }
         
+        /// <summary>
+        /// Wraps like wildcard and bracket characters in brackets so they match literally
+        /// </summary>
+        private static String EscapeLikeValue(String value)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                if (c == '[' || c == ']' || c == '*' || c == '%')
+                    sb.Append('[').Append(c).Append(']');
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
         /// <summary>
         /// Method returns particular cell of the grid using begin bound Entity at particular column name
         /// </summary>
