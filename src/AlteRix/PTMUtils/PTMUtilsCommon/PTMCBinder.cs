@@ -42,10 +42,10 @@ namespace AlteRix.PTMUtils.PTMUtilsCommon {
 					//Check Date Value
 					if(aField is DateEdit) {
 						DateEdit date = aField as DateEdit;
-						// A null date (DBNull) is allowed here; only a filled date earlier than
+						// A null or DBNull date is allowed here; only a filled date earlier than
 						// 1800-01-01 stops validation, and it stops at once without checking the
 						// remaining fields.
-						if(date.EditValue != System.DBNull.Value && date.DateTime.CompareTo(dDateMin) < 0) {
+						if(date.EditValue != null && date.EditValue != System.DBNull.Value && date.DateTime.CompareTo(dDateMin) < 0) {
 							MessageBox.Show(AFormDecorator.GetResourceDef("5018").resourceText + controlDef.resourceText, AFormDecorator.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							return false;
 						}
