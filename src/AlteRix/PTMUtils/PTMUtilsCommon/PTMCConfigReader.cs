@@ -217,6 +217,10 @@ namespace AlteRix.PTMUtils.PTMUtilsCommon
                 LoadXMLFile();
             }
             
+            // Caption and report tables are rebuilt on every read.
+            m_htControlRes = null;
+            m_htReportRes = null;
+
             // Common captions are read before databound captions into the same table, so an id
             // present in both sections makes the second Add throw.
             ReadCaptionsMessages();
@@ -263,8 +267,7 @@ namespace AlteRix.PTMUtils.PTMUtilsCommon
 		private void ReadReportCaptions()
 		{
 			 
-			// The table is kept across calls, so calling ReadConfiguration twice makes Add throw
-			// on the first repeated report id.
+			// ReadConfiguration clears the table before each read, so it is created anew here.
 			if(this.m_htReportRes==null)
 			{
 				m_htReportRes = new Hashtable();
