@@ -73,10 +73,15 @@ CREATE TABLE PropertyTask
 
             try
             {
-                // The index and the TenantRentManagement table share one try block, so if the
-                // index already exists, the table creation after it is skipped too.
+                // The index and the TenantRentManagement table have separate try blocks, so if the
+                // index already exists, the table creation after it still runs.
                 sqlQuery = @"CREATE INDEX PropertyId ON PropertyTask(PropertyId ASC)";
                 objDBAccess.PTMDBExecuteFreeSQL(sqlQuery);
+            }
+            catch { }
+
+            try
+            {
 
 
                 sqlQuery = @"
