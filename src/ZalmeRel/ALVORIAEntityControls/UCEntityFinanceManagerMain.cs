@@ -1694,7 +1694,10 @@ namespace ZalmeRel.ALVORIAEntityControls
 
 			if (bProceed)
 			{
-				this.EntityDataSave ();
+				if (!this.EntityDataSave ())
+				{
+					return;
+				}
 			}
 
 			// show it
