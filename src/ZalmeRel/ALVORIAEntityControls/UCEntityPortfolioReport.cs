@@ -381,8 +381,9 @@ namespace ZalmeRel.ALVORIAEntityControls
             {
                 if (objAccess.TransactionIsRunning)
                     objAccess.TransactionRollBack();
+                return false;
             }
-			// Returns false only when form validation fails.
+			// Returns false when form validation or the save fails.
 			return true;
 		}
 
