@@ -311,7 +311,11 @@ namespace ZalmeRel.ALVORIAEntityControls
 			{
 				// Only a double click that TestForValidClick accepts opens the row; other clicks
 				// and any exception are ignored.
-				if (this.TestForValidClick(e)) this.FormShowIncomes(this.GetEntityColumnValue(gridControl1, "PropertyIncomeId"));
+				if (this.TestForValidClick(e))
+				{
+					this.FormShowIncomes(this.GetEntityColumnValue(gridControl1, "PropertyIncomeId"));
+					this.EntityDataLoad(m_propertyId);
+				}
 			}
 			catch {}
 		}
@@ -329,7 +333,10 @@ namespace ZalmeRel.ALVORIAEntityControls
 				// KeyUp is used so the Return that closes the dialog is not seen again here as a
 				// new keypress.
 				if (e.KeyCode == System.Windows.Forms.Keys.Return)
+				{
 					this.FormShowIncomes(this.GetEntityColumnValue(gridControl1, "PropertyIncomeId"));
+					this.EntityDataLoad(m_propertyId);
+				}
 			}
 			catch {}
 		}		
