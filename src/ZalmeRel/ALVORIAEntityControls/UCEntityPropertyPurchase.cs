@@ -697,7 +697,7 @@ where		POPDPropertyId=@PARAM_1";
                 // does not roll back a saved row.
                 dbAccess.TransactionCommit();
 
-                m_EntityPKColValue = dtChanges.Rows[0][m_EntityPKColName].ToString();
+                m_EntityPKColValue = dtChanges.Rows[0]["PropertyId"].ToString();
 
                 returnValue = true;
 
