@@ -642,7 +642,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				m_EntityData.Tables[m_EntityTableName].Rows[0]["PropertyId"]	= m_EntityPKColValue;
 				DataTable dtSave = dobj.TableDataSave(m_EntityData.Tables[m_EntityTableName], m_EntityPKColName, this);
 				// Later saves and the child grids use this key value.
-				m_EntityPKColValue = dtSave.Rows[0][m_EntityPKColName].ToString();
+				m_EntityPKColValue = dtSave.Rows[0]["PropertyId"].ToString();
 				
 				dobj.TransactionCommit();
 				didSave	= true;
