@@ -383,14 +383,17 @@ and Tenant.PortfolioId = '{0}'";
 				{
 					this.EntityDataIsModified = false;
 
-					this.EntityDataDeleteGridRow(this.gridControl1,"TenancyPersonId","TenancyPerson");
-
-					// The tenant id is read from the focused grid row after the delete call
-					// returns, so the mark is cleared for whichever row has focus at that point.
+					// The tenant id is read from the focused grid row before the delete call, so
+					// the mark is cleared for the row being removed once it is gone.
 					// Empty or null means no row, and no update runs.
 					string newTenantId = GetEntityColumnValue(gridControl1,"TenancyPersonTenantId");
 
-					if(newTenantId != null && newTenantId.Length > 0)
+					this.EntityDataDeleteGridRow(this.gridControl1,"TenancyPersonId","TenancyPerson");
+
+					PTMDBParameterSimple psDel = new PTMDBParameterSimple("TenancyPersonTenancyId",m_tenancyId);
+					psDel.Add("TenancyPersonTenantId",newTenantId);
+
+					if(newTenantId != null && newTenantId.Length > 0 && db.TableDataRecordCount("TenancyPerson",psDel) == 0)
 					{
 						string strSql2 = "update tenant set isSecondaryTenant=0 where TenantId='" + SqlQuote(newTenantId) + "'";
 		
