@@ -922,8 +922,10 @@ namespace ZalmeRel.ALVORIAEntityControls
 			PTMDBAccess objData	= new PTMDBAccess();
 
 			#region Temporary code to add StartDate & EndDate
-				m_EntityData.Tables["TenantHistory"].Rows[0]["EndDate"] = DateTime.Now;
-				m_EntityData.Tables["TenantHistory"].Rows[0]["StartDate"] = DateTime.Now;
+				if (m_EntityData.Tables["TenantHistory"].Rows[0].IsNull("EndDate"))
+					m_EntityData.Tables["TenantHistory"].Rows[0]["EndDate"] = DateTime.Now;
+				if (m_EntityData.Tables["TenantHistory"].Rows[0].IsNull("StartDate"))
+					m_EntityData.Tables["TenantHistory"].Rows[0]["StartDate"] = DateTime.Now;
 			#endregion
 			
 			// 202 - Validate the Form data, before attempoting a save operation
