@@ -685,6 +685,7 @@ namespace ZalmeRel.ALVORIAEntityControls
         return toReturn;
       }
 
+      DataTable detachedAddress2 = null;
       try
       {
 
@@ -709,9 +710,10 @@ namespace ZalmeRel.ALVORIAEntityControls
         //Save Second Address
         DataTable address2 = m_EntityData.Tables[SECOND_ADDRESS];
         // The DataSet does not allow two tables with the same name, so the second address table
-        // must be removed before it is renamed to "Address" for saving. Until EntityDataLoad runs
-        // again, the dataset holds no SECOND_ADDRESS table.
+        // must be removed before it is renamed to "Address" for saving. After a successful save,
+        // the dataset holds no SECOND_ADDRESS table until EntityDataLoad runs again.
         m_EntityData.Tables.Remove(SECOND_ADDRESS);
+        detachedAddress2 = address2;
         // TableDataSave receives the table under the name "Address", so both referee addresses go
         // to the same Address table.
         address2.TableName = "Address";
@@ -743,6 +745,14 @@ namespace ZalmeRel.ALVORIAEntityControls
         // The rollback undoes both address saves as well, so a failure at any step leaves neither
         // address nor tenant half-written.
         dbAccess.TransactionRollBack();
+
+        if (detachedAddress2 != null && !m_EntityData.Tables.Contains(SECOND_ADDRESS))
+        {
+          if (detachedAddress2.DataSet != null)
+            detachedAddress2.DataSet.Tables.Remove(detachedAddress2);
+          detachedAddress2.TableName = SECOND_ADDRESS;
+          m_EntityData.Tables.Add(detachedAddress2);
+        }
 
         //Show the message to user
         MessageBox.Show(this, ex.Message, PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
