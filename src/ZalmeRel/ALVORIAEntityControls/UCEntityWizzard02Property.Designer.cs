@@ -494,7 +494,10 @@ namespace ZalmeRel.ALVORIAEntityControls
             AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess myDBAccess = new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBAccess();
             System.Data.DataTable ADataTablePD = myDBAccess.TableDataLoad(m_EntityTableName, new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple(m_EntityPKColName, m_EntityPKColValue), true);
             System.Data.DataTable ADataTableA = myDBAccess.TableDataLoad("Address", new AlteRix.ALVORIAUtils.ALVORIAUtilsDB.PTMDBParameterSimple("AddressId", ADataTablePD.Rows[0]["AddressId"].ToString()), true);
-            ADataTablePD.Rows[0]["TypePropertyId"] = "none";
+            if (m_EntityPKColValue.Length == 0)
+            {
+                ADataTablePD.Rows[0]["TypePropertyId"] = "none";
+            }
 
             //dataset
             m_EntityData = new System.Data.DataSet();
