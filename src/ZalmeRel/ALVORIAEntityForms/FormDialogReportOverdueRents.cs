@@ -474,14 +474,14 @@ where
 					System.Windows.Forms.MessageBox.Show(this, "Incorrect end date.\r\nPlease, select the end date before the current date.", Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
 					return;
 				}
-				// DialogResult is set before the data loads. Any exception is swallowed by the
-				// empty catch, so the caller can get OK while EntityGetData stays null.
-				this.DialogResult = System.Windows.Forms.DialogResult.OK;
+				// DialogResult is set only after the data loads. Any exception is reported and the
+				// dialog stays open.
 				RetrieveData();
+				this.DialogResult = System.Windows.Forms.DialogResult.OK;
 			}
-			catch
+			catch(Exception ex)
 			{
-
+				System.Windows.Forms.MessageBox.Show(this, ex.Message, Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 			}
 		}
 		private void checkEditCheckedChanged(object sender, EventArgs e)
@@ -526,12 +526,15 @@ where
 				sTenantId					= this.uiLookUpSelectorEx1.EditValue.ToString();
 
 				sWHERE						= " and T.TenantId = '" + sTenantId.Replace("'", "''") + "'";
-				// Reads the tenant row again to build "FName LName" for the label. Rows[0] assumes
-				// the selected id still exists.
+				// Reads the tenant row again to build "FName LName" for the label, when the
+				// selected id exists.
 				System.Data.DataTable dt	= db.TableDataLoad("Tenant",new PTMDBParameterSimple("TenantId", sTenantId), false);
-				string sFName				= dt.Rows[0]["FName"].ToString();
-				sFName						= sFName + " " + dt.Rows[0]["LName"].ToString();
-				sInfo						= "Tenant '" + sFName + "'";
+				if(dt.Rows.Count > 0)
+				{
+					string sFName				= dt.Rows[0]["FName"].ToString();
+					sFName						= sFName + " " + dt.Rows[0]["LName"].ToString();
+					sInfo						= "Tenant '" + sFName + "'";
+				}
 			}
 			if(this.radioButton3.Checked == true)
 			{
