@@ -475,6 +475,10 @@ namespace ZalmeRel.ALVORIAEntityForms
 					this.DialogResult = DialogResult.OK;
 					this.Close();
 				}
+				else
+				{
+					this.Opacity = 1;
+				}
 			}
 		}
 
@@ -612,9 +616,9 @@ order by
 			
 			sqlText = string.Format(sqlText, whereClause, date_column);
 
-			// Hides the dialog and pumps messages so it disappears before the query, which may be
-			// slow.
-			this.Visible= false;
+			// Makes the dialog transparent and pumps messages so it disappears before the query,
+			// which may be slow.
+			this.Opacity = 0;
 			Application.DoEvents();
 			//
 			// Get the data.
