@@ -466,7 +466,11 @@ namespace ZalmeRel.ALVORIAEntityForms
 				binaryReader.Read(BinaryData,0,BinaryData.Length);
 				this.m_EntityData.Tables[m_EntityTableName].Rows[0]["SysBinariesData"]=BinaryData;
 			}
-			catch {}
+			catch(Exception ex)
+			{
+				System.Windows.Forms.MessageBox.Show(this, ex.Message , PTMGUIDecorator.Instance.GetApplicationTitle ,System.Windows.Forms.MessageBoxButtons.OK ,System.Windows.Forms.MessageBoxIcon.Error);
+				throw;
+			}
 			finally
 			{
 				// The reader is closed before the stream it wraps, and each only if it was
