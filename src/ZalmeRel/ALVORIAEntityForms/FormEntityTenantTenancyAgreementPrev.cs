@@ -885,10 +885,9 @@ namespace ZalmeRel.ALVORIAEntityForms
 				// only a real change to the end date asks for confirmation.
 				if (Convert.ToDateTime(myDataTable.Rows[0]["EndDate"]).CompareTo(this.dateEdit2.EditValue) != 0)
 				{
-					// Answering No returns true, which makes the caller close the form without
-					// saving anything.
+					// Answering No returns false, so the form stays open with the user's edits.
 					if (MessageBox.Show(this, PTMGUIDecorator.Instance.GetResourceDef("5121").resourceText, PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
-						return true;
+						return commitTransaction;
 				}
 
 				// commence transaction
@@ -916,13 +915,14 @@ namespace ZalmeRel.ALVORIAEntityForms
 				if (success)
 				{
 					// A failed period adjustment rolls back both the period changes and this
-					// tenancy row. Execution still continues, so the property settings and link
-					// below are saved in a second transaction either way.
+					// tenancy row, and nothing further is saved.
 					db.TransactionCommit();
 				}
 				else
 				{
 					db.TransactionRollBack();
+					MessageBox.Show(this, "The rent periods of the previous tenancies could not be adjusted. The tenancy was not saved.", PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return commitTransaction;
 				}
 				// commence transaction
 				db.TransactionStart();
@@ -946,8 +946,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				db.TransactionCommit();
 				// load our controls again with the freshly saved data
 				this.EntityDataLoad();
-				// The form closes only when the period handling succeeded, even though the later
-				// saves have already been committed.
+				// Reached only when the period handling succeeded, so the form closes.
 				commitTransaction = success;
 			}
 			catch (Exception ex)
