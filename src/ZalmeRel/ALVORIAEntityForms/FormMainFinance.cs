@@ -95,7 +95,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 
 				//user decided to save
 				if(dr == DialogResult.Yes)
-					this.SaveEntity();
+					bCancelSelectionChange = !this.SaveEntity();
 				if(dr == DialogResult.No)
 					m_CurrentEntity.EntityDataLoad(m_EntityPKColValue);
 			}
@@ -711,9 +711,6 @@ namespace ZalmeRel.ALVORIAEntityForms
 		{
 			bool ret = false;
 
-            //have to do this to know if this is a new contact
-            bool bFirstTime = m_CurrentEntity.EntityPrimaryKeyValue.Length == 0;
-
 			//attampt to save the data on the current tab index, but only when the current entity is valid
 			if(m_CurrentEntity != null && m_CurrentEntity.EntityDataSave() == true)
 			{
@@ -726,12 +723,9 @@ namespace ZalmeRel.ALVORIAEntityForms
 				//force to load choices and default values for the detail. This will fix bug: cannot save alter saving for the first time
 				if(this.m_EntityPKColValue.Length != 0)
 				{
-                    if (bFirstTime)
-                    {
-						// Moving the focus to the new row makes the title and the reload that
-						// follow read that row, not the one focused before the grid was rebuilt.
-						NavigateToRecord(gridControl1, m_EntityPKColName, m_EntityPKColValue);
-                    }
+					// The rebuilt grid keeps the focus by row index, so the focus is moved to the
+					// saved record before the title and the reload read it.
+					NavigateToRecord(gridControl1, m_EntityPKColName, m_EntityPKColValue);
 				}
 
 				//reset the title
