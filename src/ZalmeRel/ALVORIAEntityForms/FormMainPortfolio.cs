@@ -390,6 +390,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 							break;
 
 						EntityDataLoadPortfolioGrid();
+						NavigateToRecord(this.gridControl1, m_EntityPKColName, PortfolioId);
 						LoadPortFolioData();
 						#endregion
 						break;
