@@ -98,7 +98,8 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		TenantHistory.TenantPaymentTermId as TenantPaymentTermId,
 		TenantRent.AmountPaid as TotalAmmount,
 		PropertyDetail.PropertyName,
-		TenPercentWearAndTear
+		TenPercentWearAndTear,
+		PropertyDetail.PropertyId
 	from
 		TenantRent,
 		TenantHistory,
@@ -151,7 +152,9 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		const string SQL_REPORT_INCOME_TAX_DETAIL_EXPENCES_2	= @"
 	select
 		PropertyExpense.*,
-		TypePropertyExpense.*
+		TypePropertyExpense.*,
+		TenPercentWearAndTear,
+		PropertyDetail.PropertyId
 	from
 		PropertyExpense,
 		TypePropertyExpense,
@@ -597,7 +600,7 @@ order by
 				sqlText = SQL_REPORT_INCOME_TAX_DETAIL_GET_RRI_RATES_2;
 			}
 			DataTable	portfolioRRIRates									= dbAccess.TableDataLoadFreeSQL(sqlText, "Rate",
-																			new ArrayList(new object[]{m_PortfolioID, m_TaxYearStart.Year, m_TaxYearEnd.Year}));
+																			new ArrayList(REPORT_COMPLEX_STYLE ? new object[]{m_PortfolioID, m_TaxYearStart.Year, m_TaxYearEnd.Year} : new object[]{m_PortfolioID, m_TaxYearStart, m_TaxYearEnd}));
 
 			if(REPORT_COMPLEX_STYLE)
 			{
