@@ -151,7 +151,9 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		private const string SQL_REPORT_INCOME_TAX_DETAIL_EXPENCES_1 = @"
 	select
 		PropertyExpense.*,
-		TypePropertyExpense.*
+		TypePropertyExpense.*,
+		TenPercentWearAndTear,
+		PropertyDetail.PropertyId
 	from
 		PropertyExpense,
 		TypePropertyExpense,
@@ -256,7 +258,8 @@ order by
 		Rate.PropertyId,
 		Rate.RateId,
 		Rate.Reference,
-		RateType.Description
+		RateType.Description,
+		TenPercentWearAndTear
 	from
 		Rate,
 		RateType,
@@ -1085,15 +1088,15 @@ order by
 				}
 				else
 				{
-					// When the profit does not exceed the band width, this gives zero or a
+					// When the profit fills or exceeds the band width, this gives zero or a
 					// negative number. The next check then replaces it with the whole band width.
 					currentTaxableAmmount			= modifiedDif - tProfit;
 				}
 
-				// A negative value here means the rest of the profit fits inside this band. The
-				// amount taxed in this band becomes the band width, and tProfit can then go to
-				// zero or below, so the later bands get zero.
-				if (currentTaxableAmmount < 0)
+				// A zero or negative value here means the profit fills this whole band. The amount
+				// taxed in this band becomes the band width, and what is left of tProfit (zero or
+				// more) goes on to the later bands.
+				if (currentTaxableAmmount <= 0)
 				{
 					currentTaxableAmmount			= modifiedDif;
 				}
