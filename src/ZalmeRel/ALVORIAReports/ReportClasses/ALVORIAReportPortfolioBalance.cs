@@ -77,12 +77,14 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		ReportTemp
 	where
 		repCostType	<> 'TenantRent'
-	or	ReportTemp.repCostDate is NULL
-	and
+	and	(
+		ReportTemp.repCostDate is NULL
+	or
 		(
 			ReportTemp.repCostDate >= @PARAM_1
 			and
 			ReportTemp.repCostDate <= @PARAM_2
+		)
 		)
 	group by
 		repCostYear
@@ -695,7 +697,8 @@ and Travel.DatePaid				<= @PARAM_18
             Hashtable htZERO = new Hashtable();   // key - year, value - totals
             Hashtable htZEROIncome = new Hashtable();   // key - year, value - totals
 
-            // Yearly expense totals: every row whose type is not 'TenantRent'. The grouping gives
+            // Yearly expense totals: every row whose type is not 'TenantRent', limited like the
+            // listing to dateless rows and rows within the chosen dates. The grouping gives
             // one row per year. Column 0 is the sum and column 1 is the year.
             dataTable = dbAccess.TableDataLoadFreeSQL(SQL_YEAR_TOTALS_EXPENSE, "ReportTemp", new ArrayList { startDate, endDate });
             for (int i = 0; i < dataTable.Rows.Count; i++)
