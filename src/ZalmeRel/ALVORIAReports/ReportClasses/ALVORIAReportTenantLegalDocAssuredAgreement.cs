@@ -185,11 +185,10 @@ order by
 			// process other texts
 			tenantTable.Rows[0]["Address"]	= PTMCSession.SessionInstance.Portfolio.PortfolioAddressReport;
 			string text01					= "A term certain of {0} days from {1} to {2}";
-			DateTime dateBegin				= Convert.ToDateTime(tenantTable.Rows[0]["StartDate"]);
-			DateTime dateEnd				= Convert.ToDateTime(tenantTable.Rows[0]["EndDate"]);
+			DateTime dateBegin				= tenantTable.Rows[0]["StartDate"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(tenantTable.Rows[0]["StartDate"]);
+			DateTime dateEnd				= tenantTable.Rows[0]["EndDate"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(tenantTable.Rows[0]["EndDate"]);
 			// Both ends count as days of the term, so 1 Jan to 31 Jan gives 30 days of difference
-			// and the text says 31. A null start or end date is converted to DateTime.MinValue by
-			// Convert.ToDateTime.
+			// and the text says 31. A null start or end date is taken as DateTime.MinValue.
 			TimeSpan difTime				= dateEnd.Subtract(dateBegin);
 			text01							= string.Format(text01,difTime.Days+1,dateBegin.ToShortDateString(),dateEnd.ToShortDateString());
 			tenantTable.Rows[0]["custMessage01"]= text01;
@@ -210,10 +209,10 @@ order by
 			tenantTable.Rows[0]["custMessage03"] = text01;
 
 			// Takes the earliest rent owed for the tenancy as the first payment date. With no rent
-			// rows, Rows[0] throws, so rent entries must exist before this report runs.
+			// rows, the tenancy start date is used instead.
 			sql								= "select top 1 DateOwed from tenantRENT where TenancyId = @PARAM_1 order by DateOwed";
 			DataTable rentTable				= dbTemp.TableDataLoadFreeSQL(sql,"a",new System.Collections.ArrayList(new string[] {tenId}));
-			DateTime nextRentDate			= Convert.ToDateTime(rentTable.Rows[0]["DateOwed"]);
+			DateTime nextRentDate			= rentTable.Rows.Count > 0 ? Convert.ToDateTime(rentTable.Rows[0]["DateOwed"]) : dateBegin;
 
 			text01							= "(1)\tTo pay the Rent in advance by equal monthly payments on the {0} day of each month the due date) without deduction and by the method specified to the Tenant in writing by the Landlord, whether such Rent be formally demanded or not. The first payment of Rent is to be made on {1}";
 			// Only the day of the month is used, so a first payment on 15 March gives "the 15 day
