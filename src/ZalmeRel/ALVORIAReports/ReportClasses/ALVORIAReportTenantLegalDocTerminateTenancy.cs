@@ -242,6 +242,7 @@ order by
 				dataRow.ItemArray = dtTenancy.Rows[0].ItemArray;
 
 				dataRow["tenantFullName"]		=	tenantNames;
+				dataRow["relDate"]				=	dtDate;
 
 				dataRow["tenantNames"]			=	dtTenantNames.Rows[j]["tenantName"];
 				dtTenancy.Rows.Add(dataRow);
