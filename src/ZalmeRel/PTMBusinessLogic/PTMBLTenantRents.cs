@@ -195,9 +195,12 @@ namespace ZalmeRel.PTMBusinessLogic
                     da.PTMDBExecuteFreeSQL(query2);
                     da.TransactionCommit();
                 }
-                catch
+                catch (Exception e)
                 {
+                    PTMCSession.LogEventToFile(e, dTblRents);
                     da.TransactionRollBack();
+                    MessageBox.Show(e.Message, PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
             }
             // Reloads after the delete so only remaining rents are updated.
