@@ -813,14 +813,15 @@ namespace ZalmeRel.ALVORIAEntityControls
 
 
 		/// <summary>
-		/// Sets the reminder flag and notice weeks on every row of the named table, after a Yes/No
-		/// confirmation. Then it saves all rows in one transaction.
+		/// Sets the reminder flag and notice weeks on every row of the named table that belongs to the
+		/// session portfolio, after a Yes/No confirmation. Then it saves those rows in one transaction.
 		/// </summary>
 		private void ManageEWGlobal(string tableName, bool bActivateEW)
 		{
 			string colWeeks		= "";
 			string colFlag		= "";
 			string colPKey		= "";
+			string colProp		= "";
 			PTMGUIDecorator pg	= PTMGUIDecorator.Instance;
 			
 			string strMessage	= "";
@@ -850,12 +851,14 @@ namespace ZalmeRel.ALVORIAEntityControls
 					dt 
 						=  dbal.TableDataLoad(
 						"PropertyDetail", 
-						null, false);
+						new PTMDBParameterSimple("PortfolioId", 
+						PTMCSession.SessionInstance.Portfolio.PortfolioID), false);
 					
 					break;
 				case "PropertyInsurance" : colFlag		= "PInsEarlyWarning";
 					colWeeks	= "PInsEarlyWarningWeeks";
 					colPKey		= "PInsId";
+					colProp		= "PInsPropertyDetailId";
 					dt 
 						=  dbal.TableDataLoad(
 						"PropertyInsurance", 
@@ -865,6 +868,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				case "PropertySafetyCert" : colFlag	= "PCSEarlyWarning";
 					colWeeks	= "PCSEarlyWarningWeeks";
 					colPKey		= "PCSId";
+					colProp		= "PCSPropertyDetailId";
 					dt 
 						=  dbal.TableDataLoad(
 						"PropertySafetyCert", 
@@ -874,6 +878,24 @@ namespace ZalmeRel.ALVORIAEntityControls
 				// An unknown name throws before any row is changed or saved. The wait cursor set
 				// above is not reset on this path.
 				default : throw new Exception("What tag??? Did you changed a tag in the layout without looking here?");
+			}
+
+			// Rows of properties outside the session portfolio are taken out of the table so they
+			// are neither changed nor saved.
+			if (colProp.Length > 0)
+			{
+				Hashtable portfolioProps = new Hashtable();
+				System.Data.DataTable dtProps = dbal.TableDataLoad(
+					"PropertyDetail", 
+					new PTMDBParameterSimple("PortfolioId", 
+					PTMCSession.SessionInstance.Portfolio.PortfolioID), false);
+				foreach (System.Data.DataRow row in dtProps.Rows)
+					portfolioProps[row["PropertyId"].ToString()] = null;
+				for (int n = dt.Rows.Count - 1; n >= 0; n--)
+				{
+					if (!portfolioProps.ContainsKey(dt.Rows[n][colProp].ToString()))
+						dt.Rows.RemoveAt(n);
+				}
 			}
 
 			// Switching reminders on sets 4 weeks' notice. Switching them off sets the weeks to 0
