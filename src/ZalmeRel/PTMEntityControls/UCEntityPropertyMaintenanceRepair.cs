@@ -710,8 +710,9 @@ namespace ZalmeRel.ALVORIAEntityControls
                 PTMCSession.LogEventToFile(ex, m_propData);
                 dbAccess.TransactionRollBack();
             	MessageBox.Show(this, ex.Message, PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
-			// True is returned whether the save committed or was rolled back.
+			// True is returned only when the save committed.
 			return true;
         }
 
