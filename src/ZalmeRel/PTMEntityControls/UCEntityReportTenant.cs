@@ -177,8 +177,9 @@ namespace ZalmeRel.ALVORIAEntityControls
 		}
 		public override void EntityDataLoad(string primaryKeyValue)
 		{
-			// Only the key is stored. All data is queried when a report button is clicked.
+			// Only the key is stored, and the previous tenant's tenancy is cleared. All data is queried when a report button is clicked.
 			this.m_EntityPKColValue = primaryKeyValue;
+			this.m_TenancyId = "";
 		}
 		public override void DecorateLayout()
 		{
@@ -470,7 +471,7 @@ namespace ZalmeRel.ALVORIAEntityControls
 				report = new PTMReportInventoryList();
 
 				// This uses the tenancy chosen by the last tenancy report on this panel. Before
-				// any pick, it is the empty string set at construction.
+				// any pick for the loaded tenant, it is the empty string.
 				report.ReportParameter = this.m_TenancyId;
 				DataSet reportData = report.ProcessReport();
 
