@@ -568,9 +568,10 @@ namespace ZalmeRel.ALVORIAEntityControls
 						dbaccess.TableDataSave( report, "SysBinariesId", this );
 						dbaccess.TransactionCommit();
 					}
-					catch
+					catch( Exception ex )
 					{
 						dbaccess.TransactionRollBack();
+						MessageBox.Show( this, ex.Message, PTMGUIDecorator.Instance.GetApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error );
 					}
 				}
 				catch( Exception ex )
