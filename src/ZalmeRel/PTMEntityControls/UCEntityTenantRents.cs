@@ -647,12 +647,11 @@ namespace ZalmeRel.ALVORIAEntityControls
             }
             else
             {
-                // Unlike the all-records sum, this sum does not zero out ad hoc rows. In the
-                // tax-year view, any AmountOwed stored on an ad hoc row counts toward the totals,
-                // even though the grid shows that cell blank.
+                // As in the all-records sum, ad hoc rows add nothing to the amount due in the
+                // tax-year view, matching the blank cell the grid shows for them.
                 selStr = @"
 			select
-                IIF(sum(AmountOwed) is NULL, 0, sum(AmountOwed)) as sumfield
+                IIF(sum(IIF(TenantRentAdHoc <> 0, 0, AmountOwed)) is NULL, 0, sum(IIF(TenantRentAdHoc <> 0, 0, AmountOwed))) as sumfield
 			from
 				TenantRent
 			where
@@ -669,7 +668,7 @@ namespace ZalmeRel.ALVORIAEntityControls
                 selStr = @"
 			select
                 IIF(sum(AmountPaid) is NULL, 0, sum(AmountPaid)),
-                IIF(sum(AmountOwed) is NULL, 0, sum(AmountOwed))
+                IIF(sum(IIF(TenantRentAdHoc <> 0, 0, AmountOwed)) is NULL, 0, sum(IIF(TenantRentAdHoc <> 0, 0, AmountOwed)))
 			from
 				TenantRent
 			where
