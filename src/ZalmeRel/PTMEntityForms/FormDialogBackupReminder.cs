@@ -343,8 +343,11 @@ namespace ZalmeRel.ALVORIAEntityForms
                 ALVORIAUtilsDBBackupRestore BackupDatabase = new ALVORIAUtilsDBBackupRestore();
                 BackupDatabase.DatabaseBackup();
             }
-            catch
+            catch (System.Exception ex)
             {
+                MessageBox.Show(this, ex.Message,
+                   PTMGUIDecorator.Instance.GetApplicationTitle,
+                   MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
