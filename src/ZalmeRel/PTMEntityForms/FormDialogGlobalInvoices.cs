@@ -596,6 +596,8 @@ order by
                             // and the user can pick another period.
                             if (dtb.Rows.Count == 0)
                             {
+                                   this.DialogResult = DialogResult.None;
+                                   this.Visible = true;
                                    MessageBox.Show(this, "No data for the selected period found.",
                                           PTMGUIDecorator.Instance.GetApplicationTitle,
                                           MessageBoxButtons.OK,
