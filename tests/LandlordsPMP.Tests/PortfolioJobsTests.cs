@@ -82,7 +82,7 @@ namespace LandlordsPMP.Tests
                 foreach (Form f in open)
                 {
                     // a password dialog still open after its message was answered: the password was refused
-                    if (f.Visible && f is FormDialogPortfolioPassword && seen.Contains(f) && !box && boxOpen) f.DialogResult = DialogResult.Cancel;
+                    if (f.Visible && (f is FormDialogPortfolioPassword || f is FormDialogLoginPassword) && seen.Contains(f) && !box && boxOpen) f.DialogResult = DialogResult.Cancel;
                     if (!f.Visible || !f.Modal || seen.Contains(f)) continue;
                     seen.Add(f);
                     if (f is FormDialogLoginPassword || f is FormDialogPortfolioPassword)

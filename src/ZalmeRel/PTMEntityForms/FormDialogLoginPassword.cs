@@ -156,7 +156,6 @@ namespace ZalmeRel.ALVORIAEntityForms
             // simpleButton2
             // 
             this.simpleButton2.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.UltraFlat;
-            this.simpleButton2.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.simpleButton2.Location = new System.Drawing.Point(109, 4);
             this.simpleButton2.Name = "simpleButton2";
             this.simpleButton2.Size = new System.Drawing.Size(76, 20);
