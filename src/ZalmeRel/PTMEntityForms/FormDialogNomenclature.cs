@@ -402,7 +402,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 						// yet. This keeps unsaved blank rows to at most one at the current
 						// position. The check assumes the table has at least one row; on an empty
 						// table it throws, and the outer handler shows the error.
-						if(m_EntityData.Tables[m_EntityTableName].Rows[gridControl1.BindingContext[gridControl1.DataSource].Position][m_EntityPKColName].ToString().Length == 0)
+						if(((DataRowView)gridControl1.BindingContext[gridControl1.DataSource].Current).Row[m_EntityPKColName].ToString().Length == 0)
 						{
 							// PK is empty, there is already a new row
 							break;
@@ -461,7 +461,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				{
 					// Counts referencing rows by the key of the current row, summed across every
 					// table mapped to this lookup. Any nonzero total blocks the delete.
-					recCount += dba.TableDataRecordCount( m_TableRel[i].tableNameFK, new PTMDBParameterSimple( m_TableRel[i].columnNameFK, m_EntityData.Tables[m_EntityTableName].Rows[gridControl1.BindingContext[gridControl1.DataSource].Position][0]));
+					recCount += dba.TableDataRecordCount( m_TableRel[i].tableNameFK, new PTMDBParameterSimple( m_TableRel[i].columnNameFK, ((DataRowView)gridControl1.BindingContext[gridControl1.DataSource].Current).Row[0]));
 					foundMasterDetail = true;
 				}
 			}
@@ -476,7 +476,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				{
 					// Delete only marks the row. It is removed from the database by the following
 					// save, and on save failure the row stays marked as deleted until reload.
-					m_EntityData.Tables[m_EntityTableName].Rows[gridControl1.BindingContext[gridControl1.DataSource].Position].Delete();
+					((DataRowView)gridControl1.BindingContext[gridControl1.DataSource].Current).Row.Delete();
 					if(EntityDataSave())
 					{
 						EntityDataLoad();
