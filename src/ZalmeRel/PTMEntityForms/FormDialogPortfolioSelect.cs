@@ -480,6 +480,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			bool		bEnterPassword = false;
 
 			//Leer el portfolio elegido por el usuario
+			PTMCPortfolio previousPortfolio = session.Portfolio;
 			session.Portfolio = new PTMCPortfolio( (DataRow)m_EntityData.Tables[0].Rows[ listBoxControl1.SelectedIndex ] );
 
 			//Comprobar si tiene password
@@ -515,9 +516,9 @@ namespace ZalmeRel.ALVORIAEntityForms
 			}
 			else
 			{
-				// After a failed or cancelled password entry the session is left with an empty
-				// portfolio rather than the one the user chose.
-				session.Portfolio	= new PTMCPortfolio();
+				// After a failed or cancelled password entry the session keeps the portfolio it
+				// had before the selection.
+				session.Portfolio	= previousPortfolio;
 			}
 
 			
