@@ -439,8 +439,8 @@ namespace ZalmeRel.ALVORIAEntityForms
 				areDetailsDeleting = true;
 			}
 				
-			// The delete runs in its own transaction; if it fails, the new payments are still
-			// written afterwards, which can leave both old and new rows in the range.
+			// The delete runs in its own transaction; if it fails, saving stops and no new
+			// payments are written.
 			if(areDetailsDeleting)
 			{
 				try
@@ -455,6 +455,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 					PTMCSession.LogEventToFile(ex, dt);				
 					uiDBAccess.TransactionRollBack();
 					MessageBox.Show(this, ex.Message, PTMGUIDecorator.Instance.GetApplicationTitle,MessageBoxButtons.OK, MessageBoxIcon.Error);							
+					return isSaveSucceded;
 				}
 			}
 			
@@ -567,7 +568,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 		private void InitPeriodStartDate()
 		{
 			PTMDBAccess uiDBAccess = new PTMDBAccess();
-			// New payments continue from the latest recorded payment date; with none yet, from the
+			// New payments continue one month after the latest recorded payment date; with none yet, from the
 			// loan's start date, and with no start date, from today.
 			object obj = uiDBAccess.TableLoadMaxValue("MortgageAndLoanPayment", "MALPaymentDate", new PTMDBParameterSimple("MALPaymentMortgageId", m_EntityFKColValue));
 			try
@@ -586,7 +587,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				}
 				else
 				{
-					this.dateEdit1.EditValue = (DateTime)obj;
+					this.dateEdit1.EditValue = ((DateTime)obj).AddMonths(1);
 				}
 			}
 			catch
