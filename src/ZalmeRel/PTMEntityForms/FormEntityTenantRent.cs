@@ -668,6 +668,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 			}
 			catch(Exception ex)
 			{
+				PTMDBA.TransactionRollBack();
 				MessageBox.Show(this, ex.Message);
 			}
 			PTMDBA = null;
