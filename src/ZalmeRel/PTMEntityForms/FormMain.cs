@@ -1823,6 +1823,8 @@ namespace ZalmeRel.ALVORIAEntityForms
                 // the next tick.
                 if (Monitor.TryEnter(PTMUtilsCommon.PTMCSession.LockSyncronisation))
                 {
+                    try
+                    {
                     lock (PTMUtilsCommon.PTMCSession.LockSyncronisation)
                     {
                         // The timer is stopped and dropped, so the version check runs at most once
@@ -1833,6 +1835,11 @@ namespace ZalmeRel.ALVORIAEntityForms
                         timer1 = null;
    
                         CheckForNewVersionAsynroniously();
+                    }
+                    }
+                    finally
+                    {
+                        Monitor.Exit(PTMUtilsCommon.PTMCSession.LockSyncronisation);
                     }
                 }
             }
