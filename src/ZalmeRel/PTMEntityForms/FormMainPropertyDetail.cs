@@ -830,7 +830,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				}
 
 			// Read before the record changes, so it reflects edits to the property being left.
-			bool bEntityModified = (m_CurrentEntity.EntityDataIsModified);
+			bool bEntityModified = (m_CurrentEntity != null && m_CurrentEntity.EntityDataIsModified);
 			if(CanChangeCurrentRecord(gridControl1) == true)
 			{
 				bool bWasNullValue = m_EntityPKColValue.Length == 0;
@@ -856,7 +856,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 		{
 			if((e.KeyCode == Keys.Return) || (e.KeyCode == Keys.Up) || (e.KeyCode == Keys.Down))
 			{
-				bool bEntityModified = (m_CurrentEntity.EntityDataIsModified);
+				bool bEntityModified = (m_CurrentEntity != null && m_CurrentEntity.EntityDataIsModified);
 				if(CanChangeCurrentRecord(gridControl1) == true)
 				{
 					bool bWasNullValue = m_EntityPKColValue.Length == 0;
@@ -1166,7 +1166,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				// delete from all the tables
 				DeleteForeingEntity("Insurance"				, "InsuranceId"			, "PropertyId");
 				DeleteForeingEntity("LegalNProf"			, "LegalNProfId"	    , "PropertyId");
-				DeleteForeingEntity("MortgageAndLoan"		, "MALPaymentId"		, "PropertyId");
+				DeleteForeingEntity("MortgageAndLoan"		, "MortgageId"		, "PropertyId");
 				DeleteForeingEntity("PropertyDetailPayment" , "PDPId"				, "PDPPropertyId");
 				DeleteForeingEntity("PropertyExpense"		, "PExpenseId"			, "PExpensePropertyId");
 				DeleteForeingEntity("PropertyInsurance"		, "PInsId"				, "PInsPropertyDetailId");
