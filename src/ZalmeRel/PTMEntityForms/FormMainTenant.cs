@@ -379,10 +379,10 @@ namespace ZalmeRel.ALVORIAEntityForms {
 			// Check for existance
 			PTMDBAccess pAdo = new PTMDBAccess();
 			int tenantCount = pAdo.TableDataRecordCount( "Tenant", new PTMDBParameterSimple("PortfolioId", PTMCSession.SessionInstance.Portfolio.PortfolioID ) );
-			// With no tenants in the portfolio the grid is left as it was and m_GridEmpty is not
-			// updated, so after deleting the last tenant the old value stays.
+			// With no tenants in the portfolio the load below still runs, so the grid is emptied
+			// and m_GridEmpty is set.
 			if ( tenantCount == 0 )
-				return;
+				m_GridEmpty = true;
 
 			// Load data
 			string sql = string.Format( @"
