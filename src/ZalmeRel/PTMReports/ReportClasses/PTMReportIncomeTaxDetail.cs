@@ -1204,7 +1204,7 @@ order by
 				}
 				// Negative or zero remainders fall back to the full band width, so each band never
 				// takes more than endR - counter.
-				if (resultTwo < 0)
+				if (resultTwo <= 0)
 				{
 					resultTwo = resultOne;
 				}
