@@ -949,7 +949,7 @@ select
 				decimal	TopBandAmmount					= 0;
 
 				// If the remaining profit fits inside this band, all of it is taxed here.
-				if( bandDegree > profitTempMutable )
+				if( bandDegree >= profitTempMutable )
 					TopBandAmmount							= profitTempMutable;
 
 				else
