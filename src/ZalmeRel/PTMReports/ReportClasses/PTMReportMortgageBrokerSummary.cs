@@ -259,7 +259,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 					decimal				valuePercent		= 0;	//the end result
 
 					if (valuationCost !=0)
-						valuePercent	= valueIncome / valuationCost * 1000;
+						valuePercent	= valueIncome / valuationCost * 10000;
 
 					valuePercent		= valuePercent / 100;
 
@@ -407,11 +407,11 @@ namespace ZalmeRel.PTMReports.ReportClasses
 				}
 
 				// Property totals are taken once per property from its first row seen. Inserted
-				// total and spacer rows share the empty property id, so only the first of them
-				// counts, and it holds no valuation.
-				if (!hashPropId.ContainsKey(propertyId))
+				// total and spacer rows have an empty property id and are each counted; only the
+				// total rows hold figures.
+				if (propertyId.Length == 0 || !hashPropId.ContainsKey(propertyId))
 				{
-					hashPropId.Add(propertyId, (int)0);	
+					hashPropId[propertyId]	= (int)0;	
 					if (propTable.Rows[i]["ValuationCost"].ToString().Length > 0)
 					{
 						dTotalValuationCost		+= Convert.ToDecimal(propTable.Rows[i]["ValuationCost"]);
