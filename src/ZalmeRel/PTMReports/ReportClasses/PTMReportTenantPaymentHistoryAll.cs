@@ -81,8 +81,8 @@ namespace ZalmeRel.PTMReports.ReportClasses
 			PTMDBAccess m_PTMDBAccess=new PTMDBAccess();
 
 			DataTable HistoryTable=m_PTMDBAccess.TableDataLoad("TenantHistory", new PTMDBParameterSimple("TenantId", m_TenantId),false);
-			// The first TenantHistory row must exist, or indexing Rows[0] throws.
-			DataTable TTable=m_PTMDBAccess.TableDataLoad("Tenant",              new PTMDBParameterSimple("TenantId", HistoryTable.Rows[0]["TenantId"].ToString()),true);
+			// The Tenant row is loaded by the same TenantId the history was read with.
+			DataTable TTable=m_PTMDBAccess.TableDataLoad("Tenant",              new PTMDBParameterSimple("TenantId", m_TenantId),true);
 			
 			DataTable RentsDetailTableDT = m_PTMDBAccess.TableDataLoadFreeSQL(SQL_REPORT_STATISTIC, "TenantRent", new ArrayList(new String[] { m_TenantId}));
 			
@@ -151,7 +151,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 			totalDebt=TotalRent-TotalPaid;
 
 			PTMReportHelper rh=new PTMReportHelper();
-			string PersonString=rh.ReadTenancyAssociatedPersons(HistoryTable.Rows[0]["TenantHistoryId"].ToString());
+			string PersonString=HistoryTable.Rows.Count>0 ? rh.ReadTenancyAssociatedPersons(HistoryTable.Rows[0]["TenantHistoryId"].ToString()) : "";
 
 			DataTable TRTable=m_PTMDBAccess.TableDataLoadFreeSQL(SQL_REPORT_TENANT_PAYMENT_HISTORY_RENTS_LOC,"TenantRent", new ArrayList(new String[] { m_TenantId}));
 			for (int i = 0; i < TRTable.Rows.Count; i++)
