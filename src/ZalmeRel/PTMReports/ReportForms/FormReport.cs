@@ -119,10 +119,12 @@ namespace ZalmeRel.ALVORIAReports.ReportForms
 			// Dispose report viewer and its document
 			if(viewer1 != null)
 			{
-				// This assumes the viewer always has a Document. If the report never ran, it may
-				// be null.
-				viewer1.Document.Dispose();
-				viewer1.Document = null;
+				// The viewer may have no Document if the report never ran.
+				if(viewer1.Document != null)
+				{
+					viewer1.Document.Dispose();
+					viewer1.Document = null;
+				}
 				viewer1.Dispose();
 				viewer1 = null;
 			}
