@@ -470,7 +470,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				}
 				else if(dgRes == DialogResult.Yes)
 				{
-					SaveEntity();
+					abortUIChange = !SaveEntity();
 				}
 			}
 
@@ -661,7 +661,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 				}
 				else if(dgRes == DialogResult.Yes)
 				{
-					SaveEntity();
+					abortUIChange = !SaveEntity();
 				}
 			}
 

@@ -576,7 +576,7 @@ order by
 				if ( rt == DialogResult.Cancel )
 					bSkip = true;
 				if ( rt == DialogResult.Yes )
-					SaveEntity();
+					bSkip = !SaveEntity();
 			}
 
 			// Handle the skipping operation right
@@ -659,7 +659,7 @@ order by
 				if ( rt == DialogResult.Cancel )
 					bSkip = true;
 				if ( rt == DialogResult.Yes )
-					SaveEntity();
+					bSkip = !SaveEntity();
 			}
 
 			// Handle the skipping operation right
