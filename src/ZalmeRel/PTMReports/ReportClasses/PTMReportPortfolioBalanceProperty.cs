@@ -98,12 +98,14 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		ReportTemp
 	where
 		repCostType	<> 'TenantRent'
-	or	ReportTemp.repCostDate is NULL
-	and
+	and	(
+		ReportTemp.repCostDate is NULL
+	or
 		(
 			ReportTemp.repCostDate >= @PARAM_1
 			and
 			ReportTemp.repCostDate <= @PARAM_2
+		)
 		)
 	group by
 		repCostYear
