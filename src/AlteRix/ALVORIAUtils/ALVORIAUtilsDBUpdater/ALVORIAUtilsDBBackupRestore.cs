@@ -145,7 +145,7 @@ namespace AlteRix.ALVORIAUtils.ALVORIAUtilsDBUpdater
                 // transaction; a backup already copied still returns true.
                 PTMCSession.LogEventToFile(e, dtDBVersion);
 
-                if (pTMDBAccess != null)
+                if (pTMDBAccess != null && pTMDBAccess.TransactionIsRunning)
                 {
                     pTMDBAccess.TransactionRollBack();
                 }
