@@ -319,7 +319,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 					and Insurance.ExpiryDate		>= @PARAM_2
 					and Insurance.StartDate			<= @PARAM_3
 				)
-				union
+				union all
 				select
 					RateType.Description			as cost_expence_name,
 					Rate.DateStart					as cost_expence_date,
@@ -341,7 +341,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 				and Rate.DateEnd					>= @PARAM_5
 				and Rate.DateStart					<= @PARAM_6
 			)
-			union
+			union all
 			select
 				'Property Ground Rent Payment'		as cost_expence_name,
 				PropertyDetailPayment.PDPDate		as cost_expence_date,
@@ -361,7 +361,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 			and PropertyDetailPayment.PDPDate		>=	@PARAM_8
 			and PropertyDetailPayment.PDPDate		<=	@PARAM_9
 		)
-		union
+		union all
 		select
 			PropertyExpense.PExpenseDescription				as cost_expence_name,
 			PropertyExpense.PExpenseStartDate				as cost_expence_date,
@@ -383,7 +383,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		and PropertyExpense.PExpenseEndDate			>=	@PARAM_11
 		and PropertyExpense.PExpenseStartDate		<=	@PARAM_12
 	)
-	union
+	union all
 	select
 		LegalNProf.Description		as cost_expence_name,
 		LegalNProf.DatePaid			as cost_expence_date,
@@ -403,7 +403,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 	and LegalNProf.DatePaid			>= @PARAM_14
 	and LegalNProf.DatePaid			<= @PARAM_15
 	)
-union
+union all
 select
 	TravelType.Description			as cost_expence_name,
 	Travel.DatePaid					as cost_expence_date,

@@ -206,7 +206,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 					order by
 						PropertyMaintenance.PropMaintenanceDatePaid DESC
 					)
-					union
+					union all
 					select
 						InsuranceType.Description	as cost_expence_name,
 						Insurance.StartDate			as cost_expence_date,
@@ -227,7 +227,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 					order by
 						cost_date_end DESC
 				)
-				union
+				union all
 				select
 					RateType.Description			as cost_expence_name,
 					Rate.DateStart					as cost_expence_date,
@@ -248,7 +248,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 				order by
 					cost_date_end DESC
 			)
-			union
+			union all
 			select
 				'Property Ground Rent Payment'		as cost_expence_name,
 				PropertyDetailPayment.PDPDate		as cost_expence_date,
@@ -267,7 +267,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 			order by
 				cost_date_end DESC
 		)
-		union
+		union all
 		select
 			PropertyExpense.PExpenseDescription		as cost_expence_name,
 			PropertyExpense.PExpenseStartDate		as cost_expence_date,
@@ -288,7 +288,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 		order by
 			cost_date_end DESC
 	)
-	union
+	union all
 	select
 		Description					as cost_expence_name,
 		DatePaid					as cost_expence_date,
@@ -307,7 +307,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 	order by
 		cost_date_end DESC
 	)
-union
+union all
 select
 	TravelType.Description			as cost_expence_name,
 	Travel.DatePaid					as cost_expence_date,
