@@ -91,9 +91,8 @@ namespace ZalmeRel.PTMReports.ReportClasses
 
 			PTMDBAccess dbAcess = new PTMDBAccess();
 			DataTable dtTenantHist = dbAcess.TableDataLoad("TenantHistory", new PTMDBParameterSimple("TenantId", m_TenantId),false);
-			// Tenant is looked up through the first TenantHistory row, so a tenant with no history
-			// row stops here.
-			DataTable dtTenant = dbAcess.TableDataLoad("Tenant", new PTMDBParameterSimple("TenantId", dtTenantHist.Rows[0]["TenantId"].ToString()), true);
+			// The Tenant row is loaded by the same TenantId the history was read with.
+			DataTable dtTenant = dbAcess.TableDataLoad("Tenant", new PTMDBParameterSimple("TenantId", m_TenantId), true);
 
 			// get stat first
 			DataTable dtStat = dbAcess.TableDataLoadFreeSQL(SQL_REPORT_STATISTIC, "TenantRent",new ArrayList(new String[] { m_TenantId }));
@@ -179,7 +178,7 @@ namespace ZalmeRel.PTMReports.ReportClasses
 
 			PTMReportHelper hlptr	= new PTMReportHelper();
 
-			string sAssoc = hlptr.ReadTenancyAssociatedPersons(dtTenantHist.Rows[0]["TenantHistoryId"].ToString());
+			string sAssoc = dtTenantHist.Rows.Count > 0 ? hlptr.ReadTenancyAssociatedPersons(dtTenantHist.Rows[0]["TenantHistoryId"].ToString()) : "";
 
 			string sQuery = SQL_REPORT_TENANT_PAYMENT_HISTORY_RENTS_LOC;
 
