@@ -251,7 +251,7 @@ order by
 					}
 					// Store the calculate Valuation for this property
 					dTable.Rows[i][COLUMN_MONTHLY_INCOME_VALUE]		= rent;
-					dTable.Rows[i][COLUMN_MONTHLY_INCOME_PERCENTS]	= (monthlyIncomeValue*1000)/100;
+					dTable.Rows[i][COLUMN_MONTHLY_INCOME_PERCENTS]	= (monthlyIncomeValue*10000)/100;
 				}
 			}
 			Hashtable	propertyList			= new Hashtable();
