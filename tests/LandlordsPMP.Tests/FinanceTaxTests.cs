@@ -267,6 +267,15 @@ namespace LandlordsPMP.Tests
             PTMReportBase portfolio = new ALVORIAReportIncomeTaxSummaryPortfolio();
             portfolio.ReportParameter = new ArrayList(new object[] { "a24", 20000m, 750m, 50m, 2007m });
             Assert.Equal(17500m, Convert.ToDecimal(portfolio.ProcessReport().Tables[0].Rows[0]["PropertyDetail.TotalSumTotalProfitAndLoss"]));
+
+            // 8,325 more income on 1 High Street, wholly owned with no loss: a profit of 19,825 fills
+            // exactly what the salary leaves of the 22% band, and is all taxed there.
+            Insert("PropertyIncome", "PropertyIncomeId", "i3", "PropertyIncomeTypeId", "1", "PropertyIncomePropertyId", "p1", "PropertyIncomeDateStart", new DateTime(2007, 8, 1), "PropertyIncomeDateEnd", new DateTime(2007, 8, 1), "PropertyIncomeAmmount", 8325m);
+            summary = new PTMReportIncomeTaxSummary();
+            summary.ReportParameter = new ArrayList(new object[] { "p1", 20000m, 0m, 100m, 2007m });
+            tax = 0;
+            foreach (DataRow band in summary.ProcessReport().Tables[1].Rows) tax += Convert.ToDecimal(band["TaxPayment"]);
+            Assert.Equal(4361.5m, tax);
         }
     }
 }

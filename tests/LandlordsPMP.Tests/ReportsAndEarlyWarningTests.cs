@@ -183,6 +183,15 @@ namespace LandlordsPMP.Tests
             Assert.Empty(WithDialogs(() => ds = portfolio.ProcessReport(), null, null));
             Assert.Equal(1800m, Total(ds, "total_rent_income")); // 1000 + 2 x 400
             Assert.Equal(1700m, Total(ds, "total_profit"));
+
+            // A second travel equal to the first, on the same day, counts too.
+            PTMDBAccess db = new PTMDBAccess();
+            DataRow travel = db.TableDataLoad("Travel", new PTMDBParameterSimple("PropertyId", m_alpha), false).Rows[0];
+            Insert(db, "Travel", "TravelId", "PropertyId", m_alpha, "TravelTypeId", travel["TravelTypeId"], "DatePaid", travel["DatePaid"], "Cost", 100m);
+            Assert.Empty(WithDialogs(() => ds = property.ProcessReport(), null, null));
+            Assert.Equal(200m, Total(ds, "total_expences"));
+            Assert.Empty(WithDialogs(() => ds = portfolio.ProcessReport(), null, null));
+            Assert.Equal(1600m, Total(ds, "total_profit"));
         }
 
         [Fact]
