@@ -55,5 +55,20 @@ namespace LandlordsPMP.Tests
             Assert.Equal(countries, Count("select count(*) from Country"));
             Assert.Equal(currencies, Count("select count(*) from SysCurrency"));
         }
+
+        [Fact]
+        public void ATaxBandLeftByAnEarlierRunStillLetsThePatchAddTheLoanColumns()
+        {
+            DatabaseFixture.ShipBesideExe("ptm_cfg.xml");
+            DatabaseFixture.UseFreshDatabase();
+            PTMCSettingsProvider.Settings.ApplicationVersion = int.MinValue;
+            new PTMDBAccess().PTMDBExecuteFreeSQL("INSERT INTO IncomeTax VALUES ('200701', 0, 5225, 0, 2007)");
+
+            new ALVORIAPatchBase().ApplyAllPatches();
+
+            DataColumnCollection loan = new PTMDBAccess().TableDataLoadEmpty(PTMDBTables.MortgageAndLoan).Columns;
+            Assert.True(loan.Contains("Closed") && loan.Contains("EarlyRedemption"));
+            Assert.Equal(4, Count("select count(*) from IncomeTax where TaxYear = 2007"));
+        }
     }
 }
