@@ -232,6 +232,28 @@ namespace LandlordsPMP.Tests
         }
 
         [Fact]
+        public void PurchaseAndSaleStayWithTheirPropertyOverRepeatedSaves()
+        {
+            string property = Start("9 Birch Way");
+
+            foreach (UCEntityBase page in new UCEntityBase[] { new UCEntityPropertyPurchase(), new UCEntityPropertySale() })
+            {
+                // As FormMainPropertyDetail loads its purchase and sale pages: by the property's key
+                page.EntityForeignKeyValue = property;
+                page.EntityDataLoad(property);
+                DataTable row = ((DataSet)Field(page, "m_EntityData")).Tables[0];
+                foreach (string notes in new[] { "First", "Second" })
+                {
+                    row.Rows[0]["Notes"] = notes;
+                    Assert.True(page.EntityDataSave());
+                }
+                Assert.Equal(property, page.EntityPrimaryKeyValue);
+                Assert.Equal(1, Count("select count(*) from " + row.TableName + " where PropertyId = '" + property + "' and Notes = 'Second'"));
+                page.Dispose();
+            }
+        }
+
+        [Fact]
         public void GalleryKeepsItsPicturesInTheGalleryFolder()
         {
             string property = Start("1 Wizard Lane");
