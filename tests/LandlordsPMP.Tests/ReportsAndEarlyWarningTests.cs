@@ -303,6 +303,33 @@ namespace LandlordsPMP.Tests
             Assert.Empty(Warnings(new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningViewExpiringTenancies(), false).Rows);
             Assert.Single(Warnings(new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningViewExpiringTenancies(), true).Rows);
         }
+
+        [Fact]
+        public void SwitchingAllWarningsOffKeepsToTheSessionPortfolio()
+        {
+            PTMDBAccess db = new PTMDBAccess();
+            string other = Insert(db, "Portfolio", "PortfolioId", "Name", "Other portfolio", "IsEarlyWarningActive", true);
+            string gamma = Insert(db, "PropertyDetail", "PropertyId", "PropertyName", "Gamma Cottage", "PortfolioId", other,
+                "EarlyWarning", true, "EarlyWarningWeeks", 3, "TypePropertyId", "1", "TypePropertyFurnitureId", "1");
+            Insert(db, "PropertyInsurance", "PInsId", "PInsPropertyDetailId", gamma, "PInsReference", "Gamma", "PInsEarlyWarning", true, "PInsEarlyWarningWeeks", 3);
+            Session.GetType().GetProperty("Portfolio").SetValue(Session, new PTMCPortfolio(db.TableDataLoad("Portfolio", new PTMDBParameterSimple("PortfolioId", other), true).Rows[0]), null);
+
+            // The other portfolio's "all off" for its properties and its insurances, answered Yes
+            var status = new ZalmeRel.ALVORIAEntityControls.UCEarlyWarningEditStatus();
+            status.DecorateLayout();
+            status.EntityDataLoad("");
+            WithDialogs(() =>
+            {
+                foreach (string button in new[] { "simpleButton2_Click", "simpleButton1_Click" })
+                    status.GetType().GetMethod(button, ALL).Invoke(status, new object[] { null, EventArgs.Empty });
+            }, "MessageBoxForm", f => f.DialogResult = DialogResult.Yes);
+
+            Assert.False((bool)db.TableDataLoad("PropertyDetail", new PTMDBParameterSimple("PropertyId", gamma), false).Rows[0]["EarlyWarning"]);
+            DataRow alpha = db.TableDataLoad("PropertyDetail", new PTMDBParameterSimple("PropertyId", m_alpha), false).Rows[0];
+            Assert.Equal(new object[] { true, 4 }, new object[] { alpha["EarlyWarning"], Convert.ToInt32(alpha["EarlyWarningWeeks"]) });
+            DataRow policy = db.TableDataLoad("PropertyInsurance", new PTMDBParameterSimple("PInsPropertyDetailId", m_beta), false).Rows[0];
+            Assert.Equal(new object[] { true, 4 }, new object[] { policy["PInsEarlyWarning"], Convert.ToInt32(policy["PInsEarlyWarningWeeks"]) });
+        }
     }
 
     static class RowHelpers
