@@ -168,6 +168,21 @@ namespace LandlordsPMP.Tests
                 Find<Button>(select, "simpleButtonOk").PerformClick();
                 Assert.Equal(ids[0], Session.Portfolio.PortfolioID);
             }
+
+            // With Alpha current, picking a portfolio whose password is then refused keeps Alpha
+            string beta = RunWizard("Beta", "pw", "House 2");
+            Session.Portfolio = new PTMCPortfolio(alpha);
+            using (FormDialogPortfolioSelect select = new FormDialogPortfolioSelect())
+            {
+                select.Show();
+                ListBox list = Find<ListBox>(select, "listBoxControl1");
+                for (int i = 0; i < list.Items.Count; i++)
+                    if (((DataRowView)list.Items[i])["PortfolioId"].ToString() == beta) list.SelectedIndex = i;
+                WithAnswers("wrong", () => Find<Button>(select, "simpleButtonOk").PerformClick());
+                Assert.Equal(id, Session.Portfolio.PortfolioID);
+                Find<Button>(select, "simpleButtonCancel").PerformClick();
+            }
+            Assert.Equal(id, Session.Portfolio.PortfolioID);
         }
 
         [Fact]

@@ -232,6 +232,37 @@ namespace LandlordsPMP.Tests
         }
 
         [Fact]
+        public void MortgageLoanTotalsShowEachLoansOwnLenderAndPaymentType()
+        {
+            PTMDBAccess db = new PTMDBAccess();
+            foreach (string[] loan in new[] { new[] { "Abbey Bank", "2", "2021" }, new[] { "Zenith Loans", "1", "2022" } })
+            {
+                string contact = Insert(db, "Contact", "ContactId", "ContactName", loan[0]);
+                string id = Insert(db, "MortgageAndLoan", "MortgageId", "PropertyId", m_beta, "ContactId", contact, "TypeMLPaymentId", loan[1],
+                    "Amount", 10000m, "StartDate", new DateTime(int.Parse(loan[2]), 1, 1), "EndDate", new DateTime(2040, 1, 1), "IsLoan", true);
+                Insert(db, "MortgageAndLoanPayment", "MALPaymentId", "MALPaymentMortgageId", id, "MALPaymentDate", new DateTime(2024, 6, 1),
+                    "MALPaymentInterest", 20m, "MALPaymentRepayment", 80m, "MALPaymentTotal", 100m);
+            }
+
+            DataSet ds = null;
+            PTMReportBase analyzer = new ALVORIAReportMortgageLoanAnalyzer();
+            analyzer.ReportParameter = m_beta;
+            Assert.Empty(WithDialogs(() => ds = analyzer.ProcessReport(), "FormDialogReportMortgageLoan", f =>
+            {
+                ((DevExpress.XtraEditors.CheckEdit)Field(f, "checkEditPayments")).Checked = false;
+                SetDate(f, "dateEditStart", new DateTime(2024, 1, 1));
+                SetDate(f, "dateEditEnd", new DateTime(2024, 12, 31));
+                Click(f, "simpleButton2");
+            }));
+            DataTable totals = ds.Tables["MortgageLoanTotals"];
+            Assert.Equal(2, totals.Rows.Count);
+            Assert.Equal("Abbey Bank", totals.Rows[0]["ContactName"]);
+            Assert.Equal("Interest Only", totals.Rows[0]["TypeMLPaymentName"]);
+            Assert.Equal("Zenith Loans", totals.Rows[1]["ContactName"]);
+            Assert.Equal("Repayment", totals.Rows[1]["TypeMLPaymentName"]);
+        }
+
+        [Fact]
         public void ReportDialogsRefuseAnEndBeforeTheStart()
         {
             DialogResult result = DialogResult.None;

@@ -362,6 +362,11 @@ namespace LandlordsPMP.Tests
             Assert.Equal(due, RentRows(new PTMReportTenantPaymentHistoryToDate(), tenancy));
             Assert.Equal(all, RentRows(new PTMReportTenantPaymentHistoryAll(), tenantId));
             Assert.Equal(due, RentRows(new PTMReportTenantPaymentHistoryAllToDate(), tenantId));
+
+            // A tenant with no tenancy yet gets an empty history from both tenant-wide reports
+            string other = Save("Tenant", "TenantId", "FName", "Charles", "LName", "Babbage", "PortfolioId", Session.Portfolio.PortfolioID)["TenantId"].ToString();
+            Assert.Equal(0, RentRows(new PTMReportTenantPaymentHistoryAll(), other));
+            Assert.Equal(0, RentRows(new PTMReportTenantPaymentHistoryAllToDate(), other));
         }
 
         [Fact]
