@@ -248,7 +248,9 @@ namespace LandlordsPMP.Tests
                     Assert.True(page.EntityDataSave());
                 }
                 Assert.Equal(property, page.EntityPrimaryKeyValue);
-                Assert.Equal(1, Count("select count(*) from " + row.TableName + " where PropertyId = '" + property + "' and Notes = 'Second'"));
+                DataRowCollection saved = new PTMDBAccess().TableDataLoad(row.TableName, new PTMDBParameterSimple("PropertyId", property), false).Rows;
+                Assert.Equal(1, saved.Count);
+                Assert.Equal("Second", saved[0]["Notes"]);
                 page.Dispose();
             }
         }
