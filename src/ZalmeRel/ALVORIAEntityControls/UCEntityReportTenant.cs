@@ -177,7 +177,8 @@ namespace ZalmeRel.ALVORIAEntityControls
 		}
 		public override void EntityDataLoad(string primaryKeyValue)
 		{
-			// Only the key is stored, and the previous tenant's tenancy is cleared. All data is queried when a report button is clicked.
+			// Only the key is stored, and the previous tenant's tenancy is cleared. All data is
+			// queried when a report button is clicked.
 			this.m_EntityPKColValue = primaryKeyValue;
 			this.m_TenancyId = "";
 		}

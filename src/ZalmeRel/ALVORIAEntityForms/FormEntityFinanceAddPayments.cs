@@ -568,8 +568,8 @@ namespace ZalmeRel.ALVORIAEntityForms
 		private void InitPeriodStartDate()
 		{
 			PTMDBAccess uiDBAccess = new PTMDBAccess();
-			// New payments continue one month after the latest recorded payment date; with none yet, from the
-			// loan's start date, and with no start date, from today.
+			// New payments continue one month after the latest recorded payment date; with none
+			// yet, from the loan's start date, and with no start date, from today.
 			object obj = uiDBAccess.TableLoadMaxValue("MortgageAndLoanPayment", "MALPaymentDate", new PTMDBParameterSimple("MALPaymentMortgageId", m_EntityFKColValue));
 			try
 			{

@@ -1133,8 +1133,8 @@ order by
 				else
 					takenAway					= price - currProfit ;
 
-				// When the band is no larger than the profit left, price - currProfit comes out
-				// zero or negative, so this reset makes the whole band width the taxed amount. Example:
+				// When the band is no larger than the profit left, price - currProfit comes out zero
+				// or negative, so this reset makes the whole band width the taxed amount. Example:
 				// price 5000 and currProfit 8000 give -3000, which is replaced by 5000.
 				if(takenAway <= 0)
 					takenAway					= price;
