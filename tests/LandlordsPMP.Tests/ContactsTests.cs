@@ -209,6 +209,34 @@ namespace LandlordsPMP.Tests
         }
 
         [Fact]
+        public void ContactFilterPickedInTheGridHoldsInTheCardsAndBack()
+        {
+            List<string> messages;
+            AddContact("Unit #1 Lettings", "", true, out messages);
+            AddContact("Unit #10 Lettings", "", true, out messages);
+            FormMainContact manager = new FormMainContact();
+            Assert.Empty(Messages(() => manager.Show()));
+            DevExpress.XtraGrid.GridControl grid = Find<DevExpress.XtraGrid.GridControl>(manager, "gridControl1");
+            System.Reflection.PropertyInfo filter = typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetProperty("RowFilter");
+            Func<string> shown = () =>
+            {
+                List<string> names = new List<string>();
+                foreach (DataRow row in ((DataTable)grid.DataSource).Rows) names.Add((string)row["ContactName"]);
+                return string.Join("|", names.ToArray());
+            };
+
+            // a name picked from the column's filter menu, then the card view, which reloads by the filter
+            filter.SetValue(grid.MainView, "[ContactName] = 'Unit #1 Lettings'", null);
+            Assert.Empty(Messages(() => Find<Button>(manager, "simpleButtonCancel").PerformClick()));
+            Assert.Equal("Unit #1 Lettings", shown());
+            // back in the grid, a filter picked now reloads the list by it
+            Assert.Empty(Messages(() => Find<Button>(manager, "simpleButton1").PerformClick()));
+            filter.SetValue(grid.MainView, "[ContactName] = 'Unit #10 Lettings'", null);
+            Assert.Equal("Unit #10 Lettings", shown());
+            manager.Dispose();
+        }
+
+        [Fact]
         public void ContactsWithoutNameBadEmailOrTakenNameAreNotSaved()
         {
             List<string> messages;

@@ -476,7 +476,7 @@ namespace ZalmeRel.ALVORIAEntityForms
 						this.Close();
 						break;
 
-					case "1011": //Save and New
+					case "1011": //New: a new entry's save
 						dataSave = true;
 						break;     
 					

@@ -367,7 +367,7 @@ namespace ZalmeRel.ALVORIAEntityForms
       this.Text = AlteRix.PTMUtils.PTMUtilsGUI.PTMGUIDecorator.Instance.GetResourceDef(this.Tag.ToString()).resourceText;
 		}
 
-      private void EntityDataLoadContactsAll(string strSQL)
+      private void EntityDataLoadContactsAll(string strSQL, ArrayList parameters = null)
       {
          bool bKeep =m_bIsFiltered;
          m_bIsFiltered = false;
@@ -379,7 +379,7 @@ namespace ZalmeRel.ALVORIAEntityForms
          strSQL = strSQL.Replace("#1", PTMCSession.SessionInstance.Portfolio.PortfolioID);
 
          //Load the whole list
-         System.Data.DataTable oData = oDBAccess.TableDataLoadFreeSQL(strSQL, this.m_EntityTableName, null);
+         System.Data.DataTable oData = oDBAccess.TableDataLoadFreeSQL(strSQL, this.m_EntityTableName, parameters);
          DataTable dt = oData;
          dt.Columns.Add("PortfolioVisibility", Type.GetType("System.Boolean"));
          for (int i = 0; i< dt.Rows.Count; i++)
@@ -651,6 +651,7 @@ namespace ZalmeRel.ALVORIAEntityForms
          //Sorting
          string strOrderBy = " ";
          string strWhere = " ";
+         ArrayList parameters = new ArrayList();
 
          GridView gView = gridControl1.MainView as GridView;
          if (gView.SortedColumns.Count != 0)
@@ -675,7 +676,7 @@ namespace ZalmeRel.ALVORIAEntityForms
             //Replace Wild Cards
             spRowFilter = spRowFilter.Replace("*", "%");
             
-            strWhere = strWhere + " and " + spRowFilter + " ";
+            strWhere = strWhere + " and " + FilterWithParameters(spRowFilter, parameters) + " ";
 
             m_bIsFiltered = true;
          }
@@ -712,7 +713,7 @@ namespace ZalmeRel.ALVORIAEntityForms
          //Replace portfolio Id
          strSQL = strSQL.Replace("#1", PTMCSession.SessionInstance.Portfolio.PortfolioID);
 
-         System.Data.DataTable oData = oDBAccess.TableDataLoadFreeSQL(strSQL, this.m_EntityTableName, null);
+         System.Data.DataTable oData = oDBAccess.TableDataLoadFreeSQL(strSQL, this.m_EntityTableName, parameters);
          DataTable dt = oData;
          dt.Columns.Add("PortfolioVisibility", Type.GetType("System.Boolean"));
          for (int i = 0; i< dt.Rows.Count; i++)
@@ -721,6 +722,18 @@ namespace ZalmeRel.ALVORIAEntityForms
          }
 
          return dt;
+      }
+
+      /// <summary>
+      /// The grid's filter with each quoted value taken out into the parameters, as @PARAM_n
+      /// </summary>
+      private static string FilterWithParameters(string rowFilter, ArrayList parameters)
+      {
+         return System.Text.RegularExpressions.Regex.Replace(rowFilter, "'((?:[^']|'')*)'", delegate(System.Text.RegularExpressions.Match value)
+         {
+            parameters.Add(value.Groups[1].Value.Replace("''", "'"));
+            return "@PARAM_" + parameters.Count;
+         });
       }
 
       private void FormMainContact_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -900,8 +913,9 @@ namespace ZalmeRel.ALVORIAEntityForms
 	where
 		1 = 1
 	";
-               strSQL = strSQL + " and " + v.RowFilter;
-               this.EntityDataLoadContactsAll(strSQL);
+               ArrayList parameters = new ArrayList();
+               strSQL = strSQL + " and " + FilterWithParameters(v.RowFilter, parameters);
+               this.EntityDataLoadContactsAll(strSQL, parameters);
 
             }
          }

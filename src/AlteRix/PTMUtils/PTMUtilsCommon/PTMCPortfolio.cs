@@ -55,7 +55,7 @@ namespace AlteRix.PTMUtils.PTMUtilsCommon
 			}
 			
 			m_PortfolioHasEarlyWarning = Convert.ToBoolean(portfolioData["IsEarlyWarningActive"]);
-			// There is no DBNull guard here; a null PrintReportHeader gives false.
+			// No DBNull guard: the column is a NOT NULL Yes/No, and a new row gets false.
 			m_PortfolioReportHasHeaders = Convert.ToBoolean(portfolioData["PrintReportHeader"]);
 			m_PortfolioLocale = portfolioData["PortfolioCurrency"].ToString();
 

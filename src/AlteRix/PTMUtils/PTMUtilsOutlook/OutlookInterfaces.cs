@@ -70,7 +70,6 @@ namespace AlteRix.PTMUtils.PTMUtilsOutlook
     public interface Attachments : Collection
     {
         Attachment Add(object source, object type, object position, object displayName);
-        UserProperty Find(string Name, object Custom);
     }
 
     public delegate void BeforeFolderSwitchEventHandler(object sender, BeforeFolderSwitchEventArgs e);
@@ -403,5 +402,6 @@ namespace AlteRix.PTMUtils.PTMUtilsOutlook
     {
         UserProperty this[object index] { get; }
         UserProperty Add(string Name, OlUserPropertyType Type, object AddToFolderFields, object DisplayFormat);
+        UserProperty Find(string Name, object Custom);
     }
 }

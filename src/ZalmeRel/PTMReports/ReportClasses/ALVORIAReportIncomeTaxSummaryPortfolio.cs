@@ -439,8 +439,8 @@ order by
 			// Table PropertyDetail
 			DataTable	tablePropertyDetail				=	dbAccess.TableDataLoad("PropertyDetail", new PTMDBParameterSimple("PropertyId", m_PortfolioId), true);
 			
-			// An empty GroundRent is set to zero so the report layout does not get a null. Rows[0]
-			// throws if the lookup returns no row.
+			// No property has the portfolio's id, so this is the empty row added for the portfolio
+			// totals. An empty GroundRent is set to zero so the report layout does not get a null.
 			if (tablePropertyDetail.Rows[0]["GroundRent"].ToString().Length == 0)
 			{
 				tablePropertyDetail.Rows[0]["GroundRent"] = 0;
